@@ -1,0 +1,148 @@
+using UnityEngine;
+
+public class AudioManager2 : AudioManager
+{
+    /// <summary>
+    /// Set in Awake and cleared in OnDestroy, so it is null outside this object's lifetime.
+    /// </summary>
+    public static AudioManager Instance;
+
+	private ToneId[] toneQueue;
+	private int toneQueueIndex;
+	
+	private int[] toneFlagArray;
+	
+	private int[] toneIdArray;
+	private int[] musicIdArray;
+	
+	private int currentMusicId;
+	private int homeMusicId;
+	private int fightMusicId;
+
+	private bool musicStatus;
+	private bool soundStatus;
+	
+	public  bool MusicOn 
+	{
+		get { return musicStatus; }
+		 // Only turning music on is saved; it then calls PlayMusic with Max, which keeps
+		 // currentMusicId. Setting false only clears the flag.
+		 set
+        {
+            musicStatus = value;
+            if (musicStatus)
+            {
+                PlayerPrefs.SetInt("music", 1);
+                PlayMusic(MusicId.Max);
+            }
+        }
+	}
+	
+	public bool SoundOn
+	{   
+		get { return soundStatus; }
+		set { soundStatus = value;
+            if(soundStatus)
+            {
+                PlayerPrefs.SetInt("sound", 1);
+            }
+        }
+	}
+		
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        Instance = null;
+    }
+	
+	void Start()
+	{
+		int toneCount = 164;
+
+        InitSoundStatus();
+
+	    PoolManager.makePool(48);
+		
+        toneIdArray = new int[toneCount];
+
+		toneFlagArray = new int[408];
+    }
+
+	// Update is called once per frame
+	void Update () 
+	{
+		if (Time.frameCount % 6 != 0) return;
+	}
+
+	//음악 기능을 걸어준다.
+	public void PlayMusic(MusicId musicType = MusicId.Max)
+	{
+		Debug.Log("PlayMusic");
+		Debug.Log(musicType);
+		// Max means keep the current track; any other value indexes musicIdArray by its enum
+		// value.
+		if(musicType != MusicId.Max)
+		{
+			currentMusicId = musicIdArray[(int)musicType];
+			
+			//각 음악 기능이 꺼져있을 경우 음을 발생시키지 않는다.
+			
+			if (!musicStatus)
+				return;
+		}
+
+	}
+	
+	public void StopMusic()
+	{
+		SoundPlayer.pause(currentMusicId);
+	}
+	
+	public void SetMusicVolume(float volume)
+	{
+		SoundPlayer.setVolume(currentMusicId, volume, -332f);
+	}
+	
+	public void PlayTone(ToneId type)
+	{
+        if (!soundStatus)
+            return;
+    }
+	
+	public void PlayRandomTone(ToneId baseTone, int range)
+	{
+		// The int overload of Random.Range excludes the top, so range 4 picks baseTone to
+		// baseTone+3.
+		PlayTone(baseTone + Random.Range(0, range));
+	}
+	
+	public void PlayRandomMusic(MusicId baseMusic, int range)
+	{
+		PlayMusic(baseMusic + Random.Range(0, range));
+	}
+
+    //초기의 효과음 on/off 상태를 설정한다.
+
+    private void InitSoundStatus()
+    {
+        // First run only: stores 1 and switches sound on.
+        if(!PlayerPrefs.HasKey("sound"))
+        {
+            PlayerPrefs.SetInt("sound", 1);
+            soundStatus = true;
+        }
+    }
+
+    void OnApplicationPause(bool pauseStatus)
+    {
+        // Only pausing is handled here; nothing is resumed when pauseStatus is false.
+        if(pauseStatus)
+        {
+            SoundPlayer.pauseAll();
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Seven-slot daily gift popup; the highlight frame moves to the claimed day.
+/// </summary>
+public class DailyRewardPopup2 : PopupBase
+{
+    public Button claimButton;
+    public Transform xuanZhongKuangTransform;
+    public Transform[] daysTransformArray;
+    int maxDailyGiftDay = 7;
+
+
+    void Remove()
+    {
+        Destroy(gameObject);
+    }
+
+    void MoveToNextDay(int currentDay)
+    {
+        ClaimTimer tempClaimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
+
+        // Slot offset of two, wrapped to seven: day 6 gives (6 + 2) % 7 = 1.
+        int dayIndex = (currentDay + 2) % maxDailyGiftDay;
+        // Moves the frame later among its siblings so it draws over the day slots.
+        xuanZhongKuangTransform.SetSiblingIndex(xuanZhongKuangTransform.GetSiblingIndex() + 7);
+        xuanZhongKuangTransform.DOLocalMove(daysTransformArray[dayIndex].localPosition, 1f, false).OnComplete(delegate
+        {
+            Image image = claimButton.GetComponent<Image>();
+            // Multiplies the button tint to darken it after claiming; white becomes (1, 0.7, 0.4).
+            image.color = image.color * new Color(1f, 0.7f, 0.4f, 1f);
+            Invoke("Remove", 1.5f);
+        });
+        // Claim runs right away, while the tween is still playing.
+        tempClaimTimer.Claim();
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        goBackButton.gameObject.SetActive(false);
+        ClaimTimer tempClaimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
+        tempClaimTimer.Refresh();
+        int day = tempClaimTimer.ContinuePeriods;
+        // ContinuePeriods wraps to 0..6; the frame then uses day + 2, so daysTransformArray needs
+        // at least nine entries.
+        day = day % maxDailyGiftDay;
+        DailyGiftInfo[] dArray = DataCenter.Instance.CurrentGameData.dailyGiftInfoArray;
+        for (int i = 1; i <= maxDailyGiftDay; i++)
+        {
+            var tempDaysTransfrom = daysTransformArray[i - 1];
+            // Copied per iteration so each slot's listener keeps its own day number.
+            int xx = i;
+            tempDaysTransfrom.GetComponent<Button>().onClick.AddListener(delegate
+            {
+                // Tapping the slot at day + 2 acts like the claim button once the gift is no
+                // longer new.
+                if (xx - 2 == day && !tempClaimTimer.IsNew)
+                    claimButton.onClick.Invoke();
+                else
+                    Debug.Log("not!"+xx +"--"+ day +"--"+ tempClaimTimer.NewClaimCount);
+            });
+        }
+        xuanZhongKuangTransform.localPosition = daysTransformArray[day + 2].localPosition;
+        claimButton.onClick.AddListener(delegate
+        {
+            if (tempClaimTimer.IsNew)
+            {
+                tempClaimTimer.GetReword();
+                // Both queued actions capture copies, so later changes to day do not affect them.
+                int originDay = day;
+                int tempDay = day+1;
+                day = day + 1;
+                DataCenter.Instance.EnqueueService(Group.temporaryView, () =>
+                {
+                    MoveToNextDay(originDay);
+                });
+
+                DataCenter.Instance.EnqueueService(Group.temporaryView, () =>
+                {
+                    // tempDay + 1 equals the old day + 2, the slot the frame currently sits on.
+                    daysTransformArray[tempDay + 1].Find("daxuan").gameObject.SetActive(true);
+                    daysTransformArray[tempDay + 1].Find("xiaoxuan(Clone)").gameObject.SetActive(false);
+                });
+            }
+            else
+                ClosePopup();
+        });
+
+    }
+}

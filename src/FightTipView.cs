@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class FightTipView : MonoBehaviour
+{
+    public Image icon;
+    public Text textTip;
+    public Text coinText;
+
+    private static float SHOW_TIME = -1337f;
+
+    private float tipsShowTime;
+
+    public void Init(FightTipsType type, int coinCount)
+    {
+        FightTipsObject fto = DataCenter.Instance.CurrentGameData.fightTipsArray[(int)type];
+
+        icon.sprite = fto.icon;
+        textTip.text = Localization.GetText(fto.textTips);
+        coinText.text = "+" + coinCount;
+    }
+
+    /// <summary>
+    /// 创建战斗提示
+    /// </summary>
+    /// <param name="type">战斗提示类型</param>
+    /// <param name="coinCount">该战斗提示奖励的金币数量</param>
+    public static void Create(FightTipsType type, int coinCount)
+    {
+        var ftm = FightSceneUIManager.Instance.fightTipsManager;
+        if (ftm != null && ftm.gameObject.activeSelf)
+        {
+            ((FightTipView)ftm).tipsShowTime += SHOW_TIME;
+        }
+    }
+
+    void OnEnable()
+    {
+        this.tipsShowTime = SHOW_TIME;
+        this.StartCoroutine(this.Show());
+    }
+}

@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Singleton panel for browsing guns; Instance holds the latest Awake and is cleared on destroy.
+/// </summary>
+public class GunSelectionPanel : MonoBehaviour 
+{
+    public static GunSelectionPanel Instance;
+    public Image damageProgressBar;
+    public Image recoilProgressBar;
+    public Image weightProgressBar;
+    public Image capabilityProgressBar;
+    public Image fireRateProgressBar;
+    public Text gunNameText;
+    public GunScrollRectHelper scrollRectHelper;
+    public ButtonIab buttonIab;
+    public ButtonAdsProgress buttonAds;
+    public ButtonCoin buttonCoin;
+    public Button buttonChose;
+    public  GameObject noticeReward;
+    private float pos0;
+    private float pos1;
+    private float pos2;
+    private float pos3;
+    private float pos4;
+    private float pos5;
+    private List<Transform> buttonTransformList;
+    private bool choseStatus = false;
+
+    public System.Action<int> choseGunDelegate;
+
+    void OnDestroy()
+    {
+        Instance = null;
+    }
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnEnable()
+    {
+        // Subscribed in OnEnable and removed in OnDisable so a hidden panel gets no scroll or
+        // purchase callbacks.
+        scrollRectHelper.indexChangeDelegate += ShowGunPower;
+        PluginManager.Instance.purchaseEndDelegate += OnIabEnd;
+    }
+
+    void Start()
+    {
+        buttonTransformList = new List<Transform>();
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.ChooseGunID);
+        ShowGunPower();
+
+        // Each tap flips choseStatus; only the true state locks scrolling and saves the gun, so a
+        // second tap changes nothing saved.
+        buttonChose.onClick.AddListener(delegate
+        {
+            AudioManager.Instance.PlayTone(ToneId.M101_1);
+            choseStatus = !choseStatus;
+            if (choseStatus)
+            {
+                scrollRectHelper.ScrollDisabled = true;
+                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("0");
+                // The index is read before OnItemChose so the saved gun is the one centred at the
+                // tap.
+                int index = scrollRectHelper.CurrentIndex;
+                scrollRectHelper.OnItemChose();
+                DataCenter.Instance.CurrentProfile.ChooseGunID = index;
+            }
+        });
+        buttonCoin.successDelegate = OnCoinBuySucceed;
+    }
+    void OnIabEnd(bool result, PurchaseObject po)
+    {
+        ShowGunPower();
+    }
+
+    /// <summary>
+    /// The gun is unlocked both in game data and through DataCenter, using the index centred when
+    /// the purchase ends.
+    /// </summary>
+    private void OnCoinBuySucceed()
+    {
+        int chosedGunIndex = scrollRectHelper.CurrentIndex;
+        DataCenter.Instance.CurrentGameData.gunInfoArray[chosedGunIndex].unlock = true;
+        DataCenter.Instance.UnlockObject(UnlockType.Gun, chosedGunIndex);
+        ShowGunPower();
+    }
+
+    private void OnShowAdsDataChanged()
+    {
+        ShowGunPower();
+    }
+   
+
+    void ShowGunPower()
+    {
+        int index = scrollRectHelper.CurrentIndex;
+        // Guards against an index outside gunInfoArray, such as a saved ID beyond the current
+        // list.
+        if (index < 0 || index >= DataCenter.Instance.CurrentGameData.gunInfoArray.Length)
+            return;
+    }
+
+ 
+
+    void OnDisable()
+    {
+        scrollRectHelper.indexChangeDelegate -= ShowGunPower;
+        PluginManager.Instance.purchaseEndDelegate -= OnIabEnd;
+
+    }
+}

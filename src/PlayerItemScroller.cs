@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class PlayerItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
+	public RectTransform scrollPanelRt;
+	public RectTransform leftArrowRt;
+	public RectTransform rightArrowRt;
+	public PlayerItemManager playerItemPrefab;
+
+	public Action indexChangeDelegate;
+
+	public int itemCountInContainer;
+	public float scrollingTime;
+	public float itemScaleScope;
+	public float baseScale;
+
+	public float baseRotateZ;
+
+	public bool ScrollLocked{
+		get{
+			return scrollDisable;
+		}
+		set{
+			scrollDisable = value;
+			if(scrollDisable){
+				scrollRect.enabled = false;
+				return;
+			}
+		}
+	}
+	private bool scrollDisable;
+	private ScrollRect scrollRect;
+	private List<PlayerItemManager> itemList;
+	
+	private float containerWidth;
+	private float itemEdgeSpacing;
+	private float itemSpacing;
+	private int currentIndex;
+	private int lastIndex;
+	private float panleWidth;
+	private Vector2 startPostion;
+
+	public int CurrentIndex{
+		get{
+			return currentIndex;
+		}
+	}
+	/// <summary>
+	/// Start runs after Awake of every object, so SetStartPosition must be called before this frame
+	/// for the initial offset and selection to use it.
+	/// </summary>
+	void Start(){
+		scrollRect = GetComponent<ScrollRect>();
+
+		containerWidth = scrollRect.GetComponent<RectTransform>().sizeDelta.x;
+
+		itemEdgeSpacing = containerWidth/115f;
+		// Width of one slot; itemCountInContainer must be nonzero or this divides by zero.
+		itemSpacing = containerWidth /itemCountInContainer;
+
+		LoadObjects();
+		leftArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(leftArrowHandler);
+		rightArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(rightArrowHandler);
+
+
+        // Places the selected item at the panel origin, e.g. index 2 with spacing 300 gives x =
+        // -600.
+        scrollPanelRt.anchoredPosition = new Vector2(-currentIndex * itemSpacing, scrollPanelRt.anchoredPosition.y);
+	}
+	// Update is called once per frame
+	void Update () {
+		SetContentStatus();
+	}
+
+	private void LoadObjects(){
+
+		itemList = new List<PlayerItemManager>();
+
+		PlayerInfo[] pas = DataCenter.Instance.CurrentGameData.playerInfoArray;
+		RectTransform panleRt = scrollRect.content;
+		// Content width covers the gap from the first to the last item plus an edge margin, so the
+		// last item can be dragged to the origin.
+		panleWidth = (pas.Length - 1 ) * itemSpacing + 36 * itemEdgeSpacing;
+		panleRt.sizeDelta = new Vector2(panleWidth,panleRt.sizeDelta.y);
+
+        for (int i = 0; i < pas.Length; i++)
+        {
+            PlayerInfo pa = pas[i];
+            PlayerItemManager pi = Instantiate(playerItemPrefab);
+            pi.transform.SetParent(panleRt);
+            pi.Init(pa.fundRequirement>0);
+            pi.index = i;
+            pi.isLocked = pa.fundRequirement >0;
+            pi.transform.localScale = Vector3.one;
+            RectTransform rt = pi.GetComponent<RectTransform>();
+            rt.sizeDelta = new Vector2(213, 264);
+            rt.anchoredPosition = new Vector2(itemSpacing * i, -4);
+
+            itemList.Add(pi);
+
+            // Only the starting item gets OnSelected here; the others stay in their default state.
+            if (i == currentIndex)
+            {
+                itemList[i].OnSelected();
+            }
+        }
+	}
+	public void OnItemChose(){
+		EffectManager.Instance.PlayEffect(EffectManager.EffectType.unlockPlayer,itemList[currentIndex].transform.position,Quaternion.identity,null);
+	}
+
+	public void UnlockItem(int index){
+		itemList[index].Init(true);
+	}
+
+	public void SetStartPosition(int index){
+		currentIndex = index;
+	}
+	void leftArrowHandler(){
+		AudioManager.Instance.PlayTone(ToneId.click1);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * -794f,scrollPanelRt.anchoredPosition.y);
+	}
+	void rightArrowHandler(){
+		AudioManager.Instance.PlayTone(ToneId.click1);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 304f,scrollPanelRt.anchoredPosition.y);
+	}
+
+	public void OnBeginDrag(PointerEventData eventData)
+	{
+	}
+
+	public void OnEndDrag(PointerEventData eventData)
+	{
+		// Lets inertia run for scrollingTime seconds before movement is halted.
+		Invoke("StopScroll",scrollingTime);
+	}
+
+	public void OnDrag(PointerEventData eventData)
+	{
+	}
+	void StopScroll(){
+		this.scrollRect.StopMovement();
+	}
+
+	private void SetContentStatus(){
+		// Rounds the offset to the nearest slot: x = -450 with spacing 300 gives -1.5 + 0.5 = -1,
+		// floored to -1, negated to index 1.
+		int num = -Mathf.FloorToInt((scrollPanelRt.anchoredPosition.x/itemSpacing) + 0.5f);
+		
+		if(currentIndex != num){
+			// currentIndex is updated even when out of range, so CurrentIndex can read negative or
+			// past the end while overscrolled.
+			currentIndex = num;
+			if(currentIndex < 0){
+				return;
+			}
+			if(currentIndex >= itemList.Count){
+				return;
+			}
+			// lastIndex is only advanced for in-range indices, so it always names a valid item to
+			// deselect.
+			itemList[lastIndex].OnUnSelected();
+			itemList[currentIndex].OnSelected();
+			lastIndex = currentIndex;
+		}
+	}
+}

@@ -1,0 +1,157 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Home-screen character: one controller per player ID, created on first use and kept afterwards.
+/// </summary>
+public class PlayerRoleController2 : MonoBehaviour
+{
+    public static PlayerRoleController2 Instance;
+    public RuntimeAnimatorController runtimeController;
+    public float specialTime;
+    public float showGunTime;
+
+    public float victoryAndFailTime;
+
+    private PlayerController controller;
+    private Transform playerTransform;
+    private Animator ani;
+    private int playerId;
+    private int gunId;
+    private Coroutine currentAnimationCoroutine;
+
+    private PlayerController[] controllerArray;
+
+    private GameData gameData;
+    // Use this for initialization
+    void Awake()
+    {
+
+        Instance = this;
+
+    }
+
+    /// <summary>
+    /// Coroutine; it only changes the gun when the caller starts it. The 0.2 s wait delays the
+    /// swap.
+    /// </summary>
+    public IEnumerator OnGunChange(int gid)
+    {
+        gunId = gid;
+        yield return new WaitForSeconds(0.2f);
+        controller.ChangeGun(PlayerRole.Player, gunId);
+    }
+    void Start()
+    {
+        gameData = DataCenter.Instance.CurrentGameData;
+        // One slot per character ID; pid must be below playerInfoArray.Length.
+        controllerArray = new PlayerController[DataCenter.Instance.CurrentGameData.playerInfoArray.Length];
+        FirstCreatePlayer();
+    }
+
+    private void GeneratePlayerController(int pid)
+    {
+        // Only builds a missing controller; an existing one is not made current again, so
+        // controller, ani and playerId stay on the previous character.
+        if (controllerArray[pid] == null)
+        {
+            PlayerController tempPlayerController =            PlayerController.Create(pid, new Vector3(-2.2f, -3.7f, -4f), false, Direction.Right, gunId, null);
+            Animator tempAnimator =            tempPlayerController.transform.Find("player").GetComponent<Animator>();
+            // Uses the home-screen animator in place of the prefab's own.
+            tempAnimator.runtimeAnimatorController = runtimeController;
+            controllerArray[pid] = tempPlayerController;
+            controller = controllerArray[pid];
+            ani =             controllerArray[pid].transform.Find("player").GetComponent<Animator>();
+            controller.ChangeGun(PlayerRole.Player, gunId);
+            playerId = pid;
+            controller.gameObject.SetActive(true);
+        }
+    }
+    /// <summary>
+    /// 第一次进入HomeScene，立即产生上次出场的bird
+    /// </summary>
+    public void FirstCreatePlayer()
+    {
+        // Mode is set before the controller is created, so Create sees the home mode.
+        DataCenter.CurentGameMode = GameMode.HomeSceneMode;
+        playerId = DataCenter.Instance.CurrentProfile.ChoosePlayerID;
+        gunId = DataCenter.Instance.CurrentProfile.ChooseGunID;
+        GeneratePlayerController(playerId);
+        PlayAnimation(PlayerAnimation.Special);
+    }
+
+    public void OnPlayerChange(int pid)
+    {
+        GeneratePlayerController(pid);
+        PlayAnimation(PlayerAnimation.Special);
+    }
+
+    public Transform PlayerTransform
+    {
+        get { return playerTransform; }
+    }
+
+    void OnDestroy()
+    {
+        Instance = null;
+    }
+
+
+    /// <summary>
+    /// After specialTime it returns to the normal state.
+    /// </summary>
+    private IEnumerator PlaySpecialAnimation()
+    {
+        yield return new WaitForSeconds(specialTime);
+        ani.Play("normal");
+    }
+
+    private IEnumerator PlayShowgunAnimation()
+    {
+        yield return new WaitForSeconds(showGunTime);
+        ani.Play("normal");
+    }
+
+    private IEnumerator PlayFailAnimation()
+    {
+        yield return new WaitForSeconds(victoryAndFailTime);
+    }
+
+    private IEnumerator PlayVictoryAnimation()
+    {
+        yield return new WaitForSeconds(victoryAndFailTime);
+    }
+
+    /// <summary>
+    /// Only ShowGun and Special are stored in currentAnimationCoroutine; Victory and Fail
+    /// coroutines are never stored, so later calls cannot stop them.
+    /// </summary>
+    public void PlayAnimation(PlayerAnimation ak)
+    {
+        switch (ak)
+        {
+            case PlayerAnimation.Victory:
+                if (currentAnimationCoroutine != null)
+                    StopCoroutine(currentAnimationCoroutine);
+                StartCoroutine(PlayVictoryAnimation());
+                break;
+            case PlayerAnimation.Fail:
+                if (currentAnimationCoroutine != null)
+                    StopCoroutine(currentAnimationCoroutine);
+                StartCoroutine(PlayFailAnimation());
+                break;
+            case PlayerAnimation.ShowGun:
+                if (currentAnimationCoroutine != null)
+                    StopCoroutine(currentAnimationCoroutine);
+                currentAnimationCoroutine = StartCoroutine(PlayShowgunAnimation());
+                break;
+            case PlayerAnimation.Special:
+                if (currentAnimationCoroutine != null)
+                    StopCoroutine(currentAnimationCoroutine);
+                currentAnimationCoroutine = StartCoroutine(PlaySpecialAnimation());
+                break;
+        }
+    }
+}

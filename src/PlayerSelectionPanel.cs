@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Same pattern as the gun panel, for characters; Instance is cleared on destroy.
+/// </summary>
+public class PlayerSelectionPanel : MonoBehaviour
+{
+    public static PlayerSelectionPanel Instance;
+    public PlayerScrollRectHelper scrollRectHelper;
+    public Text playerNameText;
+    public Text playerDescriptionText;
+    public  ButtonIab buttonIab;
+    public  ButtonAdsProgress buttonAds;
+    public  ButtonCoin buttonCoin;
+    public  Button buttonChose;
+    public  GameObject noticeReward;
+
+    private float pos0;
+    private float pos1;
+    private float pos2;
+    private float pos3;
+    private float pos4;
+    private float pos5;
+    private bool choseStatus = false;
+    private List<Transform> buttonTransformList;
+
+    /// <summary>
+    /// Besides saving the unlock, this tells the scroll list to redraw that item as unlocked.
+    /// </summary>
+    private void OnUnlockBuySucceed()
+    {
+        int chosedItemIndex = scrollRectHelper.CurrentIndex;
+        DataCenter.Instance.CurrentGameData.playerInfoArray[chosedItemIndex].unlock = true;
+        DataCenter.Instance.UnlockObject(UnlockType.Player, chosedItemIndex);
+        scrollRectHelper.UnlockItem(chosedItemIndex);
+        ShowPlayerInfo();
+    }
+
+    void OnDestroy()
+    {
+        Instance = null;
+    }
+
+    void ShowPlayerInfo()
+    {
+        int index = scrollRectHelper.CurrentIndex;
+        // Returns early for an index outside playerInfoArray.
+        if (index < 0 || index >= DataCenter.Instance.CurrentGameData.playerInfoArray.Length)
+            return;
+    }
+
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        buttonTransformList = new List<Transform>();
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.ChoosePlayerID);
+        // Toggle as in the gun panel: only the first tap locks scrolling and stores
+        // ChoosePlayerID.
+        buttonChose.onClick.AddListener(delegate
+        {
+            AudioManager.Instance.PlayTone(ToneId.M101_1);
+            choseStatus = !choseStatus;
+            if (choseStatus)
+            {
+                scrollRectHelper.ScrollDisabled = true;
+                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("4");
+                int index = scrollRectHelper.CurrentIndex;
+                scrollRectHelper.OnItemChose();
+                DataCenter.Instance.CurrentProfile.ChoosePlayerID = index;
+            }
+        });
+        buttonCoin.successDelegate = OnUnlockBuySucceed;
+    }
+
+    private void OnShowAdsDataChanged()
+    {
+        ShowPlayerInfo();
+    }
+    void OnIabEnd(bool result, PurchaseObject po)
+    {
+        ShowPlayerInfo();
+    }
+    void OnEnable()
+    {
+        scrollRectHelper.indexChangeDelegate += ShowPlayerInfo;
+        PluginManager.Instance.purchaseEndDelegate += OnIabEnd;
+    }
+
+    void OnDisable()
+    {
+        scrollRectHelper.indexChangeDelegate -= ShowPlayerInfo;
+        PluginManager.Instance.purchaseEndDelegate -= OnIabEnd;
+
+    }
+}

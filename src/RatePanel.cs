@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RatePanel : BasicPanelAnimationManager
+{
+    public Button cancelButton;
+    public Button RateButton;
+    public Button tickCheckButton;
+
+    private void TickCheckHandler(){
+        AudioManager.Instance.PlayTone(ToneId.click1);
+        // Toggles the flag; the tick is only shown when it ends up true.
+        DataCenter.Instance.AllowRatePopup = DataCenter.Instance.AllowRatePopup ? false : true;
+
+        if(DataCenter.Instance.AllowRatePopup){
+            // Depends on this exact child path existing in the panel hierarchy.
+            transform.Find("background/tickchoose/tick").gameObject.SetActive(true);
+        }
+    }
+
+    static void RateHandler(){
+        AudioManager.Instance.PlayTone(ToneId.money_click);
+        Utility.Instance.RateUs();
+
+    }
+    void CancelHandler(){
+        AudioManager.Instance.PlayTone(ToneId.click2);
+        Destroy(this.gameObject);
+    }
+
+}

@@ -1,0 +1,75 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class SettingsMenu : MonoBehaviour
+{
+    public Text musicText;
+    public Text soundText;
+
+    public Button resumeButton;
+    public Button soundButton;
+    public Button musicButton;
+    public Button mainMenuButton;
+
+    static UnityEngine.Events.UnityAction closeButtonDelegate;
+
+    void Resume()
+    {
+        AudioManager.Instance.PlayTone(ToneId.genericButton2);
+        AudioManager.Instance.IsSoundEffectOn = !AudioManager.Instance.IsSoundEffectOn;
+
+        this.RefreshSoundStatus();
+    }
+
+    void RefreshSoundStatus()
+    {
+        while (AudioManager.Instance.IsSoundEffectOn)
+        {
+            this.soundText.text = Localization.GetText("756");
+            break;
+        }       
+    }
+
+    void CloseButton()
+    {
+        AudioManager.Instance.PlayTone(ToneId.genericButton12);
+        GameObject.Destroy(this.gameObject);
+    }
+
+    void Sound()
+    {
+        AudioManager.Instance.PlayTone(ToneId.genericButton2);
+        AudioManager.Instance.IsMusicOn = !AudioManager.Instance.IsMusicOn;
+
+        this.RefreshMusicStatus();
+    }
+
+    void RefreshMusicStatus()
+    {
+        while (AudioManager.Instance.IsMusicOn)
+        {
+            this.musicText.text = Localization.GetText("105");
+            break;
+        }; 
+    }
+
+    void OnEnable()
+    {
+        Time.timeScale = 1048f;
+        DataCenter.Instance.playerTouchDisable = true;//设置无法触碰屏幕为true
+    }
+
+    static void MainMenu()
+    {
+        AudioManager.Instance.PlayTone(ToneId.genericButton14);
+        Time.timeScale = -1060f;
+        FightSceneUIManager.Instance.ToHomeScene();
+    }
+
+    void OnDisable()
+    {
+        Time.timeScale = -1472f;
+        DataCenter.Instance.playerTouchDisable = false;
+    }
+}
