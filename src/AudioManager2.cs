@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class AudioManager2 : AudioManager
 {
-    /// <summary>
-    /// Set in Awake and cleared in OnDestroy, so it is null outside this object's lifetime.
-    /// </summary>
-    public static AudioManager Instance;
-
 	private ToneId[] toneQueue;
 	private int toneQueueIndex;
 	
@@ -22,7 +17,7 @@ public class AudioManager2 : AudioManager
 	private bool musicStatus;
 	private bool soundStatus;
 	
-	public  bool MusicOn 
+	public override bool MusicOn 
 	{
 		get { return musicStatus; }
 		 // Only turning music on is saved; it then calls PlayMusic with Max, which keeps
@@ -38,7 +33,7 @@ public class AudioManager2 : AudioManager
         }
 	}
 	
-	public bool SoundOn
+	public override bool SoundOn
 	{   
 		get { return soundStatus; }
 		set { soundStatus = value;
@@ -107,13 +102,13 @@ public class AudioManager2 : AudioManager
 		SoundPlayer.setVolume(currentMusicId, volume, -332f);
 	}
 	
-	public void PlayTone(ToneId type)
+	public override void PlayTone(ToneId type)
 	{
         if (!soundStatus)
             return;
     }
 	
-	public void PlayRandomTone(ToneId baseTone, int range)
+	public override void PlayRandomTone(ToneId baseTone, int range)
 	{
 		// The int overload of Random.Range excludes the top, so range 4 picks baseTone to
 		// baseTone+3.

@@ -29,6 +29,13 @@ public class BodyComponent : MonoBehaviour
         get { return spriteRenderer; }
     }
 
+    // The same body and sprite under the names other callers use.
+    public Rigidbody2D RigidbodyComp { get { return rgdbody2D; } }
+    public Rigidbody2D rigidbodyComponent { get { return rgdbody2D; } }
+    public Rigidbody2D Rigidbody { get { return rgdbody2D; } }
+    public SpriteRenderer SpriteComp { get { return spriteRenderer; } }
+    public SpriteRenderer spriteHolder { get { return spriteRenderer; } }
+
     private Vector3 startPosition;//缓存开始位置，用于重置
 
     private Quaternion startRotation;//缓存开始旋转，用于重置
@@ -485,14 +492,14 @@ public class BodyComponent : MonoBehaviour
                             // still shows the undoubled value. For example, a head value of 50
                             // adds 100 while the tip shows 50.
                             DataCenter.Instance.CurrentProfile.totalValue += DataCenter.Instance.DoubleCoin ? 2 * createValue : createValue;
-                            FightTipsManager.Create(KillStreak.HeadShot, createValue);
+                            FightTipView.Create(FightTipsType.HeadShot, createValue);
                             // Only head hits count toward an achievement, one per hit.
                             DataCenter.Instance.AddAchievement(AchievementType.HeadShot, 1);
                             break;
                         case BodyPartType.trunk:
                             createValue = gData.valueInfoWrapper.ChestShotValue;
                             DataCenter.Instance.CurrentProfile.totalValue += DataCenter.Instance.DoubleCoin ? 2 * createValue : createValue;
-                            FightTipsManager.Create(KillStreak.ChestShot, createValue);
+                            FightTipView.Create(FightTipsType.ChestShot, createValue);
                             break;
                         case BodyPartType.front_thigh:
                         case BodyPartType.front_shank:

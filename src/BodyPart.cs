@@ -4,7 +4,7 @@ using UnityEngine;
 /// One ragdoll part. Call SetPlayerController first. Then run AddSpriteAndPhysics on every part so
 /// the controller holds all part references. Only then run AddJoint, which reads them.
 /// </summary>
-public class BodyPart : MonoBehaviour {
+public class BodyPart : BodyComponent {
 
     private int woundLevel = 0;
 

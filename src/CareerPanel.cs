@@ -54,7 +54,7 @@ public class CareerPanel : MonoBehaviour
     /// </summary>
     void Refresh()
     {
-        transform.Find("background/currentandtopscore/topscore").GetComponent<Text>().text = DataCenter.Instance.CurrentProfile.HighRound + "";
-        transform.Find("background/currentandtopscore/currentscore").GetComponent<Text>().text = DataCenter.Instance.CurrentProfile.Round + "";
+        transform.Find("background/currentandtopscore/topscore").GetComponent<Text>().text = DataCenter.Instance.CurrentProfile.HighScore + "";
+        transform.Find("background/currentandtopscore/currentscore").GetComponent<Text>().text = DataCenter.Instance.CurrentProfile.CareerRound + "";
     }
 }

@@ -63,7 +63,7 @@ public class ChoseGunUIManager : MonoBehaviour
     {
         buttonTransformList = new List<Transform>();
         // The scroll starts at the saved gun so the first ShowGunPower describes it.
-        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.chosenGunIndex);
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.WeaponId);
         ShowGunPower();
         buttonChose.onClick.AddListener(OnClickChose);
         buttonCoin.successDelegate = OnCoinSuccess;
@@ -120,7 +120,7 @@ public class ChoseGunUIManager : MonoBehaviour
 
         // A locked, non-reward gun unlocks as soon as the ads-watched count reaches its ad target;
         // a target of 0 unlocks it on first display.
-        if (!info.unlock && !info.forReward && DataCenter.Instance.CurrentProfile.adsShowCount >= info.unlockAdsAmout)
+        if (!info.unlock && !info.forReward && DataCenter.Instance.CurrentProfile.AdsWatchedCount >= info.unlockAdsAmout)
         {
             info.unlock = true;
             DataCenter.Instance.UnlockObject(UnlockType.Gun, info.id);
@@ -206,7 +206,7 @@ public class ChoseGunUIManager : MonoBehaviour
             buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("5");
             int index = scrollRectHelper.CurrentIndex;
             scrollRectHelper.OnItemChose();
-            DataCenter.Instance.CurrentProfile.chosenGunIndex = index;
+            DataCenter.Instance.CurrentProfile.WeaponId = index;
         }
         else
         {

@@ -26,7 +26,7 @@ public class ChosePlayerUIManager : MonoBehaviour
 
     void OnCoinSuccess()
     {
-        int curIndex = scrollRectHelper.CurrentItemIndex;
+        int curIndex = scrollRectHelper.CurrentIndex;
         DataCenter.Instance.CurrentGameData.playerInfoArray[curIndex].unlock = true;
         DataCenter.Instance.UnlockObject(UnlockType.Player, curIndex);
         // The scroll helper is told of the unlock too, so its item display matches the new state
@@ -50,7 +50,7 @@ public class ChosePlayerUIManager : MonoBehaviour
         buttonTransformList = new List<Transform>();
         // Unlike the gun screen, Start does not call ShowPlayerInfo itself; texts and buttons fill
         // in when the scroll helper raises its index change.
-        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.chosenPlayerIndex);
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.PlayerId);
         buttonChose.onClick.AddListener(OnClickChose);
         buttonCoin.successDelegate = OnCoinSuccess;
     }
@@ -72,7 +72,7 @@ public class ChosePlayerUIManager : MonoBehaviour
 
     void ShowPlayerInfo()
     {
-        int index = scrollRectHelper.CurrentItemIndex;
+        int index = scrollRectHelper.CurrentIndex;
         if (index < 0 || index >= DataCenter.Instance.CurrentGameData.playerInfoArray.Length)
             return;
 
@@ -91,7 +91,7 @@ public class ChosePlayerUIManager : MonoBehaviour
 
         // Same auto-unlock rule as for guns: a locked, non-reward character unlocks once the
         // ads-watched count reaches its target.
-        if (!info.unlock&&!info.forReward && DataCenter.Instance.CurrentProfile.adsShowCount>= info.unlockAdsAmout)
+        if (!info.unlock&&!info.forReward && DataCenter.Instance.CurrentProfile.AdsWatchedCount>= info.unlockAdsAmout)
         {
             info.unlock = true;
             DataCenter.Instance.UnlockObject(UnlockType.Player, info.id);
@@ -167,17 +167,16 @@ public class ChosePlayerUIManager : MonoBehaviour
         choseStatus = !choseStatus;
         if (choseStatus)
         {
-            // The helper's own choseStatus flag mirrors this screen's state while a character is
-            // fixed.
-            scrollRectHelper.choseStatus = true;
+            // The helper's scroll lock mirrors this screen's state while a character is fixed.
+            scrollRectHelper.ScrollLocked = true;
             buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("5");
-            int index = scrollRectHelper.CurrentItemIndex;
+            int index = scrollRectHelper.CurrentIndex;
             scrollRectHelper.OnItemChose();
-            DataCenter.Instance.CurrentProfile.chosenPlayerIndex = index;
+            DataCenter.Instance.CurrentProfile.PlayerId = index;
         }
         else
         {
-            scrollRectHelper.choseStatus = false;
+            scrollRectHelper.ScrollLocked = false;
             buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("118");
         }
     }

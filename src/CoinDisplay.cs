@@ -30,7 +30,7 @@ public class CoinDisplay : MonoBehaviour
     public void Refresh(int gap)
     {
         if(coinText != null) {
-            coinText.text = DataCenter.Instance.CurrentProfile.totalCoinNum.ToString();
+            coinText.text = DataCenter.Instance.CurrentProfile.CoinCount.ToString();
         }
         // Only positive changes play the effect; spending or no change just rewrites the total.
         if(gap > 0) {

@@ -39,7 +39,7 @@ public class CoinShop : UIBehaviour
                     EchoGameCallBack.Instance.successDeletgateList.Add(
                         () =>
                         {
-                            DataCenter.Instance.CoinCount += int.Parse(go.transform.Find("explain").GetComponent<Text>().text);
+                            DataCenter.Instance.CurrentProfile.CoinCount += int.Parse(go.transform.Find("explain").GetComponent<Text>().text);
                             ShowAdpter.ShowSuccessTips(RewardType.PurchaseSuccessTips);
                             Debug.Log("成功");
                         }

@@ -50,7 +50,7 @@ public class DailyRewardBigboxPopup : PopupBase
 
             // Coins are granted the moment the button is clicked; the popup is then destroyed a
             // second later so the effects have time to play.
-            DataCenter.Instance.CurrentProfile.coin += rewardCoinCount;
+            DataCenter.Instance.CurrentProfile.CoinCount += rewardCoinCount;
 
             EffectManager.Instance.PlayEffect(EffectManager.EffectType.AddCoin, coinTransform.position);
             // Only unlocks what Init picked; a value of -1 skips both the unlock and its effect.

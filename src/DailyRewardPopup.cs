@@ -104,7 +104,7 @@ public class DailyRewardPopup : PopupBase
                 }
                 else
                 {
-                    DataCenter.Instance.CurrentProfile.coin += dArray[next].coinCount;
+                    DataCenter.Instance.CurrentProfile.CoinCount += dArray[next].coinCount;
                     MoveToNextDay(tempDays);
                 }
             });

@@ -39,6 +39,8 @@ public class DataCenter : MonoBehaviour
 	[HideInInspector]
 	public int fastGameEnemyId;
 
+	private Dictionary<Group, Queue<Action>> serviceQueues = new Dictionary<Group, Queue<Action>>();
+
 	public GameData CurrentGameData
 	{
 		get
@@ -125,6 +127,29 @@ public class DataCenter : MonoBehaviour
 	private void OnDestroy()
 	{
 		Instance = null;
+	}
+
+	/// <summary>
+	/// Queues an action for its group; each frame Update runs the oldest action of every group.
+	/// </summary>
+	public void EnqueueService(Group group, Action action)
+	{
+		if (!serviceQueues.ContainsKey(group))
+		{
+			serviceQueues[group] = new Queue<Action>();
+		}
+		serviceQueues[group].Enqueue(action);
+	}
+
+	private void Update()
+	{
+		foreach (Queue<Action> queue in serviceQueues.Values)
+		{
+			if (queue.Count > 0)
+			{
+				queue.Dequeue()();
+			}
+		}
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -38,5 +39,15 @@ public partial class FightTipView : MonoBehaviour
     {
         this.tipsShowTime = SHOW_TIME;
         this.StartCoroutine(this.Show());
+    }
+
+    private IEnumerator Show()
+    {
+        while (tipsShowTime > 0)
+        {
+            tipsShowTime -= Time.deltaTime;
+            yield return null;
+        }
+        gameObject.SetActive(false);
     }
 }

@@ -208,7 +208,7 @@ public class FreeChestPopup : PopupBase
                 switch (fci.type)
                 {
                     case FreeChestItemType.Coin:
-                        DataCenter.Instance.CurrentProfile.coinCount += fci.coinCount;
+                        DataCenter.Instance.CurrentProfile.CoinCount += fci.coinCount;
                         break;
                     case FreeChestItemType.Player:
                         DataCenter.Instance.UnlockObject(UnlockType.Player, fci.id);

@@ -82,11 +82,11 @@ public partial class GameCenter : MonoBehaviour
 			break;
 		case PurchaseType.Gun:
 			purchaseObject.unlock = true;
-			UnlockObject (UnlockType.Gun, purchaseObject.id);
+			DataCenter.Instance.UnlockObject (UnlockType.Gun, purchaseObject.id);
 			break;
 		case PurchaseType.Player:
 			purchaseObject.unlock = true;
-			UnlockObject (UnlockType.Player, purchaseObject.id);
+			DataCenter.Instance.UnlockObject (UnlockType.Player, purchaseObject.id);
 			break;
 		case PurchaseType.SpecialReward:
 			{

@@ -27,4 +27,18 @@ public partial class GameVictoryPopup2 : PopupBase
         watchAdsButton.Init(Localization.GetText("40"), OnWatchAdsClosed);
         coinCountText.text = winCoinCount + "";
     }
+
+    /// <summary>
+    /// After the ad: closes this popup and opens the free chest, whose close brings the home UI back.
+    /// </summary>
+    private void OnWatchAdsClosed()
+    {
+        Destroy(gameObject);
+        PopupBase popup = PopupManager.PopupCreatePopup(PopupType.FreeChest);
+        popup.closeCallbackDelegate = delegate
+        {
+            if (HomeSceneUIManager.Instance)
+                HomeSceneUIManager.Instance.OnPopupClose();
+        };
+    }
 }

@@ -22,7 +22,7 @@ public class GunManager : MonoBehaviour
     public Transform handleTransform;
 
     //Gun  정보==============================
-    protected GunType gunType;
+    public GunType gunType;
     protected float damage;
     protected float fireRate;
     protected int capacity;

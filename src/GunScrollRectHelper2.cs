@@ -111,4 +111,35 @@ public partial class GunScrollRectHelper2 : MonoBehaviour, IBeginDragHandler, ID
         // Shifts content left by index × spacing; index 3 at spacing 200 gives x = -600.
         scrollPanelRt.anchoredPosition = new Vector2(-currentIndex * itemSpacing, scrollPanelRt.anchoredPosition.y);
     }
+
+    private void LoadObjects()
+    {
+        itemList = new List<GameObject>();
+        GunInfo[] gunInfoArray = DataCenter.Instance.CurrentGameData.gunInfoArray;
+        RectTransform panelRt = scrollRect.content;
+        // Half a container of padding at each end, as in GunScrollRectHelper.
+        panleWidth = (gunInfoArray.Length - 1) * itemSpacing + 2 * itemEdgeSpacing;
+        panelRt.sizeDelta = new Vector2(panleWidth, panelRt.sizeDelta.y);
+        for (int i = 0; i < gunInfoArray.Length; i++)
+        {
+            GameObject item = Instantiate<GameObject>(gunItemPrefab);
+            item.GetComponent<Image>().sprite = gunInfoArray[i].profileSprite;
+            item.transform.SetParent(panelRt, false);
+            item.transform.localPosition = new Vector3(i * itemSpacing + itemEdgeSpacing, 0, 0);
+            item.transform.localScale = Vector3.one * baseScale;
+            item.transform.localRotation = Quaternion.Euler(0, 0, baseRotateZ);
+            itemList.Add(item);
+        }
+    }
+
+    private void SetContentStatus()
+    {
+        currentIndex = Mathf.RoundToInt((-scrollPanelRt.anchoredPosition.x + containerWidth / 2 - itemEdgeSpacing) / itemSpacing);
+        if (currentIndex != lastIndex && indexChangeDelegate != null)
+            indexChangeDelegate();
+        lastIndex = currentIndex;
+        float distanceToLeft = -scrollPanelRt.anchoredPosition.x;
+        leftArrowRt.gameObject.SetActive(distanceToLeft >= itemSpacing);
+        rightArrowRt.gameObject.SetActive(distanceToLeft < panleWidth - containerWidth - itemSpacing);
+    }
 }

@@ -52,7 +52,7 @@ public class GunSelectionPanel : MonoBehaviour
     void Start()
     {
         buttonTransformList = new List<Transform>();
-        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.ChooseGunID);
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.WeaponId);
         ShowGunPower();
 
         // Each tap flips choseStatus; only the true state locks scrolling and saves the gun, so a
@@ -69,7 +69,7 @@ public class GunSelectionPanel : MonoBehaviour
                 // tap.
                 int index = scrollRectHelper.CurrentIndex;
                 scrollRectHelper.OnItemChose();
-                DataCenter.Instance.CurrentProfile.ChooseGunID = index;
+                DataCenter.Instance.CurrentProfile.WeaponId = index;
             }
         });
         buttonCoin.successDelegate = OnCoinBuySucceed;

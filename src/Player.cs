@@ -153,7 +153,7 @@ public class Player : MonoBehaviour
 
 	private bool female;
 
-	private GameCenter dataCenter;
+	private DataCenter dataCenter;
 	private WoundObjectUnion woundObjectUnion;
 	public Action shootDelegate;
 	public Action throwWeapenStartDelegate;
@@ -278,14 +278,14 @@ public class Player : MonoBehaviour
 	public static Player Create(int charactorId, Vector3 position, bool opponent, Direction direction, int gunId, AiSettings aiConfig = null)
 	{
 		GameObject obj;
-		if (GameCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab != null)
+		if (DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab != null)
 		{
-			obj = GameCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab;
+			obj = DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab;
 		} 
 		else 
 		{
 			obj = Resources.Load ("Prefab/Player/player" + charactorId) as GameObject;
-			GameCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab = obj;
+			DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab = obj;
 		}
 		GameObject go = GameObject.Instantiate (obj);
 		Player controller = go.GetComponent<Player> ();
@@ -321,7 +321,7 @@ public class Player : MonoBehaviour
 		// Absolute value keeps the distance positive whichever way the z axis points.
 		// ScreenToWorldPoint needs it as a depth in front of the camera.
 		cameraDistance = Mathf.Abs(mainCamera.transform.localPosition.z - transform.localPosition.z);
-		if (GameCenter.CurentGameMode != GameMode.HomeSceneMode)
+		if (DataCenter.CurentGameMode != GameMode.HomeSceneMode)
 		{
 			bodyComponentArray = GetComponentsInChildren<BodyComponent> ();
 		}
@@ -366,17 +366,17 @@ public class Player : MonoBehaviour
 		do
 		{
 		} while (playerType != PlayerRole.Opponent ||
-			GameCenter.CurentGameMode == GameMode.ShotAppleMode ||
-			GameCenter.CurentGameMode == GameMode.SwingBottleMode ||
-			GameCenter.CurentGameMode == GameMode.ShotThrowBottleMode ||
-			GameCenter.CurentGameMode != GameMode.ShotKnifeMode);
+			DataCenter.CurentGameMode == GameMode.ShotAppleMode ||
+			DataCenter.CurentGameMode == GameMode.SwingBottleMode ||
+			DataCenter.CurentGameMode == GameMode.ShotThrowBottleMode ||
+			DataCenter.CurentGameMode != GameMode.ShotKnifeMode);
 	}
 
 	private void Update()
 	{
 		do
 		{
-		} while (SceneLoader.Instance.CurrentScene != SceneName.home_scene || dataCenter.allowFire == false);
+		} while (SceneLoader.Instance.CurrentSceneType != SceneName.home_scene || dataCenter.allowFire == false);
 		frontArmController.ShootInHomeScene ();
 	}
 
@@ -478,7 +478,7 @@ public class Player : MonoBehaviour
 			animator = transform.Find ("player").GetComponent<Animator> ();
 		}
 		// Only ShotAppleMode drives throw_apple. In other modes the call only caches the animator.
-		if (GameCenter.CurentGameMode != GameMode.ShotAppleMode)
+		if (DataCenter.CurentGameMode != GameMode.ShotAppleMode)
 			return;
 		animator.SetBool ("throw_apple", true);
 	}
@@ -547,7 +547,7 @@ public class Player : MonoBehaviour
 		{
 			animator = transform.Find ("player").GetComponent<Animator> ();
 		}
-		if (GameCenter.CurentGameMode != GameMode.ShotAppleMode)
+		if (DataCenter.CurentGameMode != GameMode.ShotAppleMode)
 			return;
 		animator.SetBool ("throw_apple", false);
 	}

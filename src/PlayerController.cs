@@ -276,9 +276,9 @@ public class PlayerController : MonoBehaviour
 		woundConfig.skullBaseSpriteRender.sprite = woundObjectUnion.skullBase;
 		woundConfig.eyeballSpriteRender.sprite = woundObjectUnion.eyeball;
 		gunId = gid;
-		if (Utility.Instance.BloodColor != Color.red)
+		if (Utility.Instance.bloodColour != Color.red)
 		{
-			woundConfig.bloodColor = Utility.Instance.BloodColor;
+			woundConfig.bloodColor = Utility.Instance.bloodColour;
 		}
 		female = dataCenter.CurrentGameData.playerInfoArray[charactorId].female;
 	}
@@ -725,7 +725,7 @@ public class PlayerController : MonoBehaviour
 	private void Update()
 	{
 		// The home scene only fires, and only once the home shoot callback has set allowFire.
-		if (SceneLoader.Instance.CurrSceneId == SceneName.home_scene)
+		if (SceneLoader.Instance.CurrentSceneType == SceneName.home_scene)
 		{
 			if (dataCenter.allowFire)
 			{

@@ -20,6 +20,12 @@ public class PlayerProfile
 
 	public int adsWatched;
 
+	public int totalValue;
+
+	public int reward;
+
+	public int ticket;
+
 	public System.Action<int> coinRefreshEvent;
 
 	public System.Action adsCountRefreshDelegate;

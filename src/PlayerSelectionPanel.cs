@@ -60,20 +60,20 @@ public class PlayerSelectionPanel : MonoBehaviour
     void Start()
     {
         buttonTransformList = new List<Transform>();
-        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.ChoosePlayerID);
+        scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.PlayerId);
         // Toggle as in the gun panel: only the first tap locks scrolling and stores
-        // ChoosePlayerID.
+        // PlayerId.
         buttonChose.onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneId.M101_1);
             choseStatus = !choseStatus;
             if (choseStatus)
             {
-                scrollRectHelper.ScrollDisabled = true;
+                scrollRectHelper.ScrollLocked = true;
                 buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("4");
                 int index = scrollRectHelper.CurrentIndex;
                 scrollRectHelper.OnItemChose();
-                DataCenter.Instance.CurrentProfile.ChoosePlayerID = index;
+                DataCenter.Instance.CurrentProfile.PlayerId = index;
             }
         });
         buttonCoin.successDelegate = OnUnlockBuySucceed;

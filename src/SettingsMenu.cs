@@ -17,14 +17,14 @@ public class SettingsMenu : MonoBehaviour
     void Resume()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton2);
-        AudioManager.Instance.IsSoundEffectOn = !AudioManager.Instance.IsSoundEffectOn;
+        AudioManager.Instance.SoundOn = !AudioManager.Instance.SoundOn;
 
         this.RefreshSoundStatus();
     }
 
     void RefreshSoundStatus()
     {
-        while (AudioManager.Instance.IsSoundEffectOn)
+        while (AudioManager.Instance.SoundOn)
         {
             this.soundText.text = Localization.GetText("756");
             break;
@@ -40,14 +40,14 @@ public class SettingsMenu : MonoBehaviour
     void Sound()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton2);
-        AudioManager.Instance.IsMusicOn = !AudioManager.Instance.IsMusicOn;
+        AudioManager.Instance.MusicOn = !AudioManager.Instance.MusicOn;
 
         this.RefreshMusicStatus();
     }
 
     void RefreshMusicStatus()
     {
-        while (AudioManager.Instance.IsMusicOn)
+        while (AudioManager.Instance.MusicOn)
         {
             this.musicText.text = Localization.GetText("105");
             break;

@@ -33,7 +33,7 @@ public class SettingsPanel : HomePanel {
     /// The label only changes while tones are enabled.
     /// </summary>
     void RefreshSoundStatus(){
-        if(AudioManager.Instance.enableTone == true){
+        if(AudioManager.Instance.SoundOn == true){
             soundText.text = Localization.GetText("446");
         }
         
@@ -56,7 +56,7 @@ public class SettingsPanel : HomePanel {
         AudioManager.Instance.PlayTone(ToneId.click2);
         // The click tone plays before the toggle, so it still sounds when sound is being switched
         // off.
-        AudioManager.Instance.enableTone = !AudioManager.Instance.enableTone;
+        AudioManager.Instance.SoundOn = !AudioManager.Instance.SoundOn;
         RefreshSoundStatus();
     }
     void NotificationButtonHandler()
@@ -84,14 +84,14 @@ public class SettingsPanel : HomePanel {
     {
         AudioManager.Instance.PlayTone(ToneId.click6);
         // The click tone plays before the toggle, so it is heard under the old setting.
-        AudioManager.Instance.enableMusic = !AudioManager.Instance.enableMusic;
+        AudioManager.Instance.MusicOn = !AudioManager.Instance.MusicOn;
         RefreshMusicStatus();
     }
     /// <summary>
     /// The label only changes while music is enabled.
     /// </summary>
     void RefreshMusicStatus(){
-        if(AudioManager.Instance.enableMusic == true){
+        if(AudioManager.Instance.MusicOn == true){
             musicText.text = Localization.GetText("782");
         }
         

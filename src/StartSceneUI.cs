@@ -37,7 +37,7 @@ public class StartSceneUI : MonoBehaviour
 			()=>{
 					// Disabling the button stops repeated taps from starting several fade-outs.
 					playButton.enabled = false;
-					SceneLoader2.Instance.LoadHomeScene();
+					SceneLoader.Instance.LoadHomeScene();
 				}
 				);
     }

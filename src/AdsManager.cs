@@ -8,10 +8,10 @@ using LitJson;
 
 using System;
 
-public class AdsSettings : MonoBehaviour
+public class AdsManager : MonoBehaviour
 {
 
-    public static AdsSettings Instance;
+    public static AdsManager Instance;
     public string appkey;
     private string keyPrefix;
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class PlayerItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
+public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
 	public RectTransform scrollPanelRt;
 	public RectTransform leftArrowRt;
 	public RectTransform rightArrowRt;
@@ -29,6 +29,7 @@ public class PlayerItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler
 				scrollRect.enabled = false;
 				return;
 			}
+			scrollRect.enabled = true;
 		}
 	}
 	private bool scrollDisable;
@@ -69,6 +70,8 @@ public class PlayerItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler
         // Places the selected item at the panel origin, e.g. index 2 with spacing 300 gives x =
         // -600.
         scrollPanelRt.anchoredPosition = new Vector2(-currentIndex * itemSpacing, scrollPanelRt.anchoredPosition.y);
+		lastIndex = currentIndex;
+		if(indexChangeDelegate != null) indexChangeDelegate();
 	}
 	// Update is called once per frame
 	void Update () {
@@ -165,6 +168,7 @@ public class PlayerItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler
 			itemList[lastIndex].OnUnSelected();
 			itemList[currentIndex].OnSelected();
 			lastIndex = currentIndex;
+			if(indexChangeDelegate != null) indexChangeDelegate();
 		}
 	}
 }

@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
-public class SceneLoader2 : MonoBehaviour
+public class SceneLoader : MonoBehaviour
 {
     private SceneName currentSceneType;
     public SceneName CurrentSceneType { get { return currentSceneType; } }
-    public static SceneLoader2 Instance;
+    public static SceneLoader Instance;
     void Awake()
     {
         // The last instance to wake replaces any earlier one.

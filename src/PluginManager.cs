@@ -8,10 +8,10 @@ using LitJson;
 using System.Collections.Generic;
 using UnityEngine.Advertisements;
 
-public class MonetizationManager : MonoBehaviour {
+public class PluginManager : MonoBehaviour {
     private static string ShowAdsKey = "DONT_SHOW_ADS";
 
-    public static MonetizationManager Instance;
+    public static PluginManager Instance;
 
     public Color fadeColor;
     [Header("IAB Key")]
@@ -29,6 +29,7 @@ public class MonetizationManager : MonoBehaviour {
     public string leaderBoardKey;
     public string unityAdsId;
     public string email;
+    public bool showIAP;
     private bool adsDisable;
     private bool rewardBasedEventHandlersSet;
 
@@ -155,6 +156,16 @@ public class MonetizationManager : MonoBehaviour {
     public void QueryInventory()
     {
         GoogleIAB.queryInventory(iabIdArray);
+    }
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        Instance = null;
     }
 
     private void OnEnable()

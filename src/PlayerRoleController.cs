@@ -6,9 +6,9 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// Home-screen character: one controller per player ID, created on first use and kept afterwards.
 /// </summary>
-public class PlayerRoleController2 : MonoBehaviour
+public class PlayerRoleController : MonoBehaviour
 {
-    public static PlayerRoleController2 Instance;
+    public static PlayerRoleController Instance;
     public RuntimeAnimatorController runtimeController;
     public float specialTime;
     public float showGunTime;
@@ -16,7 +16,7 @@ public class PlayerRoleController2 : MonoBehaviour
     public float victoryAndFailTime;
 
     private PlayerController controller;
-    private Transform playerTransform;
+    public Transform playerTransform;
     private Animator ani;
     private int playerId;
     private int gunId;
@@ -63,6 +63,7 @@ public class PlayerRoleController2 : MonoBehaviour
             tempAnimator.runtimeAnimatorController = runtimeController;
             controllerArray[pid] = tempPlayerController;
             controller = controllerArray[pid];
+            playerTransform = controller.transform;
             ani =             controllerArray[pid].transform.Find("player").GetComponent<Animator>();
             controller.ChangeGun(PlayerRole.Player, gunId);
             playerId = pid;
@@ -76,8 +77,8 @@ public class PlayerRoleController2 : MonoBehaviour
     {
         // Mode is set before the controller is created, so Create sees the home mode.
         DataCenter.CurentGameMode = GameMode.HomeSceneMode;
-        playerId = DataCenter.Instance.CurrentProfile.ChoosePlayerID;
-        gunId = DataCenter.Instance.CurrentProfile.ChooseGunID;
+        playerId = DataCenter.Instance.CurrentProfile.PlayerId;
+        gunId = DataCenter.Instance.CurrentProfile.WeaponId;
         GeneratePlayerController(playerId);
         PlayAnimation(PlayerAnimation.Special);
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// These methods are called by name from animation clip events, so renaming one breaks its clips.
 /// An unassigned callback throws when its event fires.
 /// </summary>
-public class ArmAnimationEvents : MonoBehaviour
+public class PlayerAnimatorRoot : MonoBehaviour
 {
     public System.Action<AnimationEventType> animationCallback;
     public System.Action<AnimationEventType> throwWeapenCallback;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using SWS;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,9 +6,9 @@ using UnityEngine.UI;
 /// <summary>
 /// Home screen: mode buttons load the fight scene, and popups hide the main UI until they close.
 /// </summary>
-public class HomeSceneUIManager2 : MonoBehaviour
+public class HomeSceneUIManager : MonoBehaviour
 {
-    public static HomeSceneUIManager2 Instance;
+    public static HomeSceneUIManager Instance;
     private GameObject coinDisplayObject;
     public  Button setupButton;
     public  Button achievementButton;
@@ -44,6 +43,7 @@ public class HomeSceneUIManager2 : MonoBehaviour
 
     void Start()
     {
+        coinDisplayObject = CoinDisplay.Create();
         quickButton.onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneId.H105_4);
@@ -116,8 +116,7 @@ public class HomeSceneUIManager2 : MonoBehaviour
     }
 
     /// <summary>
-    /// Must match OnPopupShow; coinDisplayObject is never assigned here, so it throws unless set
-    /// elsewhere.
+    /// Must match OnPopupShow.
     /// </summary>
     public void OnPopupClose()
     {
@@ -153,7 +152,6 @@ public class HomeSceneUIManager2 : MonoBehaviour
         popup.closeCallbackDelegate = () =>
         {
             OnPopupClose();
-            // Checks a different class, PlayerRoleController, not PlayerRoleController2.
             if (PlayerRoleController.Instance != null)
                 PlayerRoleController.Instance.PlayAnimation(PlayerAnimation.Special);
         };

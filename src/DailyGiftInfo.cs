@@ -1,0 +1,6 @@
+[System.Serializable]
+public class DailyGiftInfo
+{
+    public DailyGiftType type;
+    public int coinCount;
+}

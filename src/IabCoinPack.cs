@@ -1,0 +1,6 @@
+[System.Serializable]
+public class IabCoinPack
+{
+    public int coinCount;
+    public string iabkey;
+}

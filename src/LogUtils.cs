@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LogUtils
+{
+    public static void Info(string msg)
+    {
+        Debug.Log(msg);
+    }
+}
