@@ -42,10 +42,23 @@ public static partial class Scenes
         display.coinText = Ui<Text>("coin", coin.transform);
         display.coinImageTransform = Obj("icon", coin.transform, typeof(RectTransform), typeof(Image)).transform;
         Host.Register("Prefab/UI/Common/coin_display", coin);
-        RegisterPopups();
+        RegisterHomePrefabs();
+        RegisterRewardPrefabs();
+        RegisterChooserPrefabs();
+        RegisterFightPrefabs();
+        RegisterDialogPrefabs();
+        RegisterStorePrefabs();
+        RegisterSettingsPrefabs();
     }
 
-    static partial void RegisterPopups();
+    // Each area's prefabs are built in its own Scenes.<Area>.cs.
+    static partial void RegisterHomePrefabs();
+    static partial void RegisterRewardPrefabs();
+    static partial void RegisterChooserPrefabs();
+    static partial void RegisterFightPrefabs();
+    static partial void RegisterDialogPrefabs();
+    static partial void RegisterStorePrefabs();
+    static partial void RegisterSettingsPrefabs();
 
     static partial void FightScene();
 
