@@ -42,6 +42,7 @@ public static partial class Scenes
         display.coinText = Ui<Text>("coin", coin.transform);
         display.coinImageTransform = Obj("icon", coin.transform, typeof(RectTransform), typeof(Image)).transform;
         Host.Register("Prefab/UI/Common/coin_display", coin);
+        RegisterPopupPrefabs();
         RegisterHomePrefabs();
         RegisterRewardPrefabs();
         RegisterChooserPrefabs();
@@ -52,6 +53,7 @@ public static partial class Scenes
     }
 
     // Each area's prefabs are built in its own Scenes.<Area>.cs.
+    static partial void RegisterPopupPrefabs();
     static partial void RegisterHomePrefabs();
     static partial void RegisterRewardPrefabs();
     static partial void RegisterChooserPrefabs();
