@@ -77,6 +77,7 @@ public static partial class Scenes
         plugin.email = "support@example.com";
         kept.AddComponent<AudioManager2>();
         kept.AddComponent<EffectManager>();
+        StoreObjects(kept);
         kept.SetActive(true);
     }
 

@@ -63,6 +63,7 @@ public class PluginManager : MonoBehaviour {
     public void SetDontShowAds()
     {
         PlayerPrefs.SetInt(ShowAdsKey, 0);
+        adsDisable = true;
     }
 
     // Admob
@@ -161,6 +162,13 @@ public class PluginManager : MonoBehaviour {
     void Awake()
     {
         Instance = this;
+    }
+
+    void Start()
+    {
+        adsDisable = PlayerPrefs.HasKey(ShowAdsKey);
+        onlineConfig = AdsManager.Instance;
+        StartCoroutine(onlineConfig.Init(onlineConfigAppKey));
     }
 
     void OnDestroy()

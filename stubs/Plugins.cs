@@ -13,6 +13,7 @@ namespace UnityEngine
         internal static void Clear()
         {
             Advertisements.Advertisement.ready.Clear();
+            AndroidJavaObject.paySucceeds = false;
         }
     }
 }

@@ -234,7 +234,12 @@ namespace UnityEngine
     // sends back to the game's callback object.
     public class AndroidJavaObject
     {
+        internal static bool paySucceeds;
+
         internal readonly string className;
+
+        // A test's own call: the activity answers the next pay request as paid.
+        public static void SucceedPayForTest() { paySucceeds = true; }
 
         public AndroidJavaObject(string className) { this.className = className; }
 
@@ -247,7 +252,8 @@ namespace UnityEngine
         {
             Host.Calls.Add("Android " + className + "." + methodName + " " + string.Join(",", args));
             GameObject callback = GameObject.Find("EchoGameCallBack");
-            if (callback != null) callback.SendMessage("OnPayResult", "fail");
+            if (callback != null) callback.SendMessage("OnPayResult", paySucceeds ? "success" : "fail");
+            paySucceeds = false;
         }
     }
 
