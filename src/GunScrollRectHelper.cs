@@ -58,9 +58,9 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
     {
         AudioManager.Instance.PlayTone(ToneId.ClickButton);
 
-        // Each arrow press moves 0.8 of a spacing, and the per-frame snap in SetContentStatus then
-        // settles on the nearest item.
-        scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
+        // Each arrow press moves 0.8 of a spacing toward the previous item, and the per-frame snap in
+        // SetContentStatus then settles on the nearest item.
+        scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
     }
 
     public int CurrentIndex
@@ -132,7 +132,7 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
 		
 		float distanceToLeft = -scrollPanelRt.anchoredPosition.x;
 		
-		if(distanceToLeft >= itemSpacing)
+		if(distanceToLeft >= itemSpacing / 2)
 		{
 			leftArrowRt.gameObject.SetActive(true);
 		}
@@ -141,9 +141,9 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
 			leftArrowRt.gameObject.SetActive(false);
 		}
 		
-		// The right arrow hides within one spacing of the far end; the left arrow shows once at
-		// least one spacing has been scrolled.
-		if(distanceToLeft >= panleWidth  - containerWidth - itemSpacing)
+		// Each arrow shows while the item nearest the centre has a neighbour on its side (half a
+		// spacing, as the snap eases toward an item without quite reaching it).
+		if(distanceToLeft >= panleWidth  - containerWidth - itemSpacing / 2)
 		{
 			rightArrowRt.gameObject.SetActive(false);
 		}
@@ -178,7 +178,7 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
     {
         AudioManager.Instance.PlayTone(ToneId.ClickButton);
 
-        scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
+        scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
     }
 	
 	public void OnItemChose()

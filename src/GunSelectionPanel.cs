@@ -104,6 +104,35 @@ public class GunSelectionPanel : MonoBehaviour
         // list.
         if (index < 0 || index >= DataCenter.Instance.CurrentGameData.gunInfoArray.Length)
             return;
+
+        GunInfo info = DataCenter.Instance.CurrentGameData.gunInfoArray[index];
+        // Bars and unlock rule as on the gun chooser screen.
+        damageProgressBar.fillAmount = info.damage / 10f;
+        recoilProgressBar.fillAmount = info.recoil / 10f;
+        weightProgressBar.fillAmount = info.weight / 10f;
+        capabilityProgressBar.fillAmount = info.capacity / 40f;
+        fireRateProgressBar.fillAmount = (2f - info.fireRate) / 2f;
+        gunNameText.text = info.gunName;
+        if (!info.unlock && !info.forReward && DataCenter.Instance.CurrentProfile.AdsWatchedCount >= info.unlockAdsAmout)
+            DataCenter.Instance.UnlockObject(UnlockType.Gun, info.id);
+
+        buttonTransformList.Clear();
+        foreach (Component option in new Component[] { buttonIab, buttonAds, buttonCoin, buttonChose, noticeReward.transform })
+            option.gameObject.SetActive(false);
+        buttonCoin.coinNeedCount = info.coinCost;
+        buttonAds.adsNeedCount = info.unlockAdsAmout;
+        buttonAds.successDelegate = OnShowAdsDataChanged;
+        buttonIab.Init(info);
+        if (info.unlock) buttonTransformList.Add(buttonChose.transform);
+        else
+        {
+            if (info.coinCost > 0) buttonTransformList.Add(buttonCoin.transform);
+            if (info.iabProduct != 0) buttonTransformList.Add(buttonIab.transform);
+            if (info.unlockAdsAmout > 0) buttonTransformList.Add(buttonAds.transform);
+            if (info.forReward) buttonTransformList.Add(noticeReward.transform);
+        }
+        foreach (Transform option in buttonTransformList)
+            option.gameObject.SetActive(true);
     }
 
  

@@ -53,8 +53,10 @@ public class PlayerRoleController : MonoBehaviour
 
     private void GeneratePlayerController(int pid)
     {
-        // Only builds a missing controller; an existing one is not made current again, so
-        // controller, ani and playerId stay on the previous character.
+        // Builds a missing controller once; the previous character is hidden and this one made
+        // current.
+        if (controller != null)
+            controller.gameObject.SetActive(false);
         if (controllerArray[pid] == null)
         {
             PlayerController tempPlayerController =            PlayerController.Create(pid, new Vector3(-2.2f, -3.7f, -4f), false, Direction.Right, gunId, null);
@@ -62,13 +64,13 @@ public class PlayerRoleController : MonoBehaviour
             // Uses the home-screen animator in place of the prefab's own.
             tempAnimator.runtimeAnimatorController = runtimeController;
             controllerArray[pid] = tempPlayerController;
-            controller = controllerArray[pid];
-            playerTransform = controller.transform;
-            ani =             controllerArray[pid].transform.Find("player").GetComponent<Animator>();
-            controller.ChangeGun(PlayerRole.Player, gunId);
-            playerId = pid;
-            controller.gameObject.SetActive(true);
         }
+        controller = controllerArray[pid];
+        playerTransform = controller.transform;
+        ani =             controllerArray[pid].transform.Find("player").GetComponent<Animator>();
+        controller.ChangeGun(PlayerRole.Player, gunId);
+        playerId = pid;
+        controller.gameObject.SetActive(true);
     }
     /// <summary>
     /// 第一次进入HomeScene，立即产生上次出场的bird

@@ -58,7 +58,7 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
 
 		containerWidth = scrollRect.GetComponent<RectTransform>().sizeDelta.x;
 
-		itemEdgeSpacing = containerWidth/115f;
+		itemEdgeSpacing = containerWidth/2f;
 		// Width of one slot; itemCountInContainer must be nonzero or this divides by zero.
 		itemSpacing = containerWidth /itemCountInContainer;
 
@@ -86,7 +86,7 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
 		RectTransform panleRt = scrollRect.content;
 		// Content width covers the gap from the first to the last item plus an edge margin, so the
 		// last item can be dragged to the origin.
-		panleWidth = (pas.Length - 1 ) * itemSpacing + 36 * itemEdgeSpacing;
+		panleWidth = (pas.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
 		panleRt.sizeDelta = new Vector2(panleWidth,panleRt.sizeDelta.y);
 
         for (int i = 0; i < pas.Length; i++)
@@ -94,9 +94,9 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
             PlayerInfo pa = pas[i];
             PlayerItemManager pi = Instantiate(playerItemPrefab);
             pi.transform.SetParent(panleRt);
-            pi.Init(pa.fundRequirement>0);
+            pi.Init(pa.unlock);
             pi.index = i;
-            pi.isLocked = pa.fundRequirement >0;
+            pi.isLocked = !pa.unlock;
             pi.transform.localScale = Vector3.one;
             RectTransform rt = pi.GetComponent<RectTransform>();
             rt.sizeDelta = new Vector2(213, 264);
@@ -124,11 +124,11 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
 	}
 	void leftArrowHandler(){
 		AudioManager.Instance.PlayTone(ToneId.click1);
-		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * -794f,scrollPanelRt.anchoredPosition.y);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing,scrollPanelRt.anchoredPosition.y);
 	}
 	void rightArrowHandler(){
 		AudioManager.Instance.PlayTone(ToneId.click1);
-		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 304f,scrollPanelRt.anchoredPosition.y);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing,scrollPanelRt.anchoredPosition.y);
 	}
 
 	public void OnBeginDrag(PointerEventData eventData)

@@ -49,6 +49,31 @@ public class PlayerSelectionPanel : MonoBehaviour
         // Returns early for an index outside playerInfoArray.
         if (index < 0 || index >= DataCenter.Instance.CurrentGameData.playerInfoArray.Length)
             return;
+
+        PlayerInfo info = DataCenter.Instance.CurrentGameData.playerInfoArray[index];
+        playerNameText.text = info.name;
+        playerDescriptionText.text = info.destription;
+        // Unlock rule as on the character chooser screen.
+        if (!info.unlock && !info.forReward && DataCenter.Instance.CurrentProfile.AdsWatchedCount >= info.unlockAdsAmout)
+            DataCenter.Instance.UnlockObject(UnlockType.Player, info.id);
+
+        buttonTransformList.Clear();
+        foreach (Component option in new Component[] { buttonIab, buttonAds, buttonCoin, buttonChose, noticeReward.transform })
+            option.gameObject.SetActive(false);
+        buttonCoin.coinNeedCount = info.coinCost;
+        buttonAds.adsNeedCount = info.unlockAdsAmout;
+        buttonAds.successDelegate = OnShowAdsDataChanged;
+        buttonIab.Init(info);
+        if (info.unlock) buttonTransformList.Add(buttonChose.transform);
+        else
+        {
+            if (info.coinCost > 0) buttonTransformList.Add(buttonCoin.transform);
+            if (info.iabProduct != 0) buttonTransformList.Add(buttonIab.transform);
+            if (info.unlockAdsAmout > 0) buttonTransformList.Add(buttonAds.transform);
+            if (info.forReward) buttonTransformList.Add(noticeReward.transform);
+        }
+        foreach (Transform option in buttonTransformList)
+            option.gameObject.SetActive(true);
     }
 
 
