@@ -36,8 +36,10 @@ public static partial class Scenes
         cm.boxAnimator = corner.AddComponent<Animator>();
         cm.dailyGiftTransform = Obj("daily_gift", corner.transform, typeof(RectTransform)).transform;
         cm.dailyGiftButton = Button("button", cm.dailyGiftTransform);
+        HomeLabel(cm.dailyGiftButton, 53);
         cm.freeChestTransform = Obj("free_chest", corner.transform, typeof(RectTransform)).transform;
         cm.freeChestButton = Button("button", cm.freeChestTransform);
+        HomeLabel(cm.freeChestButton, 98);
         cm.freeChestTimeText = Ui<Text>("time", cm.freeChestTransform);
         cm.specialRewardTransform = Obj("special_reward", corner.transform, typeof(RectTransform)).transform;
         cm.specialRewardButton = Button("button", cm.specialRewardTransform);
@@ -53,5 +55,11 @@ public static partial class Scenes
         managerObject.SetActive(true);
         corner.SetActive(true);
         roleObject.SetActive(true);
+    }
+
+    // A button label that takes its text from the text table.
+    static void HomeLabel(Button button, int key)
+    {
+        button.transform.Find("Text").gameObject.AddComponent<LocalizedText>().txtKey = key;
     }
 }
