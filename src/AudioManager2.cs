@@ -20,14 +20,14 @@ public class AudioManager2 : AudioManager
 	public override bool MusicOn 
 	{
 		get { return musicStatus; }
-		 // Only turning music on is saved; it then calls PlayMusic with Max, which keeps
-		 // currentMusicId. Setting false only clears the flag.
+		 // Both states are saved; turning music on then calls PlayMusic with Max, which keeps
+		 // currentMusicId.
 		 set
         {
             musicStatus = value;
+            PlayerPrefs.SetInt("music", musicStatus ? 1 : 0);
             if (musicStatus)
             {
-                PlayerPrefs.SetInt("music", 1);
                 PlayMusic(MusicId.Max);
             }
         }
@@ -37,10 +37,7 @@ public class AudioManager2 : AudioManager
 	{   
 		get { return soundStatus; }
 		set { soundStatus = value;
-            if(soundStatus)
-            {
-                PlayerPrefs.SetInt("sound", 1);
-            }
+            PlayerPrefs.SetInt("sound", soundStatus ? 1 : 0);
         }
 	}
 		
@@ -106,6 +103,7 @@ public class AudioManager2 : AudioManager
 	{
         if (!soundStatus)
             return;
+        SoundPlayer.play((int)type);
     }
 	
 	public override void PlayRandomTone(ToneId baseTone, int range)
@@ -124,12 +122,14 @@ public class AudioManager2 : AudioManager
 
     private void InitSoundStatus()
     {
-        // First run only: stores 1 and switches sound on.
+        // First run only: stores 1 and switches sound on; later runs read both saved settings.
         if(!PlayerPrefs.HasKey("sound"))
         {
             PlayerPrefs.SetInt("sound", 1);
             soundStatus = true;
         }
+        soundStatus = PlayerPrefs.GetInt("sound") == 1;
+        musicStatus = PlayerPrefs.GetInt("music") == 1;
     }
 
     void OnApplicationPause(bool pauseStatus)

@@ -13,9 +13,16 @@ public class CareerPanel : MonoBehaviour
     public Button newCareerButton;
     public Button goGoogleButton;
 
+    void Start()
+    {
+        newCareerButton.onClick.AddListener(NewButtonClick);
+        goGoogleButton.onClick.AddListener(OnGoogleClicked);
+        Refresh();
+    }
+
     /// <summary>
-    /// careerObjectArray is never assigned here, so the refresh on enable never runs and the scores
-    /// are set only from end.
+    /// careerObjectArray is never assigned here, so the refresh on enable never runs; the scores
+    /// are set from Start and end.
     /// </summary>
     void OnEnable()
     {

@@ -18,9 +18,6 @@ public class ParallaxBackground : MonoBehaviour
 
 	private void Update()
 	{
-		while (true)
-		{
-		}
 	}
 
 	private void OnDestroy()
@@ -30,17 +27,11 @@ public class ParallaxBackground : MonoBehaviour
 
 	private void Start()
 	{
-		while (true)
-		{
-			// The camera takes its background colour from this component's inspector value.
-			Camera.main.backgroundColor = backgroundColor;
-		}
+		// The camera takes its background colour from this component's inspector value.
+		Camera.main.backgroundColor = backgroundColor;
 	}
 
 	public void LayerScaleAndMove(float rate, float positionx)
 	{
-		while (true)
-		{
-		}
 	}
 }

@@ -7,6 +7,14 @@ public class RatePanel : BasicPanelAnimationManager
     public Button RateButton;
     public Button tickCheckButton;
 
+    private new void Start()
+    {
+        base.Start();
+        cancelButton.onClick.AddListener(CancelHandler);
+        RateButton.onClick.AddListener(RateHandler);
+        tickCheckButton.onClick.AddListener(TickCheckHandler);
+    }
+
     private void TickCheckHandler(){
         AudioManager.Instance.PlayTone(ToneId.click1);
         // Toggles the flag; the tick is only shown when it ends up true.

@@ -18,6 +18,24 @@ public class SettingsPanel : HomePanel {
     public GameObject yellowCheckObject;
     public GameObject greenCheckObject;
 
+    void Start()
+    {
+        musicButton.onClick.AddListener(MusicButtonHanlder);
+        soundButton.onClick.AddListener(SoundButtonHandler);
+        notificationButton.onClick.AddListener(NotificationButtonHandler);
+        rateusButton.onClick.AddListener(RateusHandler);
+        emailButton.onClick.AddListener(EmailButtonHandler);
+        redBloodColourButton.onClick.AddListener(RedHandler);
+        yellowBloodColourButton.onClick.AddListener(YellowHandler);
+        greenBloodColourButton.onClick.AddListener(GreenHandler);
+        RefreshMusicStatus();
+        RefreshSoundStatus();
+        RefreshNotificationStatus();
+        redCheckObject.SetActive(Utility.Instance.bloodColour == Color.red);
+        yellowCheckObject.SetActive(Utility.Instance.bloodColour == Color.yellow);
+        greenCheckObject.SetActive(Utility.Instance.bloodColour == Color.green);
+    }
+
     /// <summary>
     /// Only one of the three check marks is active at a time, matching the chosen blood colour.
     /// </summary>
