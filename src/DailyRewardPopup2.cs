@@ -45,8 +45,8 @@ public class DailyRewardPopup2 : PopupBase
         ClaimTimer tempClaimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
         tempClaimTimer.Refresh();
         int day = tempClaimTimer.ContinuePeriods;
-        // ContinuePeriods wraps to 0..6; the frame then uses day + 2, so daysTransformArray needs
-        // at least nine entries.
+        // ContinuePeriods wraps to 0..6 (-1 before the first claim); the frame sits on the next day,
+        // day + 1, wrapping to the first slot once the week is complete.
         day = day % maxDailyGiftDay;
         DailyGiftInfo[] dArray = DataCenter.Instance.CurrentGameData.dailyGiftInfoArray;
         for (int i = 1; i <= maxDailyGiftDay; i++)
@@ -64,7 +64,7 @@ public class DailyRewardPopup2 : PopupBase
                     Debug.Log("not!"+xx +"--"+ day +"--"+ tempClaimTimer.NewClaimCount);
             });
         }
-        xuanZhongKuangTransform.localPosition = daysTransformArray[day + 2].localPosition;
+        xuanZhongKuangTransform.localPosition = daysTransformArray[(day + 1) % maxDailyGiftDay].localPosition;
         claimButton.onClick.AddListener(delegate
         {
             if (tempClaimTimer.IsNew)
@@ -81,9 +81,9 @@ public class DailyRewardPopup2 : PopupBase
 
                 DataCenter.Instance.EnqueueService(Group.temporaryView, () =>
                 {
-                    // tempDay + 1 equals the old day + 2, the slot the frame currently sits on.
-                    daysTransformArray[tempDay + 1].Find("daxuan").gameObject.SetActive(true);
-                    daysTransformArray[tempDay + 1].Find("xiaoxuan(Clone)").gameObject.SetActive(false);
+                    // tempDay + 1 equals the old day + 2, the slot the frame moves to.
+                    daysTransformArray[(tempDay + 1) % maxDailyGiftDay].Find("daxuan").gameObject.SetActive(true);
+                    daysTransformArray[(tempDay + 1) % maxDailyGiftDay].Find("xiaoxuan(Clone)").gameObject.SetActive(false);
                 });
             }
             else

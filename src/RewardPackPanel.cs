@@ -64,14 +64,18 @@ public class RewardPackPanel : BasicPanelAnimationManager {
 		if(timeLeft <= 0){
 			ct.Claim();
 			timeLeft = ct.GetTimeToClaim();
-			// Invoke fires TimerTick once, not repeatedly, after the given delay in seconds.
-			Invoke("TimerTick",971f);
 		}
+		// TimerTick runs at once, then once a second, as the corner's chest countdown does.
+		Invoke("TimerTick",0f);
     }
     void TimerTick(){
 		// Decrements before comparing, so a timeLeft of 1 already reaches zero here.
 		if(--timeLeft <= 0){
 			timeLimitText.text = Utility.GetFormatTime(0);
+		}
+		else{
+			timeLimitText.text = Utility.GetFormatTime(timeLeft);
+			Invoke("TimerTick",1f);
 		}
 	}
 
