@@ -26,6 +26,21 @@ public static class Program
         Console.WriteLine("coin display: " + GameObject.Find("coin").GetComponent<Text>().text);
         Console.WriteLine("home character: " + DataCenter.Instance.CurrentGameData.playerInfoArray[profile.PlayerId].name
             + " holding " + DataCenter.Instance.CurrentGameData.gunInfoArray[profile.WeaponId].gunName);
+        HomeSceneLeftCornerManager corner = GameObject.Find("left_corner").GetComponent<HomeSceneLeftCornerManager>();
+        if (corner.dailyGiftTransform.gameObject.activeSelf)
+        {
+            Console.WriteLine("corner offer: daily gift; tap it and claim");
+            Host.Click(corner.dailyGiftButton);
+            Host.Step();
+            Host.Click(GameObject.Find("DailyGift(Clone)").GetComponent<DailyRewardPopup>().claimButton);
+            Host.Run(2f);
+        }
+        else
+        {
+            Console.WriteLine("corner offer: " + (corner.freeChestTransform.gameObject.activeSelf ? "free chest " + corner.freeChestTimeText.text : "special reward")
+                + " (today's gift was claimed in an earlier run)");
+        }
+        Console.WriteLine("coin display: " + GameObject.Find("coin").GetComponent<Text>().text);
         return 0;
     }
 }

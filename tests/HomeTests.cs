@@ -18,12 +18,12 @@ public class HomeTests : GameTest
     [Fact]
     public void EachModeButtonSetsItsModeAndLoadsTheFightScene()
     {
-        var modes = new (System.Func<HomeSceneUIManager, Button> button, GameMode mode)[]
+        var modes = new (System.Func<HomeSceneUIManager, Button> button, GameMode mode, ToneId tone)[]
         {
-            (h => h.quickButton, GameMode.FastMode), (h => h.customizeButton, GameMode.ShotThrowBottleMode),
-            (h => h.challengeButton, GameMode.ChallengeMode), (h => h.swingBottleButton, GameMode.SwingBottleMode),
-            (h => h.shootBirdButton, GameMode.ShotBirdMode), (h => h.shootAppleButton, GameMode.ShotAppleMode),
-            (h => h.shootKnifeButton, GameMode.ShotKnifeMode),
+            (h => h.quickButton, GameMode.FastMode, ToneId.H105_4), (h => h.customizeButton, GameMode.ShotThrowBottleMode, ToneId.A95_2),
+            (h => h.challengeButton, GameMode.ChallengeMode, ToneId.M101_2), (h => h.swingBottleButton, GameMode.SwingBottleMode, ToneId.G100_3),
+            (h => h.shootBirdButton, GameMode.ShotBirdMode, ToneId.M105_3), (h => h.shootAppleButton, GameMode.ShotAppleMode, ToneId.H110_2),
+            (h => h.shootKnifeButton, GameMode.ShotKnifeMode, ToneId.G100_1),
         };
         foreach (var m in modes)
         {
@@ -31,6 +31,7 @@ public class HomeTests : GameTest
             Assert.Equal(GameMode.HomeSceneMode, DataCenter.CurentGameMode);
             Host.Click(m.button(Home));
             Assert.Equal(m.mode, DataCenter.CurentGameMode);
+            Assert.Equal("SoundPlayer.play " + (int)m.tone, Host.Calls[Host.Calls.Count - 1]);
             RunUntil(() => Host.ActiveScene == "fight_scene");
             Assert.Equal(SceneName.fight_scene, SceneLoader.Instance.CurrentSceneType);
         }
