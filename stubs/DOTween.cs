@@ -11,9 +11,7 @@ namespace DG.Tweening
     public enum Ease
     {
         Linear,
-        InOutQuint,
-        OutQuad,
-        OutBack
+        InOutQuint
     }
 
     public enum RotateMode
@@ -64,17 +62,11 @@ namespace DG.Tweening
             {
                 case Ease.InOutQuint:
                     return t < 0.5f ? 16f * t * t * t * t * t : 1f - (float)Math.Pow(-2f * t + 2f, 5) / 2f;
-                case Ease.OutQuad:
-                    return 1f - (1f - t) * (1f - t);
-                case Ease.OutBack:
-                    float c = 1.70158f;
-                    return 1f + (c + 1f) * (float)Math.Pow(t - 1f, 3) + c * (float)Math.Pow(t - 1f, 2);
                 default:
                     return t;
             }
         }
 
-        public void Kill() { killed = true; }
     }
 
     public class Tweener : Tween
@@ -163,12 +155,6 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            Vector3 start = default;
-            return new Tweener(target, duration, _ => start = target.position, t => target.position = start + (endValue - start) * t);
-        }
-
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
             float start = 0f;

@@ -30,8 +30,6 @@ namespace Mono.Data.Sqlite
 
         public void Commit() { inner.Commit(); }
 
-        public void Rollback() { inner.Rollback(); }
-
         public void Dispose() { inner.Dispose(); }
     }
 

@@ -46,8 +46,6 @@ namespace UnityEngine
         public void Play(string stateName) { CurrentState = stateName; }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
     }
 
     public sealed class Camera : Behaviour
@@ -96,8 +94,6 @@ namespace UnityEngine
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "body_player", "body_enemy", "bullet", "splater_stuff" };
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-
-        public static string LayerToName(int layer) { return layer >= 0 && layer < names.Length ? names[layer] : ""; }
     }
 
     public enum RigidbodyType2D
@@ -112,16 +108,12 @@ namespace UnityEngine
     {
         None = 0,
         FreezePositionX = 1,
-        FreezePositionY = 2,
-        FreezePosition = 3,
-        FreezeRotation = 4,
-        FreezeAll = 7
+        FreezeRotation = 4
     }
 
     public enum RigidbodyInterpolation2D
     {
         None,
-        Interpolate,
         Extrapolate
     }
 
@@ -180,10 +172,6 @@ namespace UnityEngine
     }
 
     public sealed class PolygonCollider2D : Collider2D { }
-
-    public sealed class BoxCollider2D : Collider2D { }
-
-    public sealed class CircleCollider2D : Collider2D { }
 
     // A contact as the physics engine reports it; the host makes one for the object that hit.
     public sealed class Collision2D

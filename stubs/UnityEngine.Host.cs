@@ -129,13 +129,11 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
 
         internal static void Advance(float dt)
         {
-            unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
             frameCount++;
@@ -164,7 +162,7 @@ namespace UnityEngine
         internal static bool pendingHeld;
         internal static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        static bool held, down, up;
+        static bool held, down;
 
         public static Vector3 mousePosition { get; private set; }
 
@@ -172,15 +170,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 
-        public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
         internal static void BeginFrame()
         {
             mousePosition = pendingPosition;
             down = pendingHeld && !held;
-            up = !pendingHeld && held;
             held = pendingHeld;
             keysDown.UnionWith(pendingKeys);
             pendingKeys.Clear();
@@ -194,7 +189,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             pendingPosition = Vector3.zero;
-            pendingHeld = held = down = up = false;
+            pendingHeld = held = down = false;
             pendingKeys.Clear();
             keysDown.Clear();
             mousePosition = Vector3.zero;

@@ -256,8 +256,6 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
-
         public void Invoke(string methodName, float time) { World.invokes.Add(new World.PendingInvoke { target = this, method = methodName, due = Time.time + time, frame = Time.frameCount }); }
 
         public void CancelInvoke() { World.invokes.RemoveAll(i => i.target == this); }
