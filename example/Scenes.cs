@@ -252,7 +252,7 @@ public static partial class Scenes
         pc.frontBigarmRootTransform = pc.frontBigarmUnderTrunk = arm.transform;
         pc.frontForearmRootTransform = pc.frontForearmUnderTrunk = forearmRoot;
         pc.headExtraSplaterArray = new ExtraSplaterObject[0];
-        pc.trunkExtraSplaterArray = new ExtraSplaterObject[0];
+        pc.trunkExtraSplaterArray = new[] { new ExtraSplaterObject { splaterSprites = new[] { new Sprite { name = "trunk_splater" } } } };
         return root;
     }
 }

@@ -324,8 +324,8 @@ public class BodyComponent : MonoBehaviour
                 break;
         }
 
-        // Applies the chosen physics values to a new dynamic body. Mass, drag and gravity all come
-        // from bcpi.
+        // Applies the chosen physics values to a new body, static while the fighter stands (the
+        // fall makes it dynamic). Mass, drag and gravity all come from bcpi.
         if (pm2d != null)
         {
             pm2d.friction = bcpi.friction;
@@ -341,7 +341,7 @@ public class BodyComponent : MonoBehaviour
             {
                 polygonCollider2D.sharedMaterial = pm2d;
             }
-            rgdbody2D.bodyType = RigidbodyType2D.Dynamic;
+            rgdbody2D.bodyType = RigidbodyType2D.Static;
             rgdbody2D.interpolation = RigidbodyInterpolation2D.Extrapolate;
             rgdbody2D.mass = bcpi.mass;
             rgdbody2D.drag = bcpi.linearDrag;

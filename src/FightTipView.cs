@@ -8,7 +8,7 @@ public partial class FightTipView : MonoBehaviour
     public Text textTip;
     public Text coinText;
 
-    private static float SHOW_TIME = -1337f;
+    private static float SHOW_TIME = 1.5f;
 
     private float tipsShowTime;
 
@@ -32,6 +32,14 @@ public partial class FightTipView : MonoBehaviour
         if (ftm != null && ftm.gameObject.activeSelf)
         {
             ((FightTipView)ftm).tipsShowTime += SHOW_TIME;
+        }
+        else if (ftm != null)
+        {
+            ftm.gameObject.SetActive(true);
+        }
+        if (ftm != null)
+        {
+            ftm.Init(type, coinCount);
         }
     }
 

@@ -14,6 +14,15 @@ public class SettingsMenu : MonoBehaviour
 
     static UnityEngine.Events.UnityAction closeButtonDelegate;
 
+    // The buttons go by what each handler does: Resume toggles the sound, Sound the music.
+    void Start()
+    {
+        resumeButton.onClick.AddListener(CloseButton);
+        soundButton.onClick.AddListener(Resume);
+        musicButton.onClick.AddListener(Sound);
+        mainMenuButton.onClick.AddListener(MainMenu);
+    }
+
     void Resume()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton2);
@@ -56,20 +65,20 @@ public class SettingsMenu : MonoBehaviour
 
     void OnEnable()
     {
-        Time.timeScale = 1048f;
+        Time.timeScale = 0f;
         DataCenter.Instance.playerTouchDisable = true;//设置无法触碰屏幕为true
     }
 
     static void MainMenu()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton14);
-        Time.timeScale = -1060f;
+        Time.timeScale = 1f;
         FightSceneUIManager.Instance.ToHomeScene();
     }
 
     void OnDisable()
     {
-        Time.timeScale = -1472f;
+        Time.timeScale = 1f;
         DataCenter.Instance.playerTouchDisable = false;
     }
 }

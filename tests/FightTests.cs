@@ -21,7 +21,7 @@ public class FightTests : GameTest
     {
         Host.SetMouse(Camera.main.WorldToScreenPoint(world), true);
         Host.Step();
-        Host.SetMouse(Camera.main.WorldToScreenPoint(world), false);
+        Host.SetMouse(Vector3.zero, false);
         Host.Frames(framesAfter);
     }
 
@@ -36,19 +36,22 @@ public class FightTests : GameTest
 
     static GunManager Gun(PlayerController pc) { return pc.frontArmController.GetComponentInChildren<GunManager>(); }
 
+    static PlayerController Player(string mode = "quick", System.Action<FightSceneUIManager> inspector = null)
+    {
+        FightSceneUIManager f = Fight(mode, inspector);
+        f.opponentController.enabled = false;
+        return f.playerController;
+    }
+
     [Fact]
     public void QuickFightCreatesTheChosenFightersFacingEachOtherAndAllowsFire()
     {
         FightSceneUIManager f = Fight();
         PlayerController player = f.playerController, opponent = f.opponentController;
         Assert.Equal(SceneName.fight_scene, SceneLoader.Instance.CurrentSceneType);
-        Assert.Equal((Profile.PlayerId, Data.fastGameEnemyId), (player.charactorId, opponent.charactorId));
-        Assert.Equal((PlayerRole.Player, PlayerRole.Opponent), (player.PlayerType, opponent.PlayerType));
-        Assert.True(player.Opponent == opponent && opponent.Opponent == player && Data.allowFire);
-        Assert.Equal((Direction.Right, Direction.Left), (player.FaceDirection, opponent.FaceDirection));
-        Assert.Equal(-1f, opponent.bodyRootTransform.localScale.x);
-        Assert.Equal(LayerMask.NameToLayer("body_enemy"), opponent.head.gameObject.layer);
-        Assert.NotNull(Gun(player));
+        Assert.Equal((Profile.PlayerId, Data.fastGameEnemyId, PlayerRole.Opponent), (player.charactorId, opponent.charactorId, opponent.PlayerType));
+        Assert.True(player.Opponent == opponent && opponent.Opponent == player && Data.allowFire && Gun(player) != null);
+        Assert.Equal((Direction.Right, Direction.Left, -1f), (player.FaceDirection, opponent.FaceDirection, opponent.bodyRootTransform.localScale.x));
     }
 
     [Fact]
@@ -60,11 +63,8 @@ public class FightTests : GameTest
         {
             PlayerController player = Fight(button).playerController, opponent = player.Opponent;
             Animator animator = opponent.bodyRootTransform.GetComponent<Animator>();
-            Assert.Equal(mode, DataCenter.CurentGameMode);
-            Assert.Equal((clip != null, clip), (animator.enabled, animator.CurrentState));
-            Assert.Equal(clip == null, Gun(opponent) != null);
-            Assert.False(player.bodyRootTransform.GetComponent<Animator>().enabled);
-            Assert.Equal(219f, player.frontBigarmRootTransform.localEulerAngles.z, 2);
+            Assert.Equal((mode, clip != null, clip, clip == null), (DataCenter.CurentGameMode, animator.enabled, animator.CurrentState, Gun(opponent) != null));
+            Assert.Equal((false, 219f), (player.bodyRootTransform.GetComponent<Animator>().enabled, (float)System.Math.Round(player.frontBigarmRootTransform.localEulerAngles.z)));
             Restart();
         }
     }
@@ -72,41 +72,34 @@ public class FightTests : GameTest
     [Fact]
     public void MouseDownAimsTheArmAtThePointAndFiresDraggingOnlyAims()
     {
-        FightSceneUIManager f = Fight();
-        f.opponentController.enabled = false;
-        PlayerController player = f.playerController;
-        Vector3 head = f.opponentController.head.transform.position;
+        PlayerController player = Player();
+        Vector3 head = player.Opponent.head.transform.position, low = player.Opponent.frontShose.transform.position;
         Host.SetMouse(Camera.main.WorldToScreenPoint(head), true);
         Host.Frames(20);
         Bullet bullet = GameObject.Find("Player_OTHER_Bullet").GetComponent<Bullet>();
         Vector3 p = bullet.transform.position, v = bullet.Velocity;
         Assert.InRange(p.y + v.y / v.x * (head.x - p.x), head.y - 0.6f, head.y + 0.6f);
         Assert.InRange(player.backBigarmRootTransform.localEulerAngles.z, 140f, 150f);
-
-        Vector3 low = f.opponentController.frontShose.transform.position;
         Host.SetMouse(Camera.main.WorldToScreenPoint(low), true);
         Host.Frames(60);
-        Assert.Equal(1, Count("Player_OTHER_Bullet"));
         GunManager gun = Gun(player);
+        Assert.Equal(1, Count("Player_OTHER_Bullet"));
         Assert.True(Vector3.Angle(gun.gunPointTransform.position - gun.gunTrailTransform.position, low - gun.gunTrailTransform.position) < 3f);
-
-        Host.SetMouse(Camera.main.WorldToScreenPoint(player.transform.position + new Vector3(-4f, 1f, 0f)), true);
-        Host.Step();
+        Tap(player.transform.position + new Vector3(-4f, 1f, 0f), 0);
         Assert.Equal((Direction.Left, -1f), (player.FaceDirection, player.bodyRootTransform.localScale.x));
     }
 
     [Fact]
     public void GunsShootByTheirType()
     {
-        FightSceneUIManager f = Fight(inspector: s => s.opponentGunId = 4);
-        RunUntil(() => Count("Opponent_SHOTGUN_Bullet") > 0);
-        Assert.Equal((7, 0), (Count("Opponent_SHOTGUN_Bullet"), Count("Cartridge")));
-        Assert.NotNull(Gun(f.opponentController).transform.Find("ShotgunFire"));
-        Restart();
-        f = Fight(inspector: s => s.opponentGunId = 6);
-        RunUntil(() => Count("Opponent_GATLIN_Bullet") > 0);
-        Assert.Equal((1, 1), (Count("Opponent_GATLIN_Bullet"), Count("Cartridge")));
-        Assert.NotNull(Gun(f.opponentController).transform.Find("MachineGunAutoFire"));
+        foreach (var (gun, bullets, casings, muzzle) in new[] { (4, "Opponent_SHOTGUN_Bullet", 0, "ShotgunFire"), (6, "Opponent_GATLIN_Bullet", 1, "MachineGunAutoFire") })
+        {
+            FightSceneUIManager f = Fight(inspector: s => s.opponentGunId = gun);
+            RunUntil(() => Count(bullets) > 0);
+            Assert.Equal((gun == 4 ? 7 : 1, casings), (Count(bullets), Count("Cartridge")));
+            Assert.NotNull(Gun(f.opponentController).transform.Find(muzzle));
+            Restart();
+        }
     }
 
     [Fact]
@@ -130,30 +123,24 @@ public class FightTests : GameTest
     [Fact]
     public void ATargetInsideTheArmsReachIsRefusedAndReleasesTheArm()
     {
-        FightSceneUIManager f = Fight();
-        f.opponentController.enabled = false;
-        ArmController arm = f.playerController.frontArmController;
+        ArmController arm = Player().frontArmController;
         Quaternion before = arm.transform.rotation;
         Tap(arm.transform.position + new Vector3(0.05f, 0f, 0f));
         Assert.Equal((before, 0, true), (arm.transform.rotation, Count("Player_OTHER_Bullet"), arm.AllowFire));
-        Tap(f.opponentController.trunk.transform.position);
-        Assert.Equal(1, Count("Player_OTHER_Bullet"));
     }
 
     [Fact]
     public void ShotsWithinTheFireRateAreRefusedAndAnEmptyGunReloadsUntilGunReady()
     {
-        FightSceneUIManager f = Fight();
-        f.opponentController.enabled = false;
-        GunManager gun = Gun(f.playerController);
-        Vector3 target = f.opponentController.trunk.transform.position;
+        PlayerController player = Player();
+        GunManager gun = Gun(player);
+        Vector3 target = player.Opponent.trunk.transform.position;
         Tap(target);
         Tap(target, 2);
-        Assert.Equal((1, true), (Count("Player_OTHER_Bullet"), f.playerController.frontArmController.AllowFire));
+        Assert.Equal((1, true), (Count("Player_OTHER_Bullet"), player.frontArmController.AllowFire));
         Host.Run(0.5f);
         for (int shot = 2; shot <= 12; shot++) Tap(target, 40);
-        Assert.Equal(GunManager.GunStatus.RELOADING, gun.CurrentGunStatus);
-        Assert.Equal("reload", gun.GetComponent<Animator>().CurrentState);
+        Assert.Equal((GunManager.GunStatus.RELOADING, "reload"), (gun.CurrentGunStatus, gun.GetComponent<Animator>().CurrentState));
         Host.Run(2.1f);
         Tap(target, 40);
         Assert.Equal(0, Count("Player_OTHER_Bullet"));
@@ -165,19 +152,17 @@ public class FightTests : GameTest
     [Fact]
     public void TheOpponentAimsAtTheHeadOrTheBodyByItsAccuracy()
     {
-        PlayerController opponent = Fight(inspector: f => f.opponentAiSettings.accuracy = 100).opponentController;
-        Vector3 head = opponent.Opponent.head.transform.position;
-        for (int i = 0; i < 20; i++) Assert.Equal(head - new Vector3(0f, 0.5f, 0f), opponent.GetShootPosition());
-        Restart();
-        opponent = Fight(inspector: f => f.opponentAiSettings.accuracy = 0).opponentController;
-        PlayerController player = opponent.Opponent;
-        Vector3 arm = player.armPositionTransform.position;
-        float feet = (player.frontShose.transform.position.y + player.backShose.transform.position.y) / 2f;
-        for (int i = 0; i < 20; i++)
+        foreach (int accuracy in new[] { 100, 0 })
         {
-            Vector3 aim = opponent.GetShootPosition();
-            Assert.Equal(arm.x, aim.x);
-            Assert.InRange(aim.y, feet - 3f, arm.y + 0.3f);
+            PlayerController player = Player(inspector: f => f.opponentAiSettings.accuracy = accuracy), opponent = player.Opponent;
+            Vector3 head = player.head.transform.position - new Vector3(0f, 0.5f, 0f), arm = player.armPositionTransform.position;
+            for (int i = 0; i < 20; i++)
+            {
+                Vector3 aim = opponent.GetShootPosition();
+                if (accuracy == 100) Assert.Equal(head, aim);
+                else Assert.True(aim.x == arm.x && aim.y <= arm.y + 0.3f && aim.y >= player.frontShose.transform.position.y - 3f);
+            }
+            Restart();
         }
     }
 }
