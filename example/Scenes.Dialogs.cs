@@ -1,8 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The round-end and offer dialogs. The game opens none of them by path: a caller instantiates the prefab and
-// sets its delegates; they are registered under Prefab/UI/Dialog/<name> for the host to reach them.
+// The round-end and offer dialogs. Those the game opens as popups (a PopupType of that name: the round's victory
+// and fail dialogs, the home screen's victory) are registered under Prefab/UI/Popup/<name>; the twins nothing opens
+// under Prefab/UI/Dialog/<name>, for the host to reach them.
 public static partial class Scenes
 {
     // The pay-to-continue price the dialogs' coin buttons hold.
@@ -60,7 +61,7 @@ public static partial class Scenes
     static T Dialog<T>(string name) where T : Component
     {
         GameObject root = Host.NewPrefab(name, typeof(RectTransform));
-        Host.Register("Prefab/UI/Dialog/" + name, root);
+        Host.Register((System.Enum.IsDefined(typeof(PopupType), name) ? "Prefab/UI/Popup/" : "Prefab/UI/Dialog/") + name, root);
         return root.AddComponent<T>();
     }
 

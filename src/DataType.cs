@@ -177,7 +177,8 @@ public enum DailyGiftType
 // Names are the prefab names under Resources/Prefab/UI/Popup/.
 public enum PopupType
 {
-	DailyReward, DailyGift, DailyGiftBigbox, FreeChest, SpecialReward, Achievement, Careermode, StartNewCareer, Setup
+	DailyReward, DailyGift, DailyGiftBigbox, FreeChest, SpecialReward, Achievement, Careermode, StartNewCareer, Setup,
+	CurrentRoundVictoryPopup, CurrentRoundFailPopup, GameVictoryPopup
 }
 
 public enum RewardType

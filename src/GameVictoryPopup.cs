@@ -37,7 +37,8 @@ public class GameVictoryPopup : PopupBase
         watchAdsButton.Init(Localization.GetText("98"), () =>
         {
             // The victory popup is destroyed before the wheel opens, so only the wheel stays on
-            // screen.
+            // screen; the wheel's close, not this one, shows the home UI again.
+            closeCallbackDelegate = null;
             Destroy(gameObject);
 
             PopupBase popup = PopupManager.PopupCreatePopup(PopupType.FreeChest);

@@ -113,6 +113,14 @@ public class HomeSceneUIManager : MonoBehaviour
 
         });
 
+        // Back from a won round: the victory popup shows the coins won.
+        if (EnterShowType == HomeEntryType.Victory)
+        {
+            OnPopupShow();
+            PopupBase victory = PopupManager.PopupCreatePopup(PopupType.GameVictoryPopup);
+            victory.closeCallbackDelegate = () => { OnPopupClose(); };
+            victoryGameObject = victory.gameObject;
+        }
     }
 
     /// <summary>
@@ -130,7 +138,7 @@ public class HomeSceneUIManager : MonoBehaviour
     void Update()
     {
         // The victory popup is closed before the stop popup; one key press closes only one.
-        if (Input.GetKeyDown(KeyCode.DoubleQuote))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (victoryGameObject != null)
             {

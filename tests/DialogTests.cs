@@ -4,8 +4,8 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// Round-end and offer dialogs, opened as a caller opens them: the prefab instantiated under the UI root, its
-// delegates set, then a frame (Start wires the buttons).
+// The round-end and offer dialogs nothing in the game opens (the twins), opened as a caller would: the prefab
+// instantiated under the UI root, its delegates set, then a frame (Start wires the buttons).
 public class DialogTests : GameTest
 {
     int next, quit, success, fail;
@@ -25,66 +25,6 @@ public class DialogTests : GameTest
         Assert.Equal(before + 1, next + quit + success + fail);
         Host.Step();
         Assert.True(dialog == null);
-    }
-
-    [Fact]
-    public void RoundVictoryShowsTheCoinsWonAndNextOrQuitCallOnceAndClose()
-    {
-        StartGame();
-        foreach (bool pressNext in new[] { true, false })
-        {
-            CurrentRoundVictoryPopup popup = Open<CurrentRoundVictoryPopup>("CurrentRoundVictoryPopup");
-            popup.nextDelegate = () => next++;
-            popup.quitDelegate = () => quit++;
-            popup.CoinCount = 25;
-            Host.Step();
-            Assert.Equal("25", popup.coinText.text);
-            if (pressNext) TapCloses(popup, popup.nextButton);
-            else TapCloses(popup, popup.quitButton);
-        }
-        Assert.Equal(1, next);
-        Assert.Equal(1, quit);
-    }
-
-    [Fact]
-    public void RoundFailQuitsThroughFailOrContinuesByAdOrCoins()
-    {
-        StartGame();
-        CurrentRoundFailPopup popup = OpenFail();
-        TapCloses(popup, popup.quitButton);
-        Assert.Equal(0, success);
-
-        popup = OpenFail();
-        Assert.Equal("Revive", popup.adsButton.GetComponentInChildren<Text>().text);
-        Button ads = popup.adsButton.GetComponent<Button>();
-        Host.Click(ads);
-        Host.Step();
-        Assert.Equal(0, success);
-        Assert.True(popup != null);
-        Advertisement.ProvideForTest("rewardedVideo", ShowResult.Finished);
-        Host.Click(ads);
-        Host.Click(ads);
-        Host.Step();
-        Assert.Equal(1, success);
-        Assert.True(popup == null);
-
-        popup = OpenFail();
-        Assert.Equal(Scenes.ContinueCoinCost + "", popup.payCoinButton.GetComponentInChildren<Text>().text);
-        Host.Click(popup.payCoinButton.GetComponent<Button>());
-        Host.Step();
-        Assert.Equal(2, success);
-        Assert.Equal(500 - Scenes.ContinueCoinCost, Profile.CoinCount);
-        Assert.True(popup == null);
-        Assert.Equal(1, fail);
-    }
-
-    CurrentRoundFailPopup OpenFail()
-    {
-        CurrentRoundFailPopup popup = Open<CurrentRoundFailPopup>("CurrentRoundFailPopup");
-        popup.successDelegate = () => success++;
-        popup.failDelegate = () => fail++;
-        Host.Step();
-        return popup;
     }
 
     [Fact]
@@ -165,16 +105,14 @@ public class DialogTests : GameTest
         Assert.Equal(3, quit);
     }
 
-    [Theory]
-    [InlineData("GameVictoryPopup", "UI_Victory_Firework")]
-    [InlineData("GameVictoryPopup2", "VictoryFirework")]
-    public void GameVictoryPlaysTheBoxAndFireworkAndCloseRemovesBoth(string name, string effect)
+    [Fact]
+    public void GameVictoryPlaysTheBoxAndFireworkAndCloseRemovesBoth()
     {
         GoHome();
-        GameVictoryPopup.winCoinCount = GameVictoryPopup2.winCoinCount = 60;
-        PopupBase popup = Open<PopupBase>(name);
+        GameVictoryPopup2.winCoinCount = 60;
+        PopupBase popup = Open<PopupBase>("GameVictoryPopup2");
         Host.Step();
-        Transform firework = popup.transform.Find(effect);
+        Transform firework = popup.transform.Find("VictoryFirework");
         Assert.NotNull(firework);
         Assert.Equal("victory", popup.transform.Find("box").GetComponent<Animator>().CurrentState);
         Assert.Equal("60", popup.transform.Find("coin").GetComponent<Text>().text);
@@ -185,14 +123,12 @@ public class DialogTests : GameTest
         Assert.True(firework == null);
     }
 
-    [Theory]
-    [InlineData("GameVictoryPopup")]
-    [InlineData("GameVictoryPopup2")]
-    public void GameVictoryWatchAdsOpensTheFreeChestWheelWhoseCloseShowsTheHomeUi(string name)
+    [Fact]
+    public void GameVictoryWatchAdsOpensTheFreeChestWheelWhoseCloseShowsTheHomeUi()
     {
         GoHome();
         HomeSceneUIManager.Instance.OnPopupShow();
-        PopupBase popup = Open<PopupBase>(name);
+        PopupBase popup = Open<PopupBase>("GameVictoryPopup2");
         Host.Step();
         Advertisement.ProvideForTest("rewardedVideo", ShowResult.Finished);
         Host.Click(popup.transform.Find("watch_ads").GetComponent<Button>());
@@ -206,12 +142,13 @@ public class DialogTests : GameTest
         Assert.True(HomeSceneUIManager.Instance.mainRootTransform.gameObject.activeSelf);
     }
 
-    // Rules: an ad skipped or failed grants nothing; a player short of coins is refused the continue.
+    // Rules: an ad skipped or failed grants nothing, a player short of coins is refused the revive; a finished ad
+    // revives: the round again.
     [Fact]
-    public void AnAdSkippedOrFailedGrantsNothingAndCoinsShortRefuseTheContinue()
+    public void AnAdSkippedOrFailedOrCoinsShortReviveNothingAFinishedAdDoes()
     {
-        StartGame();
-        CurrentRoundFailPopup popup = OpenFail();
+        CurrentRoundFailPopup popup = RoundEndTests.LoseRound();
+        FightSceneUIManager fight = FightSceneUIManager.Instance;
         foreach (ShowResult result in new[] { ShowResult.Skipped, ShowResult.Failed })
         {
             Advertisement.ProvideForTest("rewardedVideo", result);
@@ -221,9 +158,10 @@ public class DialogTests : GameTest
         Assert.Equal(2, Host.Calls.FindAll(c => c == "Advertisement.Show rewardedVideo").Count);
         Profile.CoinCount = Scenes.ContinueCoinCost - 1;
         Host.Click(popup.payCoinButton.GetComponent<Button>());
-        Host.Step();
-        Assert.Equal(Scenes.ContinueCoinCost - 1, Profile.CoinCount);
-        Assert.Equal(0, success);
-        Assert.True(popup != null);
+        Host.Run(1f);
+        Assert.Equal((Scenes.ContinueCoinCost - 1, true, true), (Profile.CoinCount, popup != null, FightSceneUIManager.Instance == fight));
+        Advertisement.ProvideForTest("rewardedVideo", ShowResult.Finished);
+        Host.Click(popup.adsButton.GetComponent<Button>());
+        RunUntil(() => FightSceneUIManager.Instance != null && FightSceneUIManager.Instance != fight && Data.allowFire);
     }
 }

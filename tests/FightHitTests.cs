@@ -15,7 +15,7 @@ public class FightHitTests : GameTest
     }
 
     // The player fires a real bullet; the host reports its contact with the given part.
-    static GameObject Shoot(BodyComponent part)
+    internal static GameObject Shoot(BodyComponent part)
     {
         Host.Run(0.55f);
         Host.SetMouse(Camera.main.WorldToScreenPoint(part.transform.position), true);
@@ -24,7 +24,7 @@ public class FightHitTests : GameTest
         return Hit(part, GameObject.Find("Player_OTHER_Bullet"));
     }
 
-    static GameObject Hit(BodyComponent part, GameObject projectile)
+    internal static GameObject Hit(BodyComponent part, GameObject projectile)
     {
         part.SendMessage("OnCollisionEnter2D", new Collision2D(projectile));
         Host.Step();
