@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The fight scene: the camera that zooms onto a dead fighter, the scene's UI manager (it creates the fighters)
-// with the fight tip and the opponent's gun and AI settings, and the pause menu its pause button opens.
+// with the fight tip and the opponent's gun and AI settings, and the pause button that opens the pause menu prefab.
 public static partial class Scenes
 {
     static partial void FightScene()
@@ -24,8 +24,16 @@ public static partial class Scenes
         tip.coinText = Ui<Text>("coin", tipObject.transform);
         fight.fightTipsManager = tip;
 
-        GameObject menuObject = Obj("pause_menu", root, typeof(RectTransform));
-        menuObject.SetActive(false);
+        // The scene's pause button opens a fresh menu each time (a call set in the button's inspector): the
+        // menu's close destroys it.
+        Button("pause", root).onClick.AddListener(() => Object.Instantiate(Resources.Load<GameObject>("Prefab/UI/SettingsMenu"), root));
+
+        managerObject.SetActive(true);
+    }
+
+    static partial void RegisterFightPrefabs()
+    {
+        GameObject menuObject = Host.NewPrefab("pause_menu", typeof(RectTransform));
         SettingsMenu menu = menuObject.AddComponent<SettingsMenu>();
         menu.musicText = Ui<Text>("music_text", menuObject.transform);
         menu.soundText = Ui<Text>("sound_text", menuObject.transform);
@@ -33,10 +41,6 @@ public static partial class Scenes
         menu.soundButton = Button("sound", menuObject.transform);
         menu.musicButton = Button("music", menuObject.transform);
         menu.mainMenuButton = Button("main_menu", menuObject.transform);
-        // The scene's pause button shows the menu (a call set in the button's inspector, skipped once the
-        // menu's close has destroyed it).
-        Button("pause", root).onClick.AddListener(() => { if (menuObject) menuObject.SetActive(true); });
-
-        managerObject.SetActive(true);
+        Host.Register("Prefab/UI/SettingsMenu", menuObject);
     }
 }

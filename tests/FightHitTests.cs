@@ -154,11 +154,11 @@ public class FightHitTests : GameTest
         Host.Click(Find<Button>("pause"));
         Host.Step();
         Assert.Equal((0f, true), (Time.timeScale, Data.playerTouchDisable));
-        return Find<SettingsMenu>("pause_menu");
+        return Find<SettingsMenu>("pause_menu(Clone)");
     }
 
     [Fact]
-    public void ThePauseMenuPausesTogglesSoundAndMusicAndResumesOrGoesHome()
+    public void ThePauseMenuPausesTogglesSoundAndMusicResumesAndPausesAgainOrGoesHome()
     {
         Start();
         SettingsMenu menu = Pause();
@@ -173,8 +173,6 @@ public class FightHitTests : GameTest
         Host.Click(menu.resumeButton);
         Host.Step();
         Assert.Equal((false, 1f, false), ((bool)menu, Time.timeScale, Data.playerTouchDisable));
-        Restart();
-        Start();
         Host.Click(Pause().mainMenuButton);
         Assert.Equal(1f, Time.timeScale);
         RunUntil(() => Host.ActiveScene == "home_scene");
