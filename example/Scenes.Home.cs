@@ -1,8 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The home scene: the main menu with its mode buttons, the corner offer, the coin display (made by the game) and
-// the home character.
+// The home scene: the main menu with its mode buttons, the gun and character choosers and the coin shop with the
+// buttons that show them, the corner offer, the coin display (made by the game) and the home character.
 public static partial class Scenes
 {
     static void HomeScene()
@@ -28,6 +28,9 @@ public static partial class Scenes
         home.throwBottleButto = Button("throw_bottle", main);
         home.setupButton = Button("setup", root);
         home.achievementButton = Button("achievement", root);
+        HomeScreen("Prefab/UI/Chooser/ChoseGun", "chose_gun", root);
+        HomeScreen("Prefab/UI/Chooser/ChosePlayer", "chose_player", root);
+        HomeScreen("Prefab/UI/CoinShop", "coin_shop", root);
 
         GameObject corner = Obj("left_corner", root, typeof(RectTransform));
         corner.SetActive(false);
@@ -55,6 +58,16 @@ public static partial class Scenes
         managerObject.SetActive(true);
         corner.SetActive(true);
         roleObject.SetActive(true);
+    }
+
+    // A screen the home scene holds, an inactive instance of its prefab: a home button shows it and its back
+    // button hides it (calls set in the buttons' inspectors).
+    static void HomeScreen(string prefab, string button, Transform root)
+    {
+        GameObject screen = Object.Instantiate(Resources.Load<GameObject>(prefab), root);
+        screen.SetActive(false);
+        Button(button, root).onClick.AddListener(() => screen.SetActive(true));
+        Button("back", screen.transform).onClick.AddListener(() => screen.SetActive(false));
     }
 
     // A button label that takes its text from the text table.

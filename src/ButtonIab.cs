@@ -20,7 +20,7 @@ public class ButtonIab : MonoBehaviour
     public void Init(PurchaseObject po)
     {
         purchaseObject = po;
-        Text priceText = GetComponentInChildren<Text>();
+        Text priceText = GetComponentInChildren<Text>(true);
         if (priceText != null)
         {
             priceText.text = priceLabel;

@@ -64,7 +64,7 @@ public class GunSelectionPanel : MonoBehaviour
             if (choseStatus)
             {
                 scrollRectHelper.ScrollDisabled = true;
-                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("0");
+                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("5");
                 // The index is read before OnItemChose so the saved gun is the one centred at the
                 // tap.
                 int index = scrollRectHelper.CurrentIndex;

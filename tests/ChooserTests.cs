@@ -6,7 +6,7 @@ using Xunit;
 
 public class ChooserTests : GameTest
 {
-    // A chooser screen opened in the home scene (where the home character is), run to its first frames.
+    // A chooser panel opened in the home scene (where the home character is), run to its first frames.
     static T Open<T>(string name) where T : Component
     {
         GameObject screen = Object.Instantiate(Resources.Load<GameObject>("Prefab/UI/Chooser/" + name));
@@ -14,6 +14,16 @@ public class ChooserTests : GameTest
         Host.Frames(2);
         return screen.GetComponent<T>();
     }
+
+    // A chooser screen the home scene holds, shown by its home button.
+    static T Show<T>(string button) where T : Component
+    {
+        Host.Click(Find<Button>(button));
+        Host.Frames(2);
+        return GameObject.Find("UIRoot").GetComponentInChildren<T>();
+    }
+
+    static Button Back(Component screen) { return screen.transform.Find("back").GetComponent<Button>(); }
 
     static Button Arrow(Component screen, string side) { return screen.transform.Find("scroll/" + side).GetComponent<Button>(); }
 
@@ -25,7 +35,7 @@ public class ChooserTests : GameTest
     public void GunChooserBrowsesShowsStatsAndRoutesBuysAndChoosesTheGunTheHomeCharacterTakes()
     {
         GoHome();
-        ChoseGunUIManager ui = Open<ChoseGunUIManager>("ChoseGun");
+        ChoseGunUIManager ui = Show<ChoseGunUIManager>("chose_gun");
         RectTransform content = ui.scrollRectHelper.GetComponent<ScrollRect>().content;
         Assert.Equal(Scenes.GunCount, content.childCount);
         Assert.Equal("Pistol", ui.gunNameText.text);
@@ -66,6 +76,7 @@ public class ChooserTests : GameTest
         Assert.Equal(-200f, ui.buttonCoin.transform.localPosition.x);
         Assert.Equal(0f, ui.buttonIab.transform.localPosition.x);
         Assert.Equal(200f, ui.buttonAds.transform.localPosition.x);
+        Assert.Equal("$ - -", Label(ui.buttonIab));
         Assert.Equal(1f, ui.damageProgressBar.fillAmount);
 
         content.anchoredPosition = new Vector2(-1250f, 0f);
@@ -84,6 +95,8 @@ public class ChooserTests : GameTest
         Assert.Equal(Localization.GetText("5"), Label(ui.buttonChose));
         Assert.Equal(1, Profile.WeaponId);
         Assert.Equal("gun1(Clone)", HomeGun());
+        Host.Click(Back(ui));
+        Assert.False(ui.gameObject.activeSelf);
 
         Restart();
         StartGame();
@@ -112,6 +125,7 @@ public class ChooserTests : GameTest
         Assert.Equal("Pistol", ui.gunNameText.text);
         Host.Click(ui.buttonChose);
         Assert.False(ui.scrollRectHelper.GetComponent<ScrollRect>().enabled);
+        Assert.Equal(Localization.GetText("5"), Label(ui.buttonChose));
         Assert.Equal(0, Profile.WeaponId);
     }
 
@@ -119,7 +133,7 @@ public class ChooserTests : GameTest
     public void CharacterChooserShowsLocksBuysWithCoinsAndTheHomeCharacterChanges()
     {
         GoHome();
-        ChosePlayerUIManager ui = Open<ChosePlayerUIManager>("ChosePlayer");
+        ChosePlayerUIManager ui = Show<ChosePlayerUIManager>("chose_player");
         RectTransform content = ui.scrollRectHelper.GetComponent<ScrollRect>().content;
         Assert.Equal(Scenes.PlayerCount, content.childCount);
         Assert.Equal(1600f, content.sizeDelta.x);
@@ -146,6 +160,8 @@ public class ChooserTests : GameTest
         Assert.Equal(1, Profile.PlayerId);
 
         Host.Click(ui.buttonChose);
+        Host.Click(Back(ui));
+        Assert.Same(ui, Show<ChosePlayerUIManager>("chose_player"));
         Host.Click(Arrow(ui, "left"));
         Host.Frames(2);
         Assert.Equal("Cowboy", ui.playerNameText.text);
@@ -155,7 +171,7 @@ public class ChooserTests : GameTest
         Restart();
         GoHome();
         Assert.Equal("player1(Clone)", PlayerRoleController.Instance.playerTransform.name);
-        content = Open<ChosePlayerUIManager>("ChosePlayer").scrollRectHelper.GetComponent<ScrollRect>().content;
+        content = Show<ChosePlayerUIManager>("chose_player").scrollRectHelper.GetComponent<ScrollRect>().content;
         Assert.False(content.GetChild(1).Find("lock").gameObject.activeSelf);
         Assert.True(content.GetChild(2).Find("lock").gameObject.activeSelf);
     }
@@ -189,7 +205,7 @@ public class ChooserTests : GameTest
     public void UnlockRulesCoinsShortRefuseAdsUnlockAtTheTargetAndAnUnpaidPurchaseUnlocksNothing()
     {
         GoHome();
-        ChoseGunUIManager ui = Open<ChoseGunUIManager>("ChoseGun");
+        ChoseGunUIManager ui = Show<ChoseGunUIManager>("chose_gun");
         Host.Click(Arrow(ui, "right"));
         Host.Run(0.5f);
         Button ads = ui.buttonAds.GetComponent<Button>();

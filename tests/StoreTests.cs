@@ -77,9 +77,9 @@ public class StoreTests : GameTest
     public void TheCoinShopListsFivePacksAndAddsCoinsOnlyWhenThePayActivityAnswersPaid()
     {
         GoHome();
-        Transform uiRoot = GameObject.Find("UIRoot").transform;
-        CoinShop shop = Object.Instantiate(Resources.Load<GameObject>("Prefab/UI/CoinShop"), uiRoot).GetComponent<CoinShop>();
+        Host.Click(Find<Button>("coin_shop"));
         Host.Step();
+        CoinShop shop = Find<CoinShop>("CoinShop(Clone)");
         Assert.Equal(5, shop.parent.childCount);
         Transform pack = shop.parent.GetChild(1);
         Assert.Equal("1200", pack.Find("explain").GetComponent<Text>().text);
@@ -98,6 +98,8 @@ public class StoreTests : GameTest
         Assert.Equal(1700, Profile.CoinCount);
         Assert.Equal("1700", GameObject.Find("coin").GetComponent<Text>().text);
         Assert.Equal("Purchase successful", GameObject.Find("tips(Clone)").GetComponentInChildren<Text>().text);
+        Host.Click(shop.transform.Find("back").GetComponent<Button>());
+        Assert.False(shop.gameObject.activeSelf);
     }
 
     [Fact]
