@@ -158,7 +158,7 @@ public class FightHitTests : GameTest
     }
 
     [Fact]
-    public void ThePauseMenuPausesTogglesSoundAndMusicResumesAndPausesAgainOrGoesHome()
+    public void ThePauseMenuPausesTogglesSoundAndMusicResumesAndPausesAgainOrGoesHomeWhereTheCharacterWaitsForItsShootEvent()
     {
         Start();
         SettingsMenu menu = Pause();
@@ -176,5 +176,10 @@ public class FightHitTests : GameTest
         Host.Click(Pause().mainMenuButton);
         Assert.Equal(1f, Time.timeScale);
         RunUntil(() => Host.ActiveScene == "home_scene");
+        Host.Run(3f);
+        Assert.Null(GameObject.Find("Player_OTHER_Bullet"));
+        PlayerRoleController.Instance.playerTransform.Find("player").gameObject.SendMessage("HomeSceneShootStart");
+        Host.Step();
+        Assert.NotNull(GameObject.Find("Player_OTHER_Bullet"));
     }
 }
