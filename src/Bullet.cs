@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A fired bullet. It flies on its own in Update (straight, at Velocity) until it hits a body,
-/// which removes it, or its lifetime runs out.
+/// A fired bullet. Update alone moves it (straight, at Velocity); its body gets no velocity, which
+/// the engine would add a second time. It flies until it hits a body, which removes it, or its
+/// lifetime runs out.
 /// </summary>
 public class Bullet : Projectile
 {
@@ -23,10 +24,6 @@ public class Bullet : Projectile
 
         Velocity = direction.normalized * speed;
         transform.rotation = Quaternion.FromToRotation(Vector3.right, direction);
-        if (rigidBody2D != null)
-        {
-            rigidBody2D.velocity = new Vector2(velocityBase.x, velocityBase.y);
-        }
 
         fired = true;
         Destroy(gameObject, lifeTime);

@@ -118,8 +118,10 @@ public class HomeTests : GameTest
         Assert.NotNull(GameObject.Find("Cartridge"));
         Assert.Equal("SMGAutoFire", gun.transform.GetChild(gun.transform.childCount - 1).name);
         Vector3 start = bullet.transform.position;
+        Bullet b = bullet.GetComponent<Bullet>();
         Host.Step();
-        Assert.True(bullet.transform.position.x > start.x);
+        // It moves itself at speed; its body has no velocity of its own, which the engine would add a second time.
+        Assert.Equal((true, 1f, Vector2.zero), (bullet.transform.position.x > start.x, (float)System.Math.Round((bullet.transform.position - start).magnitude / (b.speed * Time.deltaTime), 4), b.RigidBody.velocity));
         Host.Run(2f);
         Assert.True(bullet == null);
     }
