@@ -167,6 +167,7 @@ public static partial class Scenes
     {
         GameObject go = Obj(name, parent, typeof(SpriteRenderer), typeof(PolygonCollider2D));
         go.transform.localPosition = localPosition;
+        go.transform.localScale = Vector3.one * 100f;
         go.GetComponent<SpriteRenderer>().sprite = new Sprite { name = name };
         BodyComponent bc = go.AddComponent<BodyComponent>();
         bc.bodyType = type;
@@ -175,10 +176,14 @@ public static partial class Scenes
 
     // A fighter as the character prefabs hold it: the body under "player" (with its animator and animation
     // events), the aiming front arm beside it (the arm keeps its own mirroring), wound overlays and their
-    // configuration. Unit-sized; the character stands with its feet near y = 0.
+    // configuration. The character stands with its feet near y = 0. The rig is in hundredths of a unit (root scale
+    // 0.01: the home scene lifts "player" by 202, the stand-up puts trunkRoot at the origin) and each body part is
+    // scaled 100 (the ragdoll flip sets -100), so a part's own frame (its overlays, joint anchors, stuck knives) is
+    // in world units; a pivot under a part scales back by 0.01.
     static GameObject PlayerPrefab(int id)
     {
         GameObject root = Host.NewPrefab("player" + id);
+        root.transform.localScale = Vector3.one * 0.01f;
         PlayerController pc = root.AddComponent<PlayerController>();
         pc.charactorId = id;
         pc.skeleton = (SkeletonRig)(id % Enum.GetValues(typeof(SkeletonRig)).Length);
@@ -186,17 +191,17 @@ public static partial class Scenes
 
         GameObject body = Obj("player", root.transform, typeof(Animator), typeof(PlayerAnimatorRoot));
         pc.bodyRootTransform = body.transform;
-        pc.trunkRootTransform = Node("trunkRoot", body.transform, new Vector3(0f, 1.1f, 0f));
-        BodyComponent trunk = Part("trunk", pc.trunkRootTransform, BodyPartType.trunk, Vector3.zero);
+        pc.trunkRootTransform = Node("trunkRoot", body.transform, Vector3.zero);
+        BodyComponent trunk = Part("trunk", pc.trunkRootTransform, BodyPartType.trunk, new Vector3(0f, 110f, 0f));
         wc.trunkSpriteRender0 = Sprite("trunk_wound0", trunk.transform, new Vector3(0.1f, 0.2f, 0f));
         wc.trunkSpriteRender1 = Sprite("trunk_wound1", trunk.transform, new Vector3(-0.1f, 0.2f, 0f));
         wc.trunkSpriteRender2 = Sprite("trunk_wound2", trunk.transform, new Vector3(-0.1f, -0.2f, 0f));
         wc.trunkSpriteRender3 = Sprite("trunk_wound3", trunk.transform, new Vector3(0.1f, -0.2f, 0f));
         wc.trunkSpriteRender4 = Sprite("trunk_wound4", trunk.transform, Vector3.zero);
-        pc.armPositionTransform = Node("shoulder", pc.trunkRootTransform, new Vector3(0f, 0.35f, 0f));
+        pc.armPositionTransform = Node("shoulder", pc.trunkRootTransform, new Vector3(0f, 145f, 0f));
 
-        pc.headRootTransform = wc.headRootTransform = Node("headRoot", pc.trunkRootTransform, new Vector3(0f, 0.6f, 0f));
-        BodyComponent head = Part("head", pc.headRootTransform, BodyPartType.head, new Vector3(0f, 0.25f, 0f));
+        pc.headRootTransform = wc.headRootTransform = Node("headRoot", pc.trunkRootTransform, new Vector3(0f, 170f, 0f));
+        BodyComponent head = Part("head", pc.headRootTransform, BodyPartType.head, new Vector3(0f, 25f, 0f));
         wc.headBaseSpriteRender = Sprite("headBase", head.transform, Vector3.zero);
         wc.skullBaseSpriteRender = Sprite("skullBase", head.transform, Vector3.zero);
         wc.eyeballSpriteRender = Sprite("eyeball", head.transform, new Vector3(0.08f, 0.05f, 0f));
@@ -204,23 +209,25 @@ public static partial class Scenes
         wc.headSpriteRender1 = Sprite("head_wound1", head.transform, new Vector3(-0.1f, 0.1f, 0f));
         wc.headSpriteRender2 = Sprite("head_wound2", head.transform, new Vector3(-0.1f, -0.1f, 0f));
         wc.headSpriteRender3 = Sprite("head_wound3", head.transform, new Vector3(0.1f, -0.1f, 0f));
-        Part("hat", head.transform, BodyPartType.hat, new Vector3(0f, 0.25f, 0f));
+        Part("hat", head.transform, BodyPartType.hat, new Vector3(0f, 0.25f, 0f)).transform.localScale = Vector3.one;
         pc.headWoundBaseSprite = new[] { new Sprite { name = "head_wound_base0" }, new Sprite { name = "head_wound_base1" }, new Sprite { name = "head_wound_base2" }, new Sprite { name = "head_wound_base3" } };
 
-        pc.backBigarmRootTransform = Node("backBigarmRoot", pc.trunkRootTransform, new Vector3(0f, 0.35f, 0f), 176f);
+        pc.backBigarmRootTransform = Node("backBigarmRoot", pc.trunkRootTransform, new Vector3(0f, 145f, 0f), 176f);
         BodyComponent backBigarm = Part("backBigarm", pc.backBigarmRootTransform, BodyPartType.back_bigarm, Vector3.zero);
         pc.backForearmRootTransform = Node("backForearmRoot", backBigarm.transform, new Vector3(0.3f, 0f, 0f), 75f);
+        pc.backForearmRootTransform.localScale = Vector3.one * 0.01f;
         Part("backForearm", pc.backForearmRootTransform, BodyPartType.back_forearm, Vector3.zero);
 
         foreach (bool front in new[] { true, false })
         {
             string side = front ? "front" : "back";
-            Transform thighRoot = Node(side + "ThighRoot", pc.trunkRootTransform, new Vector3(front ? 0.08f : -0.08f, -0.4f, 0f), front ? 212.5f : 163.93f);
+            Transform thighRoot = Node(side + "ThighRoot", pc.trunkRootTransform, new Vector3(front ? 8f : -8f, 70f, 0f), front ? 212.5f : 163.93f);
             BodyComponent thigh = Part(side + "Thigh", thighRoot, front ? BodyPartType.front_thigh : BodyPartType.back_thigh, Vector3.zero);
             Transform shankRoot = Node(side + "ShankRoot", thigh.transform, new Vector3(0.35f, 0f, 0f), front ? 327.84f : 327.46f);
             BodyComponent shank = Part(side + "Shank", shankRoot, front ? BodyPartType.front_shank : BodyPartType.back_shank, Vector3.zero);
             Transform shoseRoot = Node(side + "ShoseRoot", shank.transform, new Vector3(0.35f, 0f, 0f), front ? 74.23f : 98.99f);
             Part(side + "Shose", shoseRoot, front ? BodyPartType.front_shose : BodyPartType.back_shose, Vector3.zero);
+            shankRoot.localScale = shoseRoot.localScale = Vector3.one * 0.01f;
             SpriteRenderer thighWound = Sprite(side + "ThighWound", thigh.transform, Vector3.zero);
             SpriteRenderer shankWound = Sprite(side + "ShankWound", shank.transform, Vector3.zero);
             if (front)
@@ -241,14 +248,16 @@ public static partial class Scenes
             }
         }
 
-        // The front arm: its pivot is the shoulder; the gun root sits at the hand, 0.6 along the arm.
+        // The front arm: its pivot is the shoulder; the gun root sits at the hand, 0.6 along the arm, scaled back to
+        // world units for the gun.
         GameObject arm = Obj("frontArm", root.transform);
-        arm.transform.localPosition = new Vector3(0f, 1.45f, 0f);
+        arm.transform.localPosition = new Vector3(0f, 145f, 0f);
         ArmController ac = arm.AddComponent<ArmController>();
         ac.bigarmTransform = Part("frontBigarm", arm.transform, BodyPartType.front_bigarm, Vector3.zero).transform;
-        Transform forearmRoot = Node("frontForearmRoot", arm.transform, new Vector3(0.3f, 0f, 0f));
+        Transform forearmRoot = Node("frontForearmRoot", arm.transform, new Vector3(30f, 0f, 0f));
         ac.forearmTransform = Part("frontForearm", forearmRoot, BodyPartType.front_forearm, Vector3.zero).transform;
-        ac.gunRootTransform = Node("gunRoot", forearmRoot, new Vector3(0.3f, 0f, 0f));
+        ac.gunRootTransform = Node("gunRoot", forearmRoot, new Vector3(30f, 0f, 0f));
+        ac.gunRootTransform.localScale = Vector3.one * 100f;
         pc.frontArmController = ac;
         pc.frontBigarmRootTransform = pc.frontBigarmUnderTrunk = arm.transform;
         pc.frontForearmRootTransform = pc.frontForearmUnderTrunk = forearmRoot;

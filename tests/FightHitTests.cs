@@ -68,6 +68,7 @@ public class FightHitTests : GameTest
     {
         Start();
         BodyComponent hat = opponent.hat;
+        Vector3 trunkAt = opponent.trunk.transform.position;
         Shoot(opponent.head);
         Assert.Equal(("headshot", null, null, RigidbodyType2D.Dynamic), (State(opponent), opponent.hat, hat.transform.parent, hat.RigidbodyComp.bodyType));
         Host.Run(0.5f);
@@ -75,10 +76,13 @@ public class FightHitTests : GameTest
         Event(opponent, "HeadShotOver");
         Assert.Equal((1f, -100f, RigidbodyType2D.Dynamic), (opponent.bodyRootTransform.localScale.x, opponent.trunk.transform.localScale.x, opponent.trunk.RigidbodyComp.bodyType));
         Assert.Equal(40f, opponent.headJoint.limits.min);
+        foreach (Transform t in opponent.bodyRootTransform.GetComponentsInChildren<Transform>()) Assert.InRange(Vector3.Distance(t.position, opponent.trunk.transform.position), 0f, 2f);
         Host.Run(2.9f);
         Assert.Equal("headshot", State(opponent));
         Host.Run(0.3f);
         Assert.Equal(("standup_faceup", -1f, 5f, RigidbodyType2D.Static), (State(opponent), opponent.bodyRootTransform.localScale.x, opponent.transform.position.x, opponent.trunk.RigidbodyComp.bodyType));
+        Event(opponent, "StandUp");
+        Assert.InRange(Vector3.Distance(opponent.trunk.transform.position, trunkAt), 0f, 0.001f);
     }
 
     [Fact]
