@@ -137,17 +137,13 @@ public class RewardTests : GameTest
         Assert.Equal(0f, box.coinTransform.localPosition.x);
     }
 
-    [Fact]
-    public void TheFreeChestWheelSpinsAndGrantsTheItemUnderItsFrame()
+    // Opens the wheel from the corner, lets it spin out and claims it; the tag of the item under the frame.
+    static string SpinTheFreeChest(HomeSceneLeftCornerManager corner, int items)
     {
-        StartGame();
-        Claimed(ClaimType.DailyGift, TimeSpan.FromHours(1));
-        HomeSceneLeftCornerManager corner = Home();
-        Assert.Equal(new[] { false, true, false }, Shown(corner));
         Host.Click(corner.freeChestButton);
         Host.Step();
         FreeChestPopup chest = Popup<FreeChestPopup>("FreeChest");
-        Assert.Equal(7, chest.containerRT.childCount);
+        Assert.Equal(items, chest.containerRT.childCount);
         Assert.False(chest.claimButton.gameObject.activeSelf);
         Host.Run(8.1f);
         Assert.True(chest.claimButton.gameObject.activeSelf);
@@ -158,12 +154,31 @@ public class RewardTests : GameTest
         }
         string tag = Text(under, "tag");
         Host.Click(chest.claimButton);
+        return tag;
+    }
+
+    [Fact]
+    public void TheFreeChestWheelSpinsAndGrantsTheItemUnderItsFrame()
+    {
+        StartGame();
+        Claimed(ClaimType.DailyGift, TimeSpan.FromHours(1));
+        // A seed whose wheel stops on a reward character.
+        HomeSceneLeftCornerManager corner = Home(3);
+        Assert.Equal(new[] { false, true, false }, Shown(corner));
+        string tag = SpinTheFreeChest(corner, 10);
         int coins;
         if (int.TryParse(tag, out coins)) Assert.Equal(500 + coins, Profile.CoinCount);
         else Assert.True(Array.Exists(Data.CurrentGameData.playerInfoArray, p => p.unlock && p.name == tag) || Array.Exists(Data.CurrentGameData.gunInfoArray, g => g.unlock && g.gunName == tag));
         Assert.InRange(Timer(ClaimType.FreeChest).GetTimeToClaim(), 4 * 3600 - 5, 4 * 3600);
+        Claimed(ClaimType.FreeChest, TimeSpan.FromHours(5));
         Host.Run(0.6f);
         Assert.Null(Popup<FreeChestPopup>("FreeChest"));
+
+        // Ready again with every reward item unlocked: coins alone fill the wheel, and the one under the frame is granted.
+        foreach (PlayerInfo p in Data.CurrentGameData.playerInfoArray) if (p.forReward && !p.unlock) Data.UnlockObject(UnlockType.Player, p.id);
+        foreach (GunInfo g in Data.CurrentGameData.gunInfoArray) if (g.forReward && !g.unlock) Data.UnlockObject(UnlockType.Gun, g.id);
+        coins = Profile.CoinCount;
+        Assert.Equal(coins + int.Parse(SpinTheFreeChest(corner, 6)), Profile.CoinCount);
     }
 
     [Fact]
