@@ -262,6 +262,7 @@ public class DataCenter : MonoBehaviour
 	public void AddAchievement(AchievementType type, int count)
 	{
 		gameData.achievementArray[(int)type].count += count;
+		UpdateAchievement();
 	}
 
 	public void UnlockObject(UnlockType type, int eid)

@@ -168,7 +168,6 @@ public class SettingsTests : GameTest
     {
         StartGame();
         Data.AddAchievement(AchievementType.HeadShot, 3);
-        Data.UpdateAchievement();
         Restart();
         GoHome();
         AchievementList list = Open<AchievementList>(HomeSceneUIManager.Instance.achievementButton, "Achievement");

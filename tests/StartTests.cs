@@ -31,7 +31,6 @@ public class StartTests : GameTest
         Profile.WeaponId = 2;
         Data.UnlockObject(UnlockType.Gun, 3);
         Data.AddAchievement(AchievementType.HeadShot, 2);
-        Data.UpdateAchievement();
 
         Restart();
         StartGame();
