@@ -34,9 +34,23 @@ public class Utility
 
     private static string SupportEmail = "support@example.com";
 
-    public Color bloodColour = Color.red;
+    // Both kept in PlayerPrefs as AudioManager2 keeps sound and music: saved when set, read back
+    // from there, so they outlast a restart. The colour is kept as 0xRRGGBB (red unless chosen).
+    public Color bloodColour
+    {
+        get
+        {
+            int rgb = PlayerPrefs.GetInt("blood_colour", 0xFF0000);
+            return new Color((rgb >> 16) / 255f, (rgb >> 8 & 255) / 255f, (rgb & 255) / 255f);
+        }
+        set { PlayerPrefs.SetInt("blood_colour", Mathf.RoundToInt(value.r * 255) << 16 | Mathf.RoundToInt(value.g * 255) << 8 | Mathf.RoundToInt(value.b * 255)); }
+    }
 
-    public bool enableNotification = true;
+    public bool enableNotification
+    {
+        get { return PlayerPrefs.GetInt("notification", 1) == 1; }
+        set { PlayerPrefs.SetInt("notification", value ? 1 : 0); }
+    }
 
     /// <summary>
     /// Formats seconds as "hh:mm:ss", e.g. 3725 gives "01:02:05".

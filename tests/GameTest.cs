@@ -57,6 +57,6 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    // A program restart: everything goes, saved data stays.
-    protected static void Restart() { Host.Reset(); }
+    // A program restart: everything goes, the settings Utility holds too; saved data stays.
+    protected static void Restart() { Host.Reset(); Utility.Instance = new Utility(); }
 }

@@ -108,18 +108,22 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
-    public void TheSoundAndMusicSettingsSurviveARestart()
+    public void TheSettingsSurviveARestart()
     {
         GoHome();
         SettingsPanel panel = OpenSettings();
         Host.Click(panel.soundButton);
         Host.Click(panel.musicButton);
+        Host.Click(panel.notificationButton);
+        Host.Click(panel.greenBloodColourButton);
         Restart();
         GoHome();
         Assert.False(AudioManager.Instance.SoundOn);
         Assert.True(AudioManager.Instance.MusicOn);
+        Assert.False(Utility.Instance.enableNotification);
 
         panel = OpenSettings();
+        Assert.True(panel.greenCheckObject.activeSelf);
         Host.Click(panel.soundButton);
         Host.Click(panel.musicButton);
         Restart();
