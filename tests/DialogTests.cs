@@ -162,6 +162,6 @@ public class DialogTests : GameTest
         Assert.Equal((Scenes.ContinueCoinCost - 1, true, true), (Profile.CoinCount, popup != null, FightSceneUIManager.Instance == fight));
         Advertisement.ProvideForTest("rewardedVideo", ShowResult.Finished);
         Host.Click(popup.adsButton.GetComponent<Button>());
-        RunUntil(() => FightSceneUIManager.Instance != null && FightSceneUIManager.Instance != fight && Data.allowFire);
+        RoundEndTests.NextFight(fight);
     }
 }

@@ -38,9 +38,17 @@ public class RoundEndTests : GameTest
     }
 
     // The next fight scene, started.
-    static void NextFight(FightSceneUIManager before)
+    internal static void NextFight(FightSceneUIManager before)
     {
         RunUntil(() => FightSceneUIManager.Instance != null && FightSceneUIManager.Instance != before && Data.allowFire);
+    }
+
+    // A dialog's quit, through the loading scene into the home scene, started.
+    static void QuitHome(Button quit)
+    {
+        Host.Click(quit);
+        RunUntil(() => Host.ActiveScene == "home_scene");
+        Host.Frames(2);
     }
 
     static bool MainUiShown { get { return HomeSceneUIManager.Instance.mainRootTransform.gameObject.activeSelf; } }
@@ -60,9 +68,7 @@ public class RoundEndTests : GameTest
     [Fact]
     public void QuitAfterAWinShowsTheGameVictoryAtHomeUntilTheBackKey()
     {
-        Host.Click(WinRound().quitButton);
-        RunUntil(() => Host.ActiveScene == "home_scene");
-        Host.Frames(2);
+        QuitHome(WinRound().quitButton);
         GameVictoryPopup popup = GameObject.Find("UIRoot").GetComponentInChildren<GameVictoryPopup>();
         Assert.Equal(("200", "victory", false), (popup.coinCountText.text, popup.boxAnimator.CurrentState, MainUiShown));
         Assert.NotNull(popup.transform.Find("UI_Victory_Firework"));
@@ -75,9 +81,7 @@ public class RoundEndTests : GameTest
     [Fact]
     public void TheHomeVictorysFreeChestKeepsTheHomeUiHiddenUntilTheWheelCloses()
     {
-        Host.Click(WinRound().quitButton);
-        RunUntil(() => Host.ActiveScene == "home_scene");
-        Host.Frames(2);
+        QuitHome(WinRound().quitButton);
         Advertisement.ProvideForTest("rewardedVideo", ShowResult.Finished);
         Host.Click(GameObject.Find("UIRoot").GetComponentInChildren<GameVictoryPopup>().watchAdsButton.GetComponent<Button>());
         Host.Frames(2);
@@ -102,9 +106,7 @@ public class RoundEndTests : GameTest
     [Fact]
     public void QuitAfterALossGoesHome()
     {
-        Host.Click(LoseRound().quitButton);
-        RunUntil(() => Host.ActiveScene == "home_scene");
-        Host.Frames(2);
+        QuitHome(LoseRound().quitButton);
         Assert.Null(GameObject.Find("UIRoot").GetComponentInChildren<GameVictoryPopup>());
         Assert.True(MainUiShown);
     }
