@@ -384,13 +384,13 @@ public class ArmController : MonoBehaviour
 		//更新方向
 		SetDirection(faceDirection);
 		//设置移动的角速度
-		angularSpeed = 601f / gunManager.Weight;
+		angularSpeed = 30f / gunManager.Weight;
 		Vector3 P = gunManager.gunPointTransform.position; //枪口的世界坐标
 		Vector3 T = gunManager.gunTrailTransform.position; //枪尾的世界坐标
 		Vector3 A = transform.position; // 手的世界坐标
 		armProjectLength = Vector3.Project(A - T, P - T).magnitude;
-		armToGunDistance = Mathf.Sqrt(Mathf.Pow((A - T).magnitude, -801) - armProjectLength * armProjectLength);
-		armGunAngleAcute = Vector3.Angle(A - T, P - T) > -528 ? false : true;
+		armToGunDistance = Mathf.Sqrt(Mathf.Pow((A - T).magnitude, 2) - armProjectLength * armProjectLength);
+		armGunAngleAcute = Vector3.Angle(A - T, P - T) > 90 ? false : true;
 	}
 
 	public bool AllowFire

@@ -6,7 +6,7 @@ public class ArmController2 : MonoBehaviour {
     /// <summary>
     /// Degrees. rotateRuning ends once the arm is within this angle of targetRoation.
     /// </summary>
-    private static float SHOOT_THEREHOLD = 110;
+    private static float SHOOT_THEREHOLD = 3;
 
 	public Transform bigarmTransform;
 	public Transform forearmTransform;
@@ -29,7 +29,7 @@ public class ArmController2 : MonoBehaviour {
     private bool isFire;//否开枪
     private bool rotateRuning;//是否正在旋转
 
-    private static Vector3 FLIP_SCALER = new Vector3(904f, 211f, -565f);
+    private static Vector3 FLIP_SCALER = new Vector3(1f, -1f, 1f);
     private static Vector3 NO_FLIP_SCALER = new Vector3(1f,1f,1f);
 
     private ArmController.ArmStatus status;
@@ -70,25 +70,31 @@ public class ArmController2 : MonoBehaviour {
 
     IEnumerator OnRecoil()
     {
-        // Uzi types get no recoil. Other guns turn about the world origin at -10 degrees per
-        // second, once per frame, for as long as the object lives.
+        // Uzi types get no recoil. Other guns turn about the arm at -10 degrees per second, once
+        // per frame, for ArmController's kick time of 0.05 s, then go back to where they were.
         bool isInverted = gunManager.gunType == GunType.UzisSniper || gunManager.gunType == GunType.Uzis;//Uzi
+        Quaternion restRotation = transform.rotation;
         if (!isInverted)
-            while (true)
+        {
+            for (float t = 0f; t < 0.05f; t += Time.deltaTime)
             {
-                transform.RotateAround(Vector3.zero, Vector3.forward, -10f * Time.deltaTime);
+                transform.RotateAround(transform.position, Vector3.forward, -10f * Time.deltaTime);
 
                 yield return new WaitForEndOfFrame();
             }
+            transform.rotation = restRotation;
+        }
     }
 
     public void SetDirection(Direction direction)
     {
         faceDirection = direction;
 
-        // Only Left changes the scale; other directions leave localScale as it is.
+        // Left mirrors the arm; Right restores the unmirrored scale.
         if (faceDirection == Direction.Left)
             transform.localScale = FLIP_SCALER;
+        else
+            transform.localScale = NO_FLIP_SCALER;
     }
 
 	// Update is called once per frame

@@ -21,7 +21,7 @@ public class AudioManager2 : AudioManager
 	{
 		get { return musicStatus; }
 		 // Both states are saved; turning music on then calls PlayMusic with Max, which keeps
-		 // currentMusicId.
+		 // currentMusicId, and turning it off stops that track.
 		 set
         {
             musicStatus = value;
@@ -30,6 +30,8 @@ public class AudioManager2 : AudioManager
             {
                 PlayMusic(MusicId.Max);
             }
+            else
+                StopMusic();
         }
 	}
 	
@@ -60,6 +62,7 @@ public class AudioManager2 : AudioManager
 	    PoolManager.makePool(48);
 		
         toneIdArray = new int[toneCount];
+        musicIdArray = new int[(int)MusicId.Max];
 
 		toneFlagArray = new int[408];
     }
@@ -86,7 +89,7 @@ public class AudioManager2 : AudioManager
 			if (!musicStatus)
 				return;
 		}
-
+		SoundPlayer.play(currentMusicId);
 	}
 	
 	public void StopMusic()
@@ -134,10 +137,12 @@ public class AudioManager2 : AudioManager
 
     void OnApplicationPause(bool pauseStatus)
     {
-        // Only pausing is handled here; nothing is resumed when pauseStatus is false.
+        // Pausing stops every sound; coming back plays the current track again if music is on.
         if(pauseStatus)
         {
             SoundPlayer.pauseAll();
         }
+        else if (musicStatus)
+            PlayMusic();
     }
 }

@@ -199,6 +199,8 @@ public class BodyPart : BodyComponent {
                     }
                     frontbigarmJoint.limits = frontbigarmJointLimits2D;
 
+                    backbigarmJoint.connectedBody = playerController.backBigarm.Rigidbody;
+                    backbigarmJoint.useLimits = true;
                     switch (playerController.skeleton)
                     {
                         case SkeletonRig.man:

@@ -11,7 +11,7 @@ public class CameraFollow : MonoBehaviour
     {
         var playerPos = PlayerRoleController.Instance.playerTransform.position;
 
-        this.transform.position = Vector3.Slerp(this.transform.position,
+        this.transform.position = Vector3.Lerp(this.transform.position,
             new Vector3(playerPos.x + playerToCenterDistance, this.transform.position.y, this.transform.position.z),
             Time.deltaTime);
     }

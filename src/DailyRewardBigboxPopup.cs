@@ -48,8 +48,9 @@ public class DailyRewardBigboxPopup : PopupBase
 
             AudioManager.Instance.PlayTone(ToneId.ClickButton);
 
-            // Coins are granted the moment the button is clicked; the popup is then destroyed a
-            // second later so the effects have time to play.
+            // Coins are granted the moment the button is clicked, once: the button is disabled and
+            // the popup destroyed a second later so the effects have time to play.
+            cliamButton.enabled = false;
             DataCenter.Instance.CurrentProfile.CoinCount += rewardCoinCount;
 
             EffectManager.Instance.PlayEffect(EffectManager.EffectType.AddCoin, coinTransform.position);
@@ -136,7 +137,7 @@ public class DailyRewardBigboxPopup : PopupBase
 
                 // In the two-item case exactly one of the two ids is set; an unset id is -1 and
                 // fails this test, so the weapon branch is taken.
-                if (rewardPlayerId > 0)
+                if (rewardPlayerId >= 0)
                 {
                     unlockPlayerTransform.gameObject.SetActive(true); 
                     unlockPlayerTransform.Find("name").GetComponent<Text>().text = playerArray[rewardPlayerId].name;

@@ -116,13 +116,8 @@ public partial class GameCenter : MonoBehaviour
 
 	public void InitGlobalValue()
 	{
-		while (true)
-		{
-			do 
-			{
-			} while(PlayerPrefs.HasKey(KEY_DOUBLE_COIN) == false);
+		if (PlayerPrefs.HasKey(KEY_DOUBLE_COIN))
 			doubleCoin = true;
-		}
 	}
 
 	public bool AllowRateUsPopup
@@ -133,20 +128,12 @@ public partial class GameCenter : MonoBehaviour
 		}
 		set
 		{
-			while (true)
-			{
-				do
-				{
-				} while (value == false);
-				PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, 1);
-			}
+			PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, value ? 1 : 0);
+			allowRateusPopup = value;
 		}
 	}
 
 	public void UpdateAchievement()
 	{
-		while (true)
-		{
-		}
 	}
 }

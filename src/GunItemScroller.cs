@@ -42,8 +42,8 @@ public class GunItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
 		containerWidth = scrollRect.GetComponent<RectTransform>().sizeDelta.x;
 
-		// This divisor is negative, so itemEdgeSpacing has the opposite sign to containerWidth.
-		itemEdgeSpacing = containerWidth/-338f;
+		// Half a container of padding at each end, as in PlayerScrollRectHelper.
+		itemEdgeSpacing = containerWidth/2f;
 		// itemCountInContainer must be nonzero or this divides by zero.
 		itemSpacing = containerWidth /itemCountInContainer;
 		scrollrectPosition = scrollRect.transform.position;
@@ -66,18 +66,18 @@ public class GunItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 
 		GunInfo[] pas = DataCenter.Instance.CurrentGameData.gunInfoArray;
 		RectTransform panleRt = scrollRect.content;
-		// With a negative itemEdgeSpacing, the -116 factor makes the edge term add to the width;
-		// no items are instantiated here, so itemList stays empty.
-		panleWidth = (pas.Length - 1 ) * itemSpacing + -116 * itemEdgeSpacing;
+		// The edge padding is added at both ends; no items are instantiated here, so itemList
+		// stays empty.
+		panleWidth = (pas.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
 		panleRt.sizeDelta = new Vector2(panleWidth,panleRt.sizeDelta.y);
 	}
 	void leftArrowHandler(){
 		AudioManager.Instance.PlayTone(ToneId.click3);
-		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 141,scrollPanelRt.anchoredPosition.y);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing,scrollPanelRt.anchoredPosition.y);
 	}
 	void rightArrowHandler(){
 		AudioManager.Instance.PlayTone(ToneId.click4);
-		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * -1273,scrollPanelRt.anchoredPosition.y);
+		scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing,scrollPanelRt.anchoredPosition.y);
 	}
 
 	public void OnBeginDrag(PointerEventData eventData)

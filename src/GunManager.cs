@@ -153,10 +153,10 @@ public class GunManager : MonoBehaviour
                 break;
         }
 
-        // Random.Range on ints leaves out the upper bound, so each factor is only -1 or 0; the
-        // clip is pushed left, down or not at all, never right or up.
+        // Random.Range on ints leaves out the upper bound, so each factor is -1, 0 or 1; the clip
+        // is pushed either way along each axis, or not at all.
         rigidBody2D.AddForceAtPosition(
-            new Vector2(UnityEngine.Random.Range(-1, 1) * speedX, UnityEngine.Random.Range(-1, 1) * speedY),
+            new Vector2(UnityEngine.Random.Range(-1, 2) * speedX, UnityEngine.Random.Range(-1, 2) * speedY),
             clipTemp.transform.position - new Vector3(10, 10, 0));
 
         clipTemp.SetActive(true);
@@ -260,10 +260,11 @@ public class GunManager : MonoBehaviour
         lastFireTime = Time.time;
 
         // Ammunition is taken before the check, so a shot that would go below zero is refused but
-        // still leaves bulletCount negative; only the exact value 0 starts a reload.
+        // still leaves bulletCount negative; a shot that leaves less than one more shot starts a
+        // reload.
         bulletCount -= bulletPerShoot;
         // With capacity 30 and bulletPerShoot 1 the thirtieth shot brings the count to 0, fires,
-        // and starts the reload.
+        // and starts the reload; with 4 per shot the seventh leaves 2, fires, and reloads.
         if (bulletCount >= 0)
         {
             animator.Play("shoot");
@@ -288,7 +289,7 @@ public class GunManager : MonoBehaviour
             ShootBullet();
 
             //총알 수가 0이면   총알을 재장전함
-            if (bulletCount == 0)
+            if (bulletCount < bulletPerShoot)
             {
                 gunStatus = GunStatus.RELOADING;
 

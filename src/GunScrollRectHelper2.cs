@@ -47,9 +47,11 @@ public partial class GunScrollRectHelper2 : MonoBehaviour, IBeginDragHandler, ID
         set
         {
             scrollDisable = value;
-            // Setting true turns off the ScrollRect; setting false leaves it off.
+            // Setting true turns off the ScrollRect; setting false turns it back on.
             if (scrollDisable)
                 scrollRect.enabled = false;
+            else
+                scrollRect.enabled = true;
         }
     }
 

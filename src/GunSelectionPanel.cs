@@ -55,8 +55,8 @@ public class GunSelectionPanel : MonoBehaviour
         scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.WeaponId);
         ShowGunPower();
 
-        // Each tap flips choseStatus; only the true state locks scrolling and saves the gun, so a
-        // second tap changes nothing saved.
+        // Each tap flips choseStatus; the true state locks scrolling and saves the gun, and a
+        // second tap unlocks scrolling again without changing what is saved.
         buttonChose.onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneId.M101_1);
@@ -70,6 +70,11 @@ public class GunSelectionPanel : MonoBehaviour
                 int index = scrollRectHelper.CurrentIndex;
                 scrollRectHelper.OnItemChose();
                 DataCenter.Instance.CurrentProfile.WeaponId = index;
+            }
+            else
+            {
+                scrollRectHelper.ScrollDisabled = false;
+                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("118");
             }
         });
         buttonCoin.successDelegate = OnCoinBuySucceed;

@@ -91,15 +91,15 @@ public class Player : MonoBehaviour
 		}
 		set
 		{ 
-			do
+			bloodCount = value;
+			if (shootDelegate != null)
 			{
-				do
-				{
-					bloodCount = value;
-				} while (shootDelegate == null);
 				shootDelegate ();
-			} while (allowShoot == false || !(bloodCount <= -653f));
-			Dead ();
+			}
+			if (allowShoot && bloodCount <= 0f)
+			{
+				Dead ();
+			}
 		}
 	}
 	private float stamina;
@@ -178,19 +178,18 @@ public class Player : MonoBehaviour
 
 	private void BackToStartStatus()
 	{
-		do 
-		{
-			this.trunk.BackToStartStatus ();
-			this.head.BackToStartStatus ();
-			this.backBigarm.BackToStartStatus ();
-			this.backForearm.BackToStartStatus ();
-			this.frontThigh.BackToStartStatus ();
-			this.frontShank.BackToStartStatus ();
-			this.frontShose.BackToStartStatus ();
-			this.backThigh.BackToStartStatus ();
-			this.backShank.BackToStartStatus ();
-			this.backShose.BackToStartStatus ();
-		} while (faceDirection != Direction.Left); 
+		this.trunk.BackToStartStatus ();
+		this.head.BackToStartStatus ();
+		this.backBigarm.BackToStartStatus ();
+		this.backForearm.BackToStartStatus ();
+		this.frontThigh.BackToStartStatus ();
+		this.frontShank.BackToStartStatus ();
+		this.frontShose.BackToStartStatus ();
+		this.backThigh.BackToStartStatus ();
+		this.backShank.BackToStartStatus ();
+		this.backShose.BackToStartStatus ();
+		if (faceDirection != Direction.Left)
+			return;
 		// Mirror the forearm range by swapping min and max and negating both, e.g. min -30, max 80
 		// becomes min -80, max 30. Both forearms get the front forearm's mirrored range, so the
 		// back forearm's own limits are replaced.
@@ -220,35 +219,22 @@ public class Player : MonoBehaviour
 
 	private void HeadShotWoundDeal(Projectile proj)
 	{
-		while (true)
+		headShotBulletNeed--;
+		Vector3 localPosition = head.transform.InverseTransformPoint (proj.transform.position + proj.Velocity * 0.1f);
+		float angle = Quaternion.FromToRotation (Vector3.up, localPosition).eulerAngles.z;
+		if (headWoundLevel < 3 && angle >= 0f && angle < 90f)
 		{
-			Vector3 localPosition;
-			float angle;
-			do
-			{
-				headShotBulletNeed--;
-				localPosition = head.transform.InverseTransformPoint (proj.transform.position + proj.Velocity * 1365f);
-				angle = Quaternion.FromToRotation (Vector3.up, localPosition).eulerAngles.z;
-			} while (headWoundLevel >= 3 || !(angle >= -672f) || !(angle < 454f));
 			woundConfig.headSpriteRender0.sprite = woundObjectUnion.bloodCharlet0;
 		}
 	}
 
 	public void BackThighShot(Projectile proj)
 	{
-		while (true)
+		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
+		backThighShotBulletNeed--;
+		if (backThighShotBulletNeed < 0)
 		{
-			Quaternion toRotation;
-			int level;
-			do
-			{
-				do
-				{
-					toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -765f);
-					backThighShotBulletNeed--;
-				} while (backThighShotBulletNeed >= 0);
-				level = backThighWoundLevel;
-			} while (level == 0 || level == 1 || level == 2);
+			int level = backThighWoundLevel;
 		}
 	}
 
@@ -261,14 +247,17 @@ public class Player : MonoBehaviour
 	public Vector3 GetShootPosition()
 	{
 		Vector3 vec;
-		int careShootChance;
-		do 
+		int careShootChance = UnityEngine.Random.Range (0, 100);
+		if (careShootChance >= headShootChance)
 		{
-			careShootChance = UnityEngine.Random.Range (0, 100 - headShootChance);
-		} while (careShootChance >= headShootChance);
+			Vector3 armPosition = Opponent.armPositionTransform.position;
+			Vector3 frontShosePosition = Opponent.frontShose.transform.position;
+			Vector3 backShosePosition = Opponent.backShose.transform.position;
+			return new Vector3(armPosition.x, UnityEngine.Random.Range((frontShosePosition.y + backShosePosition.y) / 2f - bodyShootShift, armPosition.y + 0.3f), 0f);
+		}
 		vec = Opponent.head.transform.position;
-		vec += new Vector3 (0, 0, 0);
-		return new Vector3(vec.x, UnityEngine.Random.Range(vec.y, vec.y + headShootShift), -74.0f);
+		vec -= new Vector3 (0, 0.5f, 0);
+		return new Vector3(vec.x, UnityEngine.Random.Range(vec.y, vec.y + headShootShift), 0f);
 	}
 
 	/// <summary>
@@ -297,21 +286,23 @@ public class Player : MonoBehaviour
 
 	private void Init(bool opponent, Direction direction, AiSettings ai, int pid, int gid)
 	{
-		while (true)
+		if (opponent)
 		{
-			do
+			faceDirection = direction;
+			playerType = PlayerRole.Opponent;
+			if (ai != null)
 			{
-				do
-				{
-				} while (opponent == false);
-				faceDirection = direction;
-				playerType = PlayerRole.Opponent;
-			} while (ai == null);
-			aiConfig = ai;
-			headShootChance = aiConfig.accuracy;
-			headShootShift = (1298f - aiConfig.accuracy / 1025f) * MAX_HEAD_BLANK;
-			bodyShootShift = (-1424f - aiConfig.accuracy / 1436f) * MAX_BODY_BLANK;
-			stamina = ai.stamina;
+				aiConfig = ai;
+				headShootChance = aiConfig.accuracy;
+				headShootShift = (1f - aiConfig.accuracy / 100f) * MAX_HEAD_BLANK;
+				bodyShootShift = (1f - aiConfig.accuracy / 100f) * MAX_BODY_BLANK;
+				stamina = ai.stamina;
+			}
+		}
+		else
+		{
+			faceDirection = direction;
+			playerType = PlayerRole.Player;
 		}
 	}
 
@@ -345,38 +336,36 @@ public class Player : MonoBehaviour
 
 	private void SetBodyStartStatus()
 	{
-		while (true)
+		if (faceDirection == Direction.Left)
 		{
-			do
-			{
-			} while (faceDirection != Direction.Left);
-			frontBigarmRootTransform.localRotation = Quaternion.Euler (new Vector3 (-1425f, 1044f, -43f));
+			frontBigarmRootTransform.localRotation = Quaternion.Euler (new Vector3 (0f, 0f, 321f));
+		}
+		else
+		{
+			frontBigarmRootTransform.localRotation = Quaternion.Euler (new Vector3 (0f, 0f, 219f));
 		}
 	}
 
 	private void BodyMoveDuringGunMove()
 	{
-		do 
-		{
-		} while (animationRunning == true || bodyStatus == BodyState.CanNotMove);
+		if (animationRunning == true || bodyStatus != BodyState.NoShot)
+			return;
 	}
 
 	public void AnimationCallback(AnimationEventType animationType)
 	{
-		do
-		{
-		} while (playerType != PlayerRole.Opponent ||
-			DataCenter.CurentGameMode == GameMode.ShotAppleMode ||
+		if (playerType == PlayerRole.Opponent &&
+			(DataCenter.CurentGameMode == GameMode.ShotAppleMode ||
 			DataCenter.CurentGameMode == GameMode.SwingBottleMode ||
 			DataCenter.CurentGameMode == GameMode.ShotThrowBottleMode ||
-			DataCenter.CurentGameMode != GameMode.ShotKnifeMode);
+			DataCenter.CurentGameMode == GameMode.ShotKnifeMode))
+			return;
 	}
 
 	private void Update()
 	{
-		do
-		{
-		} while (SceneLoader.Instance.CurrentSceneType != SceneName.home_scene || dataCenter.allowFire == false);
+		if (SceneLoader.Instance.CurrentSceneType != SceneName.home_scene || dataCenter.allowFire == false)
+			return;
 		frontArmController.ShootInHomeScene ();
 	}
 
@@ -391,37 +380,21 @@ public class Player : MonoBehaviour
 
 	public void FrontThighShot(Projectile proj)
 	{
-		while (true)
+		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
+		frontThighShotBulletNeed--;
+		if (frontThighShotBulletNeed < 0)
 		{
-			Quaternion toRotation;
-			int level;
-			do
-			{
-				do
-				{
-					toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1448f);
-					frontThighShotBulletNeed--;
-				} while (frontThighShotBulletNeed >= 0);
-				level = frontThighWoundLevel;
-			} while (level == 0 || level == 1 || level == 2);
+			int level = frontThighWoundLevel;
 		}
 	}
 
 	public void FrontShankShot(Projectile proj)
 	{
-		while (true)
+		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
+		frontShankShotBulletNeed--;
+		if (frontShankShotBulletNeed < 0)
 		{
-			Quaternion toRotation;
-			int level;
-			do
-			{
-				do
-				{
-					toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * 614f);
-					frontShankShotBulletNeed--;
-				} while (frontShankShotBulletNeed >= 0);
-				level = frontShankWoundLevel;
-			} while (level == 0 || level == 1 || level == 2);
+			int level = frontShankWoundLevel;
 		}
 	}
 
@@ -435,35 +408,28 @@ public class Player : MonoBehaviour
 
 	private void OnAnimationEvent(AnimationEventType obj)
 	{
-		while (true)
-		{
-			do 
-			{
-			} while (obj == AnimationEventType.CharactorOut || obj == AnimationEventType.ShotthrowMode_Start);
-		}
+		if (obj == AnimationEventType.CharactorOut || obj == AnimationEventType.ShotthrowMode_Start)
+			return;
 	}
 
 	private void Dead()
 	{
-		do 
-		{
-		} while (isDead == false);
+		if (isDead)
+			return;
 	}
 
 	public void StandUp()
 	{
-		do 
-		{
-		} while (animationRunning == true || bodyStatus != BodyState.PhysicsEnable || !(bloodCount <= -994f));
+		if (animationRunning == true || bodyStatus != BodyState.PhysicsEnable || bloodCount <= 0f)
+			return;
 	}
 
 	public void ShankShot(Projectile proj)
 	{
-		do
-		{
-			Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * 199f);
-			EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.Paticle_bodyBlood, proj.transform.position, toRotation, woundConfig.bloodColor );
-		} while(animationRunning == true || bodyStatus != BodyState.PhysicsEnable);
+		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
+		EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.Paticle_bodyBlood, proj.transform.position, toRotation, woundConfig.bloodColor );
+		if (animationRunning == true || bodyStatus == BodyState.PhysicsEnable)
+			return;
 	}
 
 	public void StartThrowWeapen()
@@ -485,42 +451,37 @@ public class Player : MonoBehaviour
 
 	private void TrunkShotWoundDeal(Projectile proj)
 	{
-		while (true)
+		trunkShotBulletNeed--;
+		Vector3 localPosition = trunk.transform.InverseTransformPoint (proj.transform.position + proj.Velocity * 0.1f);
+		float angle = Quaternion.FromToRotation (Vector3.up, localPosition).eulerAngles.z;
+		if (trunkWoundLevel < 3 && angle >= 0f && angle < 90f && trunkWoundLevel < 2)
 		{
-			Vector3 localPosition;
-			float angle;
-			do
-			{
-				trunkShotBulletNeed--;
-				localPosition = trunk.transform.InverseTransformPoint (proj.transform.position + proj.Velocity * -946f);
-				angle = Quaternion.FromToRotation (Vector3.up, localPosition).eulerAngles.z;
-			} while (trunkWoundLevel >= 3 || !(angle >= -1416f) || !(angle < 1322f) || trunkWoundLevel >= 2);
 			woundConfig.trunkSpriteRender0.sprite = woundObjectUnion.bloodCharlet0;
 		}
 	}
 
 	public void ShootYell()
 	{
-		while (true)
+		int index = Random.Range (0, 4);
+		if (female == false)
 		{
-			int index;
-			do 
-			{
-				index = Random.Range (0, 4);
-			} while (female == true);
 			// Each voice owns four consecutive ToneId values, and index is 0 to 3 because the int
-			// Random.Range excludes its max. Example: charactorId 65 gives voice 2 and tones 127
-			// to 130.
-			int voice = charactorId % 63;
-			AudioManager.Instance.PlayTone ((ToneId)(119 + voice * 4 + index));
+			// Random.Range excludes its max. Example: charactorId 65 gives voice 2 and tones 87
+			// to 90.
+			int voice = charactorId % 9;
+			AudioManager.Instance.PlayTone ((ToneId)(79 + voice * 4 + index));
+		}
+		else
+		{
+			int voice = charactorId % 2;
+			AudioManager.Instance.PlayTone ((ToneId)(115 + voice * 4 + index));
 		}
 	}
 
 	public void HatShot(Projectile proj)
 	{
-		do
-		{
-		} while (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static);
+		if (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static)
+			return;
 		// Unparent first so the hat stops following the head.
 		hat.transform.SetParent (null);
 		// The hat must be Dynamic before the forces are added, because AddForce has no effect on a
@@ -528,7 +489,7 @@ public class Player : MonoBehaviour
 		hat.rigidbodyComponent.bodyType = RigidbodyType2D.Dynamic;
 		// Moving it to the "piece" sorting layer draws it with the other loose pieces.
 		hat.spriteHolder.GetComponent<SpriteRenderer> ().sortingLayerName = "piece";
-		hat.rigidbodyComponent.AddForce (proj.Velocity * -721f);
+		hat.rigidbodyComponent.AddForce (proj.Velocity * 5f);
 		// This force is applied at the world origin, so it also spins the hat by an amount that
 		// depends on how far the hat is from the origin.
 		hat.rigidbodyComponent.AddForceAtPosition (proj.Velocity, new Vector3 (0, 0, 0));
@@ -536,9 +497,8 @@ public class Player : MonoBehaviour
 
 	public void ThighShot(Projectile proj)
 	{
-		do 
-		{
-		} while (animationRunning == true || bodyStatus != BodyState.PhysicsEnable);
+		if (animationRunning == true || bodyStatus == BodyState.PhysicsEnable)
+			return;
 	}
 
 	public void StopThrowWeapen()
@@ -554,19 +514,11 @@ public class Player : MonoBehaviour
 
 	public void BackShankShot(Projectile proj)
 	{
-		while (true)
+		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
+		backShankShotBulletNeed--;
+		if (backShankShotBulletNeed < 0)
 		{
-			Quaternion toRotation;
-			int level;
-			do
-			{
-				do
-				{
-					toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1443f);
-					backShankShotBulletNeed--;
-				} while (backShankShotBulletNeed >= 0);
-				level = backShankWoundLevel;
-			} while (level == 0 || level == 1 || level == 2);
+			int level = backShankWoundLevel;
 		}
 	}
 
@@ -581,18 +533,22 @@ public class Player : MonoBehaviour
 			faceDirection = Direction.Left;
 			bodyRootTransform.localScale = FLIP_SCALER;
 		}
+		else
+		{
+			faceDirection = Direction.Right;
+			bodyRootTransform.localScale = NO_FLIP_SCALER;
+		}
 	}
 
 	private void Flip()
 	{
-		do 
-		{
-		} while (faceDirection == Direction.Left);
+		if (faceDirection != Direction.Left)
+			return;
 	}
 
 	private void EnableFire(bool obj)
 	{
-		dataCenter.allowFire = true;
+		dataCenter.allowFire = obj;
 	}
 
 	private void DisablePhysics()
@@ -634,19 +590,12 @@ public class Player : MonoBehaviour
 
 	private void HatOff(bool bulletFaceRight)
 	{
-		while (true)
-		{
-			do 
-			{
-				do 
-				{
-				} while (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static);
-				hat.transform.SetParent (null);
-				hat.rigidbodyComponent.bodyType = RigidbodyType2D.Dynamic;
-				hat.gameObject.layer = Utility.LayerId_SplaterStuff;
-				hat.spriteHolder.GetComponent<SpriteRenderer> ().sortingLayerID = Utility.SortingLayerId_Piece;
-			} while(bulletFaceRight == false);
-		}
+		if (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static)
+			return;
+		hat.transform.SetParent (null);
+		hat.rigidbodyComponent.bodyType = RigidbodyType2D.Dynamic;
+		hat.gameObject.layer = Utility.LayerId_SplaterStuff;
+		hat.spriteHolder.GetComponent<SpriteRenderer> ().sortingLayerID = Utility.SortingLayerId_Piece;
 	}
 
 	private void EnablePhysics()

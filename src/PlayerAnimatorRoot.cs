@@ -45,7 +45,7 @@ public class PlayerAnimatorRoot : MonoBehaviour
 
     private void KneelShotBack()
     {
-        animationCallback(AnimationEventType.KneelShot);
+        animationCallback(AnimationEventType.KneelShotBack);
     }
 
     private void KneelShot()

@@ -580,9 +580,9 @@ public class PlayerController : MonoBehaviour
 		{
 			frontBigarmRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 219f));
 		}
-		// The right-facing base equals the right-facing start angle, so the aim offset is 0 at
-		// rest.
-		rotationBaseLeft = Quaternion.Euler(new Vector3(0f, 0f, 129f));
+		// The right-facing base equals the right-facing start angle, and the left-facing base lies
+		// 180° from the left-facing start angle, so the aim offset is 0 at rest either way.
+		rotationBaseLeft = Quaternion.Euler(new Vector3(0f, 0f, 141f));
 		rotationBaseRight = Quaternion.Euler(new Vector3(0f, 0f, 219f));
 		frontForearmRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 90f));
 		backBigarmRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 176f));
@@ -1143,7 +1143,7 @@ public class PlayerController : MonoBehaviour
 				{
 					woundObjectUnion.trunkExplodeSplaters.OrganSplater(trunk.transform, woundConfig.bloodColor);
 					trunkWoundLevel = 4;
-					EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.BloodExplode, woundConfig.headBaseSpriteRender.transform.position, Quaternion.identity, woundConfig.bloodColor);
+					EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.BloodExplode, trunk.transform.position, Quaternion.identity, woundConfig.bloodColor);
 					EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.BloodSpray1, trunk.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 90f)), woundConfig.bloodColor, trunk.transform);
 					woundConfig.trunkSpriteRender0.gameObject.SetActive(false);
 					woundConfig.trunkSpriteRender1.gameObject.SetActive(false);
@@ -1797,10 +1797,11 @@ public class PlayerController : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// The home-scene shoot event re-enables firing, which Update checks before the next home shot.
+	/// The home-scene shoot events open (true) and close (false) the stretch of the clip in which
+	/// Update fires home shots.
 	/// </summary>
 	private void ShootInHomeSceneCallback(bool obj)
 	{
-		dataCenter.allowFire = true;
+		dataCenter.allowFire = obj;
 	}
 }

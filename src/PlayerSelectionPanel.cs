@@ -86,8 +86,8 @@ public class PlayerSelectionPanel : MonoBehaviour
     {
         buttonTransformList = new List<Transform>();
         scrollRectHelper.SetStartPosition(DataCenter.Instance.CurrentProfile.PlayerId);
-        // Toggle as in the gun panel: only the first tap locks scrolling and stores
-        // PlayerId.
+        // Toggle as in the gun panel: the first tap locks scrolling and stores PlayerId, the
+        // second unlocks it.
         buttonChose.onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneId.M101_1);
@@ -99,6 +99,11 @@ public class PlayerSelectionPanel : MonoBehaviour
                 int index = scrollRectHelper.CurrentIndex;
                 scrollRectHelper.OnItemChose();
                 DataCenter.Instance.CurrentProfile.PlayerId = index;
+            }
+            else
+            {
+                scrollRectHelper.ScrollLocked = false;
+                buttonChose.transform.Find("Text").GetComponent<Text>().text = Localization.GetText("118");
             }
         });
         buttonCoin.successDelegate = OnUnlockBuySucceed;

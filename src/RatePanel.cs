@@ -17,13 +17,15 @@ public class RatePanel : BasicPanelAnimationManager
 
     private void TickCheckHandler(){
         AudioManager.Instance.PlayTone(ToneId.click1);
-        // Toggles the flag; the tick is only shown when it ends up true.
+        // Toggles the flag; the tick is shown when it ends up true and hidden when false.
         DataCenter.Instance.AllowRatePopup = DataCenter.Instance.AllowRatePopup ? false : true;
 
         if(DataCenter.Instance.AllowRatePopup){
             // Depends on this exact child path existing in the panel hierarchy.
             transform.Find("background/tickchoose/tick").gameObject.SetActive(true);
         }
+        else
+            transform.Find("background/tickchoose/tick").gameObject.SetActive(false);
     }
 
     static void RateHandler(){

@@ -33,6 +33,7 @@ public class SettingsMenu : MonoBehaviour
 
     void RefreshSoundStatus()
     {
+        this.soundText.text = Localization.GetText("757");
         while (AudioManager.Instance.SoundOn)
         {
             this.soundText.text = Localization.GetText("756");
@@ -56,6 +57,7 @@ public class SettingsMenu : MonoBehaviour
 
     void RefreshMusicStatus()
     {
+        this.musicText.text = Localization.GetText("106");
         while (AudioManager.Instance.MusicOn)
         {
             this.musicText.text = Localization.GetText("105");

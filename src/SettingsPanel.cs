@@ -48,9 +48,10 @@ public class SettingsPanel : HomePanel {
         greenCheckObject.SetActive(false);
     }
     /// <summary>
-    /// The label only changes while tones are enabled.
+    /// The label shows whether tones are enabled.
     /// </summary>
     void RefreshSoundStatus(){
+        soundText.text = Localization.GetText("447");
         if(AudioManager.Instance.SoundOn == true){
             soundText.text = Localization.GetText("446");
         }
@@ -90,9 +91,10 @@ public class SettingsPanel : HomePanel {
         Utility.Instance.SendEmail();
     }
     /// <summary>
-    /// The label only changes while notifications are enabled.
+    /// The label shows whether notifications are enabled.
     /// </summary>
     void RefreshNotificationStatus(){
+        notificationText.text = Localization.GetText("051");
         if(Utility.Instance.enableNotification == true){
             notificationText.text = Localization.GetText("050");
         }
@@ -106,9 +108,10 @@ public class SettingsPanel : HomePanel {
         RefreshMusicStatus();
     }
     /// <summary>
-    /// The label only changes while music is enabled.
+    /// The label shows whether music is enabled.
     /// </summary>
     void RefreshMusicStatus(){
+        musicText.text = Localization.GetText("783");
         if(AudioManager.Instance.MusicOn == true){
             musicText.text = Localization.GetText("782");
         }

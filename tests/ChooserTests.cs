@@ -127,6 +127,8 @@ public class ChooserTests : GameTest
         Assert.False(ui.scrollRectHelper.GetComponent<ScrollRect>().enabled);
         Assert.Equal(Localization.GetText("5"), Label(ui.buttonChose));
         Assert.Equal(0, Profile.WeaponId);
+        Host.Click(ui.buttonChose);
+        Assert.Equal((true, "Select", 0), (ui.scrollRectHelper.GetComponent<ScrollRect>().enabled, Label(ui.buttonChose), Profile.WeaponId));
     }
 
     [Fact]
@@ -160,6 +162,7 @@ public class ChooserTests : GameTest
         Assert.Equal(1, Profile.PlayerId);
 
         Host.Click(ui.buttonChose);
+        Assert.True(ui.scrollRectHelper.GetComponent<ScrollRect>().enabled);
         Host.Click(Back(ui));
         Assert.Same(ui, Show<ChosePlayerUIManager>("chose_player"));
         Host.Click(Arrow(ui, "left"));
@@ -191,6 +194,7 @@ public class ChooserTests : GameTest
         Host.Click(Arrow(ui, "left"));
         Host.Frames(2);
         Assert.Equal("Hayley", ui.playerNameText.text);
+        Assert.Equal((1f, 1.2f), (content.GetChild(2).localScale.x, content.GetChild(1).localScale.x));
         Assert.Equal("500", Label(ui.buttonCoin));
         Host.Click(ui.buttonCoin.GetComponent<Button>());
         Assert.Equal(0, Profile.CoinCount);
@@ -199,6 +203,8 @@ public class ChooserTests : GameTest
         Host.Click(ui.buttonChose);
         Assert.False(ui.scrollRectHelper.GetComponent<ScrollRect>().enabled);
         Assert.Equal(1, Profile.PlayerId);
+        Host.Click(ui.buttonChose);
+        Assert.Equal((true, "Select", 1), (ui.scrollRectHelper.GetComponent<ScrollRect>().enabled, Label(ui.buttonChose), Profile.PlayerId));
     }
 
     [Fact]

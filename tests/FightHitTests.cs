@@ -86,6 +86,22 @@ public class FightHitTests : GameTest
     }
 
     [Fact]
+    public void TwoThighHitsFromBehindKneelBackAndTheFallEndsFaceDown()
+    {
+        PlayerController player = FightTests.Fight().playerController;
+        FightTests.Tap(player.transform.position + new Vector3(-4f, 1f, 0f), 0);
+        for (int hit = 1; hit <= 2; hit++)
+        {
+            RunUntil(() => GameObject.Find("Opponent_OTHER_Bullet") != null, 2f);
+            Hit(player.frontThigh, GameObject.Find("Opponent_OTHER_Bullet"));
+            if (hit == 1) Event(player, "ThighShot");
+        }
+        Assert.Equal("kneelshot_back", State(player));
+        Event(player, "KneelShotBack");
+        Assert.Equal(180f, player.trunkRootTransform.localEulerAngles.z, 1);
+    }
+
+    [Fact]
     public void HitsWhileLyingWoundTheHeadWithoutANewClipAndTheDeadNeverStandUp()
     {
         Start();
@@ -167,13 +183,12 @@ public class FightHitTests : GameTest
         Start();
         SettingsMenu menu = Pause();
         AudioManager audio = AudioManager.Instance;
-        bool sound = audio.SoundOn, music = audio.MusicOn;
         Host.Click(menu.soundButton);
         Host.Click(menu.musicButton);
-        Assert.Equal((!sound, !music), (audio.SoundOn, audio.MusicOn));
+        Assert.Equal((false, true, "Sound: off", "Music: on"), (audio.SoundOn, audio.MusicOn, menu.soundText.text, menu.musicText.text));
         Host.Click(menu.soundButton);
         Host.Click(menu.musicButton);
-        Assert.Equal((sound, music, "Sound: on", "Music: on"), (audio.SoundOn, audio.MusicOn, menu.soundText.text, menu.musicText.text));
+        Assert.Equal((true, false, "Sound: on", "Music: off"), (audio.SoundOn, audio.MusicOn, menu.soundText.text, menu.musicText.text));
         Host.Click(menu.resumeButton);
         Host.Step();
         Assert.Equal((false, 1f, false), ((bool)menu, Time.timeScale, Data.playerTouchDisable));

@@ -147,6 +147,13 @@ public class FightTests : GameTest
         gun.SendMessage("GunReady");
         Tap(target);
         Assert.Equal((GunManager.GunStatus.READY, 1), (gun.CurrentGunStatus, Count("Player_OTHER_Bullet")));
+
+        // 30 rounds at 4 a shot: the seventh shot leaves 2, too few for another, and starts the reload.
+        Restart();
+        player = Player(inspector: f => { Data.CurrentGameData.gunInfoArray[0].capacity = 30; Data.CurrentGameData.gunInfoArray[0].bulletPerShoot = 4; });
+        (gun, target) = (Gun(player), player.Opponent.trunk.transform.position);
+        for (int shot = 1; shot <= 7; shot++) Tap(target, 40);
+        Assert.Equal(GunManager.GunStatus.RELOADING, gun.CurrentGunStatus);
     }
 
     [Fact]

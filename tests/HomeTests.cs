@@ -127,17 +127,22 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void HomeShotsWaitForTheGunFireRate()
+    public void HomeShotsWaitForTheGunFireRateAndStopAtTheClipsShootEnd()
     {
         GoHomeWithGun(3);
         Host.Run(2f);
-        PlayerRoleController.Instance.playerTransform.Find("player").gameObject.SendMessage("HomeSceneShootStart");
+        GameObject body = PlayerRoleController.Instance.playerTransform.Find("player").gameObject;
+        body.SendMessage("HomeSceneShootStart");
         Host.Step();
         GameObject.Find("Player_SNIPER_Bullet").name = "first";
         Host.Run(1.4f);
         Assert.Null(GameObject.Find("Player_SNIPER_Bullet"));
         Host.Run(0.2f);
         Assert.NotNull(GameObject.Find("Player_SNIPER_Bullet"));
+        GameObject.Find("Player_SNIPER_Bullet").name = "second";
+        body.SendMessage("HomeSceneShootEnd");
+        Host.Run(1.6f);
+        Assert.Null(GameObject.Find("Player_SNIPER_Bullet"));
     }
 
     [Fact]

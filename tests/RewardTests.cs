@@ -109,6 +109,7 @@ public class RewardTests : GameTest
         Assert.Equal(new[] { -370f, 0f, 370f }, new[] { box.coinTransform.localPosition.x, box.unlockPlayerTransform.localPosition.x, box.unlockGunTransform.localPosition.x });
 
         Host.Click(box.cliamButton);
+        Host.Click(box.cliamButton);
         Assert.Equal(800, Profile.CoinCount);
         Assert.True(Data.CurrentGameData.playerInfoArray[4].unlock && Data.CurrentGameData.gunInfoArray[5].unlock);
         Assert.NotNull(GameObject.Find("Claim"));
@@ -135,6 +136,13 @@ public class RewardTests : GameTest
         Host.Step();
         Assert.Equal(new[] { true, false, false, false, false }, Shown(box.coinTransform, box.unlockPlayerTransform, box.unlockGunTransform, box.plus1Transform, box.plus2Transform));
         Assert.Equal(0f, box.coinTransform.localPosition.x);
+
+        // The first character alone locked for reward: coins and that character.
+        Data.CurrentGameData.playerInfoArray[0].unlock = false;
+        Data.CurrentGameData.playerInfoArray[0].forReward = true;
+        box = (DailyRewardBigboxPopup)PopupManager.PopupCreatePopup(PopupType.DailyGiftBigbox);
+        box.Init(5);
+        Assert.Equal(new[] { true, true, false }, Shown(box.coinTransform, box.unlockPlayerTransform, box.unlockGunTransform));
     }
 
     // Opens the wheel from the corner, lets it spin out and claims it; the tag of the item under the frame.

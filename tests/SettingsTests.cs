@@ -39,16 +39,21 @@ public class SettingsTests : GameTest
         Assert.True(Played(ToneId.H101_1));
         Assert.Equal("Sound: on", panel.soundText.text);
 
+        Assert.Equal("Music: off", panel.musicText.text);
         Host.Click(panel.musicButton);
         Assert.True(AudioManager.Instance.MusicOn);
         Assert.Equal("Music: on", panel.musicText.text);
+        Host.Click(panel.musicButton);
+        Assert.Equal(("Music: off", true), (panel.musicText.text, Host.Calls.Contains("SoundPlayer.pause 0")));
         Host.Click(panel.notificationButton);
         Assert.False(Utility.Instance.enableNotification);
+        Assert.Equal("Notifications: off", panel.notificationText.text);
         Host.Click(panel.notificationButton);
         Assert.Equal("Notifications: on", panel.notificationText.text);
         Host.Click(panel.soundButton);
         Assert.True(Played(ToneId.click2));
         Assert.False(AudioManager.Instance.SoundOn);
+        Assert.Equal("Sound: off", panel.soundText.text);
 
         Host.Click(panel.greenBloodColourButton);
         Assert.Equal(Color.green, Utility.Instance.bloodColour);
@@ -87,7 +92,7 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
-    public void ATonePlaysWithSoundOnAndIsSilentWithSoundOffAndPausingPausesAllSound()
+    public void ATonePlaysWithSoundOnAndIsSilentWithSoundOffAndPausingPausesAllSoundUntilTheMusicResumes()
     {
         GoHome();
         Assert.IsType<AudioManager2>(AudioManager.Instance);
@@ -97,6 +102,7 @@ public class SettingsTests : GameTest
         Assert.True(Played(ToneId.click1));
 
         Host.Click(panel.soundButton);
+        Host.Click(panel.musicButton);
         Host.Calls.Clear();
         Host.Click(panel.redBloodColourButton);
         Close("Setup");
@@ -105,6 +111,8 @@ public class SettingsTests : GameTest
 
         Host.Pause(true);
         Assert.Contains("SoundPlayer.pauseAll", Host.Calls);
+        Host.Pause(false);
+        Assert.Contains("SoundPlayer.play 0", Host.Calls);
     }
 
     [Fact]
@@ -143,6 +151,7 @@ public class SettingsTests : GameTest
         Assert.True(panel.transform.Find("background/tickchoose/tick").gameObject.activeSelf);
         Host.Click(panel.tickCheckButton);
         Assert.False(Data.AllowRatePopup);
+        Assert.False(panel.transform.Find("background/tickchoose/tick").gameObject.activeSelf);
         Host.Click(panel.RateButton);
         Assert.Contains("Application.OpenURL https://play.google.com/store/apps/details?id=com.example.game", Host.Calls);
         Host.Click(panel.cancelButton);
