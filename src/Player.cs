@@ -454,7 +454,7 @@ public class Player : MonoBehaviour
 		trunkShotBulletNeed--;
 		Vector3 localPosition = trunk.transform.InverseTransformPoint (proj.transform.position + proj.Velocity * 0.1f);
 		float angle = Quaternion.FromToRotation (Vector3.up, localPosition).eulerAngles.z;
-		if (trunkWoundLevel < 3 && angle >= 0f && angle < 90f && trunkWoundLevel < 2)
+		if (trunkWoundLevel < 2 && angle >= 0f && angle < 90f)
 		{
 			woundConfig.trunkSpriteRender0.sprite = woundObjectUnion.bloodCharlet0;
 		}

@@ -51,9 +51,11 @@ public class SettingsPanel : HomePanel {
     /// The label shows whether tones are enabled.
     /// </summary>
     void RefreshSoundStatus(){
-        soundText.text = Localization.GetText("447");
         if(AudioManager.Instance.SoundOn == true){
             soundText.text = Localization.GetText("446");
+        }
+        else{
+            soundText.text = Localization.GetText("447");
         }
         
     }
@@ -94,9 +96,11 @@ public class SettingsPanel : HomePanel {
     /// The label shows whether notifications are enabled.
     /// </summary>
     void RefreshNotificationStatus(){
-        notificationText.text = Localization.GetText("051");
         if(Utility.Instance.enableNotification == true){
             notificationText.text = Localization.GetText("050");
+        }
+        else{
+            notificationText.text = Localization.GetText("051");
         }
         
     }
@@ -111,9 +115,11 @@ public class SettingsPanel : HomePanel {
     /// The label shows whether music is enabled.
     /// </summary>
     void RefreshMusicStatus(){
-        musicText.text = Localization.GetText("783");
         if(AudioManager.Instance.MusicOn == true){
             musicText.text = Localization.GetText("782");
+        }
+        else{
+            musicText.text = Localization.GetText("783");
         }
         
     }
