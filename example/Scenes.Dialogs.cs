@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The round-end and offer dialogs. Those the game opens as popups (a PopupType of that name: the round's victory
-// and fail dialogs, the home screen's victory) are registered under Prefab/UI/Popup/<name>; the twins nothing opens
+// and fail dialogs, the home screen's victory) are registered under Prefab/UI/Popup/<name>; those nothing opens,
 // under Prefab/UI/Dialog/<name>, for the host to reach them.
 public static partial class Scenes
 {

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-// The round-end and offer dialogs nothing in the game opens (the twins), opened as a caller would: the prefab
+// The round-end and offer dialogs nothing in the game opens, opened as a caller would: the prefab
 // instantiated under the UI root, its delegates set, then a frame (Start wires the buttons).
 public class DialogTests : GameTest
 {

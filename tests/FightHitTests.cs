@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Fight, part 2: hits delivered as the physics engine would, on fighters the fight start created.
+// Hits delivered as the physics engine would, on fighters the fight start created.
 public class FightHitTests : GameTest
 {
     PlayerController player, opponent;

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Fight, part 1: the fight scene as a home-screen mode button reaches it.
+// The fight scene as a home-screen mode button reaches it.
 public class FightTests : GameTest
 {
     // Home, a mode button, the fight scene before its first frame (inspector fields may be set), started.
