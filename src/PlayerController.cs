@@ -167,9 +167,9 @@ public class PlayerController : MonoBehaviour
 	}
 	private void OnMouseDown()
 	{
-		Vector3 vector = ScreenToWorld(Input.mousePosition);
-		SetFaceDirection(vector);
-		frontArmController.DrawGun(vector, dataCenter.allowFire);
+		Vector3 touchPoint = ScreenToWorld(Input.mousePosition);
+		SetFaceDirection(touchPoint);
+		frontArmController.DrawGun(touchPoint, dataCenter.allowFire);
 	}
 	public float Stamina
 	{
@@ -202,23 +202,23 @@ public class PlayerController : MonoBehaviour
 	}
 	public Vector3 GetShootPosition()
 	{
-		// Random.Range with ints excludes the upper bound, so num is 0..99. An accuracy of 100
+		// Random.Range with ints excludes the upper bound, so roll is 0..99. An accuracy of 100
 		// always aims at the head and 0 never does.
-		int num = UnityEngine.Random.Range(0, 100);
-		if (num < headShootChance)
+		int roll = UnityEngine.Random.Range(0, 100);
+		if (roll < headShootChance)
 		{
-			Vector3 v = opponent.head.transform.position;
+			Vector3 headPosition = opponent.head.transform.position;
 			// The head target band starts 0.5 below the head pivot and reaches up by
 			// headShootShift.
-			v -= new Vector3(0f, 0.5f, 0f);
-			return new Vector3(v.x, UnityEngine.Random.Range(v.y, v.y + headShootShift), 0f);
+			headPosition -= new Vector3(0f, 0.5f, 0f);
+			return new Vector3(headPosition.x, UnityEngine.Random.Range(headPosition.y, headPosition.y + headShootShift), 0f);
 		}
-		Vector3 v2 = opponent.armPositionTransform.position;
-		Vector3 v3 = opponent.frontShose.transform.position;
-		Vector3 v4 = opponent.backShose.transform.position;
+		Vector3 armPosition = opponent.armPositionTransform.position;
+		Vector3 frontShosePosition = opponent.frontShose.transform.position;
+		Vector3 backShosePosition = opponent.backShose.transform.position;
 		// A body shot aims at the arm's x. Its y runs from the midpoint of the two feet, lowered
 		// by bodyShootShift, up to 0.3 above the arm.
-		return new Vector3(v2.x, UnityEngine.Random.Range((v3.y + v4.y) / 2f - bodyShootShift, v2.y + 0.3f), 0f);
+		return new Vector3(armPosition.x, UnityEngine.Random.Range((frontShosePosition.y + backShosePosition.y) / 2f - bodyShootShift, armPosition.y + 0.3f), 0f);
 	}
 	public static PlayerController Create(int charactorId, Vector3 position, bool opponent, Direction direction, int gunId, AiSettings aiConfig = null)
 	{
@@ -392,15 +392,14 @@ public class PlayerController : MonoBehaviour
 	}
 	private void OnMouseMove()
 	{
-		Vector3 vector = ScreenToWorld(Input.mousePosition);
-		SetFaceDirection(vector);
-		frontArmController.DrawGun(vector, false);
+		Vector3 touchPoint = ScreenToWorld(Input.mousePosition);
+		SetFaceDirection(touchPoint);
+		frontArmController.DrawGun(touchPoint, false);
 	}
-	private Vector3 ScreenToWorld(Vector3 tAxis)
+	private Vector3 ScreenToWorld(Vector3 screenPoint)
 	{
-		tAxis.z = cameraDistance;
-		Vector3 vector = mainCamera.ScreenToWorldPoint(tAxis);
-		return vector;
+		screenPoint.z = cameraDistance;
+		return mainCamera.ScreenToWorldPoint(screenPoint);
 	}
 	/// <summary>
 	/// Walks the whole hierarchy recursively and relabels only objects on the Default layer.
@@ -748,12 +747,12 @@ public class PlayerController : MonoBehaviour
 			case GameMode.ChallengeMode:
 			case GameMode.FastMode:
 			{
-				Vector3 vector = GetShootPosition();
+				Vector3 aimPoint = GetShootPosition();
 				// During a hit clip the AI keeps tracking a point 13 units above its aim but does
 				// not fire.
-				vector += new Vector3(0f, 13f, 0f);
-				SetFaceDirection(vector);
-				frontArmController.DrawGun(vector, false);
+				aimPoint += new Vector3(0f, 13f, 0f);
+				SetFaceDirection(aimPoint);
+				frontArmController.DrawGun(aimPoint, false);
 				break;
 			}
 			}
@@ -777,10 +776,10 @@ public class PlayerController : MonoBehaviour
 			case GameMode.ChallengeMode:
 			case GameMode.FastMode:
 			{
-				Vector3 vector2 = GetShootPosition();
-				SetFaceDirection(vector2);
+				Vector3 aimPoint = GetShootPosition();
+				SetFaceDirection(aimPoint);
 				// Outside a clip the AI aims and fires every frame that allowFire is set.
-				frontArmController.DrawGun(vector2, true);
+				frontArmController.DrawGun(aimPoint, true);
 				break;
 			}
 			}
