@@ -222,17 +222,17 @@ public class PlayerController : MonoBehaviour
 	}
 	public static PlayerController Create(int charactorId, Vector3 position, bool opponent, Direction direction, int gunId, AiSettings aiConfig = null)
 	{
-		GameObject gameObject = DataCenter.Instance.CurrentGameData.playerInfoArray[charactorId].playerPrefab;
-		if (gameObject == null)
+		GameObject prefab = DataCenter.Instance.CurrentGameData.playerInfoArray[charactorId].playerPrefab;
+		if (prefab == null)
 		{
-			gameObject = (Resources.Load("Prefab/Player/player" + charactorId) as GameObject);
-			DataCenter.Instance.CurrentGameData.playerInfoArray[charactorId].playerPrefab = gameObject;
+			prefab = (Resources.Load("Prefab/Player/player" + charactorId) as GameObject);
+			DataCenter.Instance.CurrentGameData.playerInfoArray[charactorId].playerPrefab = prefab;
 		}
-		GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject);
-		PlayerController component = gameObject2.GetComponent<PlayerController>();
-		component.transform.localPosition = position;
-		component.Init(opponent, direction, aiConfig, charactorId, gunId);
-		return component;
+		GameObject playerObject = UnityEngine.Object.Instantiate(prefab);
+		PlayerController player = playerObject.GetComponent<PlayerController>();
+		player.transform.localPosition = position;
+		player.Init(opponent, direction, aiConfig, charactorId, gunId);
+		return player;
 	}
 	/// <summary>
 	/// Sets role, AI aim spread, layers and wound art. Opponents in fast, career and challenge mode
@@ -369,10 +369,10 @@ public class PlayerController : MonoBehaviour
 		{
 			bodyRootTransform.localScale = FLIP_SCALER;
 		}
-		PlayerAnimatorRoot component = bodyRootTransform.GetComponent<PlayerAnimatorRoot>();
-		component.animationCallback = AnimationCallback;
-		component.throwWeapenCallback = ThrowAnimationCallback;
-		component.shootInHomeSceneCallabck = ShootInHomeSceneCallback;
+		PlayerAnimatorRoot animatorRoot = bodyRootTransform.GetComponent<PlayerAnimatorRoot>();
+		animatorRoot.animationCallback = AnimationCallback;
+		animatorRoot.throwWeapenCallback = ThrowAnimationCallback;
+		animatorRoot.shootInHomeSceneCallabck = ShootInHomeSceneCallback;
 		// StandUp tweens back to this position, so a knock-back never shifts the fighter for good.
 		startPosition = base.transform.position;
 		// Set last, so BloodCount cannot trigger Dead before setup ends.
@@ -410,9 +410,9 @@ public class PlayerController : MonoBehaviour
 		{
 			tf.gameObject.layer = layerId;
 		}
-		foreach (Transform tf2 in tf)
+		foreach (Transform child in tf)
 		{
-			SetLayerId(tf2, layerId);
+			SetLayerId(child, layerId);
 		}
 	}
 	public void SetFaceDirection(Vector3 shootPoint)
@@ -551,9 +551,9 @@ public class PlayerController : MonoBehaviour
 		frontShankJoint.limits = limits2;
 		backShankJoint.limits = limits2;
 	}
-	private void ThrowAnimationCallback(AnimationEventType obj)
+	private void ThrowAnimationCallback(AnimationEventType eventType)
 	{
-		switch (obj)
+		switch (eventType)
 		{
 		case AnimationEventType.ThrowWeapenStart:
 			// Both throw delegates are called without a null check, so they must be assigned
@@ -1799,8 +1799,8 @@ public class PlayerController : MonoBehaviour
 	/// The home-scene shoot events open (true) and close (false) the stretch of the clip in which
 	/// Update fires home shots.
 	/// </summary>
-	private void ShootInHomeSceneCallback(bool obj)
+	private void ShootInHomeSceneCallback(bool allowFire)
 	{
-		dataCenter.allowFire = obj;
+		dataCenter.allowFire = allowFire;
 	}
 }
