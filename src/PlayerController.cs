@@ -636,17 +636,17 @@ public class PlayerController : MonoBehaviour
 			hat.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
 			hat.gameObject.layer = Utility.LayerId_SplaterStuff;
 			hat.SpriteComp.GetComponent<SpriteRenderer>().sortingLayerID = Utility.SortingLayerId_Piece;
-			Vector3 a;
+			Vector3 forceDirection;
 			if (bulletFaceRight)
 			{
-				a = new Vector3(-1f, 1f, 0f).normalized;
+				forceDirection = new Vector3(-1f, 1f, 0f).normalized;
 			}
 			else
 			{
-				a = new Vector3(1f, 1f, 0f).normalized;
+				forceDirection = new Vector3(1f, 1f, 0f).normalized;
 			}
-			hat.RigidbodyComp.AddForce(a * 3f);
-			hat.RigidbodyComp.AddForceAtPosition(a, Vector3.zero);
+			hat.RigidbodyComp.AddForce(forceDirection * 3f);
+			hat.RigidbodyComp.AddForceAtPosition(forceDirection, Vector3.zero);
 			hat = null;
 		}
 	}
@@ -959,16 +959,16 @@ public class PlayerController : MonoBehaviour
 		{
 		case BodyState.ThighShot:
 		{
-			float x;
+			float kneelSlideDistance;
 			if (bulletFaceRight)
 			{
-				x = 2f;
+				kneelSlideDistance = 2f;
 			}
 			else
 			{
-				x = -2f;
+				kneelSlideDistance = -2f;
 			}
-			transform.DOBlendableMoveBy(new Vector3(x, 0f, 0f), 0.6666667f, false);
+			transform.DOBlendableMoveBy(new Vector3(kneelSlideDistance, 0f, 0f), 0.6666667f, false);
 			// The clip without _back plays when the bullet travels against the facing direction,
 			// and _back plays when it travels along it.
 			if (faceDirection == Direction.Left)
@@ -994,22 +994,21 @@ public class PlayerController : MonoBehaviour
 		}
 		default:
 		{
-			float x;
-			float x2;
+			float joltDistance;
+			float slideDistance;
 			if (bulletFaceRight)
 			{
-				x = 0.3f;
-				x2 = 1.71f;
+				joltDistance = 0.3f;
+				slideDistance = 1.71f;
 			}
 			else
 			{
-				x = -0.3f;
-				x2 = -1.71f;
+				joltDistance = -0.3f;
+				slideDistance = -1.71f;
 			}
-			Sequence s = DOTween.Sequence();
 			// The push is a 0.3 jolt in 1/30 s, then a 1.71 slide over 1/3 s starting right after.
 			// Blendable moves add to any tween still running.
-			s.Append(base.transform.DOBlendableMoveBy(new Vector3(x, 0f, 0f), 0.033333335f, false)).Insert(0.033333335f, base.transform.DOBlendableMoveBy(new Vector3(x2, 0f, 0f), 0.33333334f, false));
+			DOTween.Sequence().Append(base.transform.DOBlendableMoveBy(new Vector3(joltDistance, 0f, 0f), 0.033333335f, false)).Insert(0.033333335f, base.transform.DOBlendableMoveBy(new Vector3(slideDistance, 0f, 0f), 0.33333334f, false));
 			if (faceDirection == Direction.Left)
 			{
 				if (bulletFaceRight)
@@ -1157,7 +1156,7 @@ public class PlayerController : MonoBehaviour
 	}
 	public void TrunkShot(Projectile proj)
 	{
-		bool flag = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
+		bool bulletFaceRight = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
 		TrunkShotWoundDeal(proj);
 		if (animationRunning || bodyStatus == BodyState.PhysicsEnable)
 		{
@@ -1176,11 +1175,11 @@ public class PlayerController : MonoBehaviour
 		animationRunning = true;
 		Vector3 v = trunk.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
 		float z = Quaternion.FromToRotation(Vector3.up, v).eulerAngles.z;
-		HatOff(flag);
+		HatOff(bulletFaceRight);
 		animator.enabled = true;
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
+		float joltDistance = 0f;
+		float slideDistance = 0f;
+		float slideTime = 0f;
 		switch (bodyStatus)
 		{
 		default:
@@ -1192,102 +1191,101 @@ public class PlayerController : MonoBehaviour
 			if (z > 0f && z <= 180f)
 			{
 				stateName = "trunkshotdown_back";
-				if (flag)
+				if (bulletFaceRight)
 				{
-					num = 0.3f;
-					num2 = 1.76f;
+					joltDistance = 0.3f;
+					slideDistance = 1.76f;
 				}
 				else
 				{
-					num = -0.3f;
-					num2 = -1.76f;
+					joltDistance = -0.3f;
+					slideDistance = -1.76f;
 				}
-				num3 = 1f;
+				slideTime = 1f;
 			}
 			else if (z > 180f && z <= 270f)
 			{
 				if (bodyStatus == BodyState.TrunkUpShot || bodyStatus == BodyState.TrunkDownShot || bloodCount <= 0f)
 				{
 					stateName = "trunkshotdown";
-					if (flag)
+					if (bulletFaceRight)
 					{
-						num = 0.3f;
-						num2 = 2.96f;
+						joltDistance = 0.3f;
+						slideDistance = 2.96f;
 					}
 					else
 					{
-						num = -0.3f;
-						num2 = -2.96f;
+						joltDistance = -0.3f;
+						slideDistance = -2.96f;
 					}
-					num3 = 1f;
+					slideTime = 1f;
 				}
 				else
 				{
 					stateName = "trunkdownshot";
-					if (flag)
+					if (bulletFaceRight)
 					{
-						num = 0.3f;
-						num2 = 2.11f;
+						joltDistance = 0.3f;
+						slideDistance = 2.11f;
 					}
 					else
 					{
-						num = -0.3f;
-						num2 = -2.11f;
+						joltDistance = -0.3f;
+						slideDistance = -2.11f;
 					}
 					// 0.444 s matches the shorter stagger clips. The falls use 1 s.
-					num3 = 0.44444445f;
+					slideTime = 0.44444445f;
 				}
 			}
 			else if (bodyStatus == BodyState.TrunkUpShot || bodyStatus == BodyState.TrunkDownShot || bloodCount <= 0f)
 			{
 				stateName = "trunkshotdown";
-				if (flag)
+				if (bulletFaceRight)
 				{
-					num = 0.3f;
-					num2 = 2.96f;
+					joltDistance = 0.3f;
+					slideDistance = 2.96f;
 				}
 				else
 				{
-					num = -0.3f;
-					num2 = -2.96f;
+					joltDistance = -0.3f;
+					slideDistance = -2.96f;
 				}
-				num3 = 1f;
+				slideTime = 1f;
 			}
 			else
 			{
 				stateName = "trunkupshot";
-				if (flag)
+				if (bulletFaceRight)
 				{
-					num = 0.3f;
-					num2 = 2.11f;
+					joltDistance = 0.3f;
+					slideDistance = 2.11f;
 				}
 				else
 				{
-					num = -0.3f;
-					num2 = -2.11f;
+					joltDistance = -0.3f;
+					slideDistance = -2.11f;
 				}
-				num3 = 0.44444445f;
+				slideTime = 0.44444445f;
 			}
-			Sequence s = DOTween.Sequence();
-			s.Append(base.transform.DOBlendableMoveBy(new Vector3(num, 0f, 0f), 0.033333335f, false)).Insert(0.033333335f, base.transform.DOBlendableMoveBy(new Vector3(num2, 0f, 0f), num3, false));
+			DOTween.Sequence().Append(base.transform.DOBlendableMoveBy(new Vector3(joltDistance, 0f, 0f), 0.033333335f, false)).Insert(0.033333335f, base.transform.DOBlendableMoveBy(new Vector3(slideDistance, 0f, 0f), slideTime, false));
 			animator.Play(stateName);
 			break;
 		}
 		case BodyState.ThighShot:
 		{
-			float x;
-			if (flag)
+			float kneelSlideDistance;
+			if (bulletFaceRight)
 			{
-				x = 2f;
+				kneelSlideDistance = 2f;
 			}
 			else
 			{
-				x = -2f;
+				kneelSlideDistance = -2f;
 			}
-			transform.DOBlendableMoveBy(new Vector3(x, 0f, 0f), 0.6666667f, false);
+			transform.DOBlendableMoveBy(new Vector3(kneelSlideDistance, 0f, 0f), 0.6666667f, false);
 			if (faceDirection == Direction.Left)
 			{
-				if (flag)
+				if (bulletFaceRight)
 				{
 					animator.Play("kneelshot");
 				}
@@ -1296,7 +1294,7 @@ public class PlayerController : MonoBehaviour
 					animator.Play("kneelshot_back");
 				}
 			}
-			else if (flag)
+			else if (bulletFaceRight)
 			{
 				animator.Play("kneelshot_back");
 			}
@@ -1555,21 +1553,21 @@ public class PlayerController : MonoBehaviour
 		{
 		case BodyState.ThighShot:
 		{
-			bool flag = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
-			HatOff(flag);
-			float x;
-			if (flag)
+			bool bulletFaceRight = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
+			HatOff(bulletFaceRight);
+			float kneelSlideDistance;
+			if (bulletFaceRight)
 			{
-				x = 2f;
+				kneelSlideDistance = 2f;
 			}
 			else
 			{
-				x = -2f;
+				kneelSlideDistance = -2f;
 			}
-			transform.DOBlendableMoveBy(new Vector3(x, 0f, 0f), 0.6666667f, false);
+			transform.DOBlendableMoveBy(new Vector3(kneelSlideDistance, 0f, 0f), 0.6666667f, false);
 			if (faceDirection == Direction.Left)
 			{
-				if (flag)
+				if (bulletFaceRight)
 				{
 					animator.Play("kneelshot");
 				}
@@ -1578,7 +1576,7 @@ public class PlayerController : MonoBehaviour
 					animator.Play("kneelshot_back");
 				}
 			}
-			else if (flag)
+			else if (bulletFaceRight)
 			{
 				animator.Play("kneelshot_back");
 			}
@@ -1603,22 +1601,22 @@ public class PlayerController : MonoBehaviour
 			return;
 		}
 		animationRunning = true;
-		bool flag = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
-		HatOff(flag);
+		bool bulletFaceRight = Vector3.Dot(proj.Velocity, Vector3.right) > 0f;
+		HatOff(bulletFaceRight);
 		animator.enabled = true;
-		float x;
-		if (flag)
+		float joltDistance;
+		if (bulletFaceRight)
 		{
-			x = 0.3f;
+			joltDistance = 0.3f;
 		}
 		else
 		{
-			x = -0.3f;
+			joltDistance = -0.3f;
 		}
-		transform.DOBlendableMoveBy(new Vector3(x, 0f, 0f), 0.033333335f, false);
+		transform.DOBlendableMoveBy(new Vector3(joltDistance, 0f, 0f), 0.033333335f, false);
 		if (faceDirection == Direction.Left)
 		{
-			if (flag)
+			if (bulletFaceRight)
 			{
 				animator.Play("shankshot");
 			}
@@ -1627,7 +1625,7 @@ public class PlayerController : MonoBehaviour
 				animator.Play("shankshot_back");
 			}
 		}
-		else if (flag)
+		else if (bulletFaceRight)
 		{
 			animator.Play("shankshot_back");
 		}
