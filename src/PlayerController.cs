@@ -812,21 +812,21 @@ public class PlayerController : MonoBehaviour
 		headShotBulletNeed--;
 		// Samples a point 0.1 s further along the bullet's path in head space, and takes its angle
 		// from head-up to pick the wounded quarter.
-		Vector3 v = head.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
-		float z = Quaternion.FromToRotation(Vector3.up, v).eulerAngles.z;
+		Vector3 localHitPoint = head.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
+		float hitAngle = Quaternion.FromToRotation(Vector3.up, localHitPoint).eulerAngles.z;
 		// Below level 3, the quarter of the hit decides which overlay gets a blood sprite.
 		// Quarters are 0-90, 90-180, 180-250, and the rest.
 		if (headWoundLevel < 3)
 		{
-			if (z >= 0f && z < 90f)
+			if (hitAngle >= 0f && hitAngle < 90f)
 			{
 				woundConfig.headSpriteRender0.sprite = woundObjectUnion.bloodCharlet0;
 			}
-			else if (z >= 90f && z < 180f)
+			else if (hitAngle >= 90f && hitAngle < 180f)
 			{
 				woundConfig.headSpriteRender1.sprite = woundObjectUnion.bloodCharlet1;
 			}
-			else if (z >= 180f && z < 250f)
+			else if (hitAngle >= 180f && hitAngle < 250f)
 			{
 				woundConfig.headSpriteRender2.sprite = woundObjectUnion.bloodCharlet2;
 			}
@@ -856,13 +856,13 @@ public class PlayerController : MonoBehaviour
 				headWoundLevel = 1;
 				break;
 			case 1:
-				if (z >= 0f && z < 180f)
+				if (hitAngle >= 0f && hitAngle < 180f)
 				{
 					woundConfig.headBaseSpriteRender.sprite = headWoundBaseSprite[2];
 					woundConfig.headSpriteRender0.enabled = false;
 					woundConfig.headSpriteRender1.enabled = false;
 				}
-				else if (z >= 180f && z < 250f)
+				else if (hitAngle >= 180f && hitAngle < 250f)
 				{
 					woundConfig.headBaseSpriteRender.sprite = headWoundBaseSprite[1];
 					woundConfig.headSpriteRender2.enabled = false;
@@ -1039,11 +1039,11 @@ public class PlayerController : MonoBehaviour
 	private void TrunkShotWoundDeal(Projectile proj)
 	{
 		trunkShotBulletNeed--;
-		Vector3 v = trunk.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
-		float z = Quaternion.FromToRotation(Vector3.up, v).eulerAngles.z;
+		Vector3 localHitPoint = trunk.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
+		float hitAngle = Quaternion.FromToRotation(Vector3.up, localHitPoint).eulerAngles.z;
 		if (trunkWoundLevel < 3)
 		{
-			if (z >= 0f && z < 90f)
+			if (hitAngle >= 0f && hitAngle < 90f)
 			{
 				if (trunkWoundLevel < 2)
 				{
@@ -1054,7 +1054,7 @@ public class PlayerController : MonoBehaviour
 					woundConfig.trunkSpriteRender0.sprite = woundObjectUnion.trunkCharlet0;
 				}
 			}
-			else if (z >= 90f && z < 180f)
+			else if (hitAngle >= 90f && hitAngle < 180f)
 			{
 				if (trunkWoundLevel < 2)
 				{
@@ -1065,7 +1065,7 @@ public class PlayerController : MonoBehaviour
 					woundConfig.trunkSpriteRender1.sprite = woundObjectUnion.trunkCharlet1;
 				}
 			}
-			else if (z >= 180f && z < 270f)
+			else if (hitAngle >= 180f && hitAngle < 270f)
 			{
 				if (trunkWoundLevel < 2)
 				{
@@ -1173,8 +1173,8 @@ public class PlayerController : MonoBehaviour
 			EffectManager.Instance.PlayBloodEffect(EffectManager.EffectType.BloodSplaterMedium, proj.transform.position, Quaternion.identity, woundConfig.bloodColor);
 		}
 		animationRunning = true;
-		Vector3 v = trunk.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
-		float z = Quaternion.FromToRotation(Vector3.up, v).eulerAngles.z;
+		Vector3 localHitPoint = trunk.transform.InverseTransformPoint(proj.transform.position + proj.Velocity * 0.1f);
+		float hitAngle = Quaternion.FromToRotation(Vector3.up, localHitPoint).eulerAngles.z;
 		HatOff(bulletFaceRight);
 		animator.enabled = true;
 		float joltDistance = 0f;
@@ -1188,7 +1188,7 @@ public class PlayerController : MonoBehaviour
 			// The reaction depends on where the trunk was hit. Hits in 0-180 fall backward. A
 			// second trunk hit or a killing hit falls forward. Otherwise the fighter staggers and
 			// stays up.
-			if (z > 0f && z <= 180f)
+			if (hitAngle > 0f && hitAngle <= 180f)
 			{
 				stateName = "trunkshotdown_back";
 				if (bulletFaceRight)
@@ -1203,7 +1203,7 @@ public class PlayerController : MonoBehaviour
 				}
 				slideTime = 1f;
 			}
-			else if (z > 180f && z <= 270f)
+			else if (hitAngle > 180f && hitAngle <= 270f)
 			{
 				if (bodyStatus == BodyState.TrunkUpShot || bodyStatus == BodyState.TrunkDownShot || bloodCount <= 0f)
 				{
