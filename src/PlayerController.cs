@@ -603,30 +603,30 @@ public class PlayerController : MonoBehaviour
 		{
 			return;
 		}
-		float num = 0f;
+		float aimOffset = 0f;
 		if (faceDirection == Direction.Left)
 		{
-			num = Quaternion.Angle(rotationBaseLeft, frontBigarmRootTransform.localRotation);
+			aimOffset = Quaternion.Angle(rotationBaseLeft, frontBigarmRootTransform.localRotation);
 			// When facing left the measured angle is taken from 180 so both sides lean the same
 			// way.
-			num = 180f - num;
+			aimOffset = 180f - aimOffset;
 		}
 		else
 		{
-			num = Quaternion.Angle(rotationBaseRight, frontBigarmRootTransform.localRotation);
+			aimOffset = Quaternion.Angle(rotationBaseRight, frontBigarmRootTransform.localRotation);
 		}
-		float num2 = 176f - num / 1.63f;
-		backBigarmRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num2));
-		float num3 = 163.93f + num / 12f;
-		backThighRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num3));
-		float num4 = 327.46f - num / 8.2f;
-		backShankRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num4));
-		float num5 = 98.99f - num / 18f;
-		backShoseRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num5));
-		float num6 = 212.5f + num / 18f;
-		frontThighRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num6));
-		float num7 = 327.84f - num / 10f;
-		frontShankRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, num7));
+		float backBigarmAngle = 176f - aimOffset / 1.63f;
+		backBigarmRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, backBigarmAngle));
+		float backThighAngle = 163.93f + aimOffset / 12f;
+		backThighRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, backThighAngle));
+		float backShankAngle = 327.46f - aimOffset / 8.2f;
+		backShankRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, backShankAngle));
+		float backShoseAngle = 98.99f - aimOffset / 18f;
+		backShoseRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, backShoseAngle));
+		float frontThighAngle = 212.5f + aimOffset / 18f;
+		frontThighRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, frontThighAngle));
+		float frontShankAngle = 327.84f - aimOffset / 10f;
+		frontShankRootTransform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, frontShankAngle));
 	}
 	private void HatOff(bool bulletFaceRight)
 	{
@@ -1750,17 +1750,17 @@ public class PlayerController : MonoBehaviour
 	/// </summary>
 	public void ShootYell()
 	{
-		int num = 0;
-		int num2 = UnityEngine.Random.Range(0, 4);
+		int voice = 0;
+		int variant = UnityEngine.Random.Range(0, 4);
 		if (!female)
 		{
-			num = charactorId % 9;
-			AudioManager.Instance.PlayTone((ToneId)(79 + num * 4 + num2));
+			voice = charactorId % 9;
+			AudioManager.Instance.PlayTone(ToneId.male_yell_1 + voice * 4 + variant);
 		}
 		else
 		{
-			num = charactorId % 2;
-			AudioManager.Instance.PlayTone((ToneId)(115 + num * 4 + num2));
+			voice = charactorId % 2;
+			AudioManager.Instance.PlayTone(ToneId.female_yell_1 + voice * 4 + variant);
 		}
 	}
 	private void BackToStartStatus()
