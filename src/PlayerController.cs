@@ -531,25 +531,25 @@ public class PlayerController : MonoBehaviour
 		backThigh.transform.localScale = SPRITE_FLIP_SCALER;
 		backShank.transform.localScale = SPRITE_FLIP_SCALER;
 		backShose.transform.localScale = SPRITE_FLIP_SCALER;
-		Vector3 localPosition = frontShose.transform.localPosition;
-		Vector3 localPosition2 = backShose.transform.localPosition;
+		Vector3 frontShosePosition = frontShose.transform.localPosition;
+		Vector3 backShosePosition = backShose.transform.localPosition;
 		// The shoes sit mirrored through their parents' origins.
-		frontShose.transform.localPosition = new Vector3(-localPosition.x, -localPosition.y, localPosition.z);
-		backShose.transform.localPosition = new Vector3(-localPosition2.x, -localPosition2.y, localPosition2.z);
-		JointAngleLimits2D limits = frontForearmJoint.limits;
-		float min = limits.min;
+		frontShose.transform.localPosition = new Vector3(-frontShosePosition.x, -frontShosePosition.y, frontShosePosition.z);
+		backShose.transform.localPosition = new Vector3(-backShosePosition.x, -backShosePosition.y, backShosePosition.z);
+		JointAngleLimits2D forearmLimits = frontForearmJoint.limits;
+		float min = forearmLimits.min;
 		// Reflecting a limit range swaps and negates it: (-30, 60) becomes (-60, 30). The forearm
 		// and shank joints share the front joint's reflected range.
-		limits.min = -limits.max;
-		limits.max = -min;
-		frontForearmJoint.limits = limits;
-		backForearmJoint.limits = limits;
-		JointAngleLimits2D limits2 = frontShankJoint.limits;
-		min = limits2.min;
-		limits2.min = -limits2.max;
-		limits2.max = -min;
-		frontShankJoint.limits = limits2;
-		backShankJoint.limits = limits2;
+		forearmLimits.min = -forearmLimits.max;
+		forearmLimits.max = -min;
+		frontForearmJoint.limits = forearmLimits;
+		backForearmJoint.limits = forearmLimits;
+		JointAngleLimits2D shankLimits = frontShankJoint.limits;
+		min = shankLimits.min;
+		shankLimits.min = -shankLimits.max;
+		shankLimits.max = -min;
+		frontShankJoint.limits = shankLimits;
+		backShankJoint.limits = shankLimits;
 	}
 	private void ThrowAnimationCallback(AnimationEventType eventType)
 	{
@@ -1779,18 +1779,18 @@ public class PlayerController : MonoBehaviour
 		// must run only when Flip ran, which is when facing left.
 		if (faceDirection == Direction.Left)
 		{
-			JointAngleLimits2D limits = frontForearmJoint.limits;
-			float min = limits.min;
-			limits.min = -limits.max;
-			limits.max = -min;
-			frontForearmJoint.limits = limits;
-			backForearmJoint.limits = limits;
-			JointAngleLimits2D limits2 = frontShankJoint.limits;
-			min = limits2.min;
-			limits2.min = -limits2.max;
-			limits2.max = -min;
-			frontShankJoint.limits = limits2;
-			backShankJoint.limits = limits2;
+			JointAngleLimits2D forearmLimits = frontForearmJoint.limits;
+			float min = forearmLimits.min;
+			forearmLimits.min = -forearmLimits.max;
+			forearmLimits.max = -min;
+			frontForearmJoint.limits = forearmLimits;
+			backForearmJoint.limits = forearmLimits;
+			JointAngleLimits2D shankLimits = frontShankJoint.limits;
+			min = shankLimits.min;
+			shankLimits.min = -shankLimits.max;
+			shankLimits.max = -min;
+			frontShankJoint.limits = shankLimits;
+			backShankJoint.limits = shankLimits;
 		}
 	}
 	/// <summary>
