@@ -666,7 +666,7 @@ public class PlayerController : MonoBehaviour
 		downStyle = DownPose.FaceLeftDown;
 		switch (animationType)
 		{
-		// For these events the fighter ends face up. For the events at 620 the fighter ends face
+		// For these events the fighter ends face up. For the next group the fighter ends face
 		// down, and the trunk root is turned 180° when left-facing, because Flip has removed the
 		// mirroring.
 		case AnimationEventType.HeadShot:
