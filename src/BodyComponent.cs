@@ -72,7 +72,7 @@ public class BodyComponent : MonoBehaviour
     /// </summary>
     public void AddJoint()
     {
-        JointAngleLimits2D JAL2D = new JointAngleLimits2D();
+        JointAngleLimits2D limits = new JointAngleLimits2D();
         switch (bodyType)
         {
             case BodyPartType.trunk:
@@ -91,9 +91,9 @@ public class BodyComponent : MonoBehaviour
                     case SkeletonRig.Hayley: headJointInTrunk.anchor = new Vector2(0, 1.09f); break;
                 }
                 // The head can swing 40 degrees either way relative to the trunk.
-                JAL2D.min = -40;
-                JAL2D.max = 40;
-                headJointInTrunk.limits = JAL2D;
+                limits.min = -40;
+                limits.max = 40;
+                headJointInTrunk.limits = limits;
                 // Turned off after the anchor is set, so the connected anchor is not recalculated
                 // from the anchor.
                 headJointInTrunk.autoConfigureConnectedAnchor = false;
@@ -123,16 +123,16 @@ public class BodyComponent : MonoBehaviour
 
                 // Both thigh joints share these ±110 degree limits. JointAngleLimits2D is a
                 // struct, so each joint receives its own copy.
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = -110;
-                JAL2D.max = 110;
+                limits = new JointAngleLimits2D();
+                limits.min = -110;
+                limits.max = 110;
                 frontThighJoint.connectedBody = playerController.frontThigh.PhysicsBody;
                 switch (playerController.skeleton)
                 {
                     case SkeletonRig.Hayley: frontThighJoint.anchor = new Vector2(0, -1.16f); break;
                 }
                 frontThighJoint.useLimits = true;
-                frontThighJoint.limits = JAL2D;
+                frontThighJoint.limits = limits;
                 frontThighJoint.autoConfigureConnectedAnchor = false;
 
 
@@ -142,7 +142,7 @@ public class BodyComponent : MonoBehaviour
                     case SkeletonRig.Hayley: backThighJoint.anchor = new Vector2(0, -1.16f); break;
                 }
                 backThighJoint.useLimits = true;
-                backThighJoint.limits = JAL2D;
+                backThighJoint.limits = limits;
                 backThighJoint.autoConfigureConnectedAnchor = false;
 
                 // The trunk's joints are handed to playerController so other code can reach them.
@@ -158,14 +158,14 @@ public class BodyComponent : MonoBehaviour
                 HingeJoint2D frontShankJoint = this.gameObject.AddComponent<HingeJoint2D>();
                 frontShankJoint.connectedBody = playerController.frontShank.PhysicsBody;
                 frontShankJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = 0;
-                JAL2D.max = -130;
+                limits = new JointAngleLimits2D();
+                limits.min = 0;
+                limits.max = -130;
                 switch (playerController.skeleton)
                 {
                     case SkeletonRig.Hayley: frontShankJoint.anchor = new Vector2(0, -0.47f); break;
                 }
-                frontShankJoint.limits = JAL2D;
+                frontShankJoint.limits = limits;
                 playerController.frontShankJoint = frontShankJoint;
                 frontShankJoint.autoConfigureConnectedAnchor = false;
                 break;
@@ -177,10 +177,10 @@ public class BodyComponent : MonoBehaviour
                     case SkeletonRig.Hayley: frontShoseJoint.anchor = new Vector2(0, -0.54f); break;
                 }
                 frontShoseJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = -50;
-                JAL2D.max = 50;
-                frontShoseJoint.limits = JAL2D;
+                limits = new JointAngleLimits2D();
+                limits.min = -50;
+                limits.max = 50;
+                frontShoseJoint.limits = limits;
                 frontShoseJoint.autoConfigureConnectedAnchor = false;
                 break;
                     
@@ -188,14 +188,14 @@ public class BodyComponent : MonoBehaviour
                 HingeJoint2D backShankJoint = this.gameObject.AddComponent<HingeJoint2D>();
                 backShankJoint.connectedBody = playerController.backShank.PhysicsBody;
                 backShankJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = 0;
-                JAL2D.max = -130;
+                limits = new JointAngleLimits2D();
+                limits.min = 0;
+                limits.max = -130;
                 switch (playerController.skeleton)
                 {
                     case SkeletonRig.Hayley: backShankJoint.anchor = new Vector2(0, -0.47f); break;
                 }
-                backShankJoint.limits = JAL2D;
+                backShankJoint.limits = limits;
                 playerController.backShankJoint = backShankJoint;
                 backShankJoint.autoConfigureConnectedAnchor = false;
                 break;
@@ -210,10 +210,10 @@ public class BodyComponent : MonoBehaviour
                     case SkeletonRig.Hayley: backShoseJoint.anchor = new Vector2(0, -0.54f); break;
                 }
                 backShoseJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = -50;
-                JAL2D.max = 50;
-                backShoseJoint.limits = JAL2D;
+                limits = new JointAngleLimits2D();
+                limits.min = -50;
+                limits.max = 50;
+                backShoseJoint.limits = limits;
                 backShoseJoint.autoConfigureConnectedAnchor = false;
                 break;
                     
@@ -221,15 +221,15 @@ public class BodyComponent : MonoBehaviour
                 HingeJoint2D frontForearmJoint = this.gameObject.AddComponent<HingeJoint2D>();
                 frontForearmJoint.connectedBody = playerController.frontForearm.PhysicsBody;
                 frontForearmJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
+                limits = new JointAngleLimits2D();
                 // The elbow bends from −5 to 130 degrees.
-                JAL2D.min = -5;
-                JAL2D.max = 130;
+                limits.min = -5;
+                limits.max = 130;
                 switch (playerController.skeleton)
                 {
                     case SkeletonRig.Hayley: frontForearmJoint.anchor = new Vector2(0, -0.49f); break;
                 }
-                frontForearmJoint.limits = JAL2D;
+                frontForearmJoint.limits = limits;
                 frontForearmJoint.autoConfigureConnectedAnchor = false;
                 playerController.frontForearmJoint = frontForearmJoint;
                 break;
@@ -238,14 +238,14 @@ public class BodyComponent : MonoBehaviour
                 HingeJoint2D backForearmJoint = this.gameObject.AddComponent<HingeJoint2D>();
                 backForearmJoint.connectedBody = playerController.backForearm.PhysicsBody;
                 backForearmJoint.useLimits = true;
-                JAL2D = new JointAngleLimits2D();
-                JAL2D.min = -5;
-                JAL2D.max = 130;
+                limits = new JointAngleLimits2D();
+                limits.min = -5;
+                limits.max = 130;
                 switch (playerController.skeleton)
                 {
                     case SkeletonRig.Hayley: backForearmJoint.anchor = new Vector2(0, -0.49f); break;
                 }
-                backForearmJoint.limits = JAL2D;
+                backForearmJoint.limits = limits;
                 backForearmJoint.autoConfigureConnectedAnchor = false;
                 playerController.backForearmJoint = backForearmJoint;
                 break;
@@ -262,74 +262,74 @@ public class BodyComponent : MonoBehaviour
         GameData data = DataCenter.Instance.CurrentGameData;
 
         spriteRenderer = this.GetComponent<SpriteRenderer>();
-        PhysicsMaterial2D pm2d = new PhysicsMaterial2D();
+        PhysicsMaterial2D physicsMaterial = new PhysicsMaterial2D();
         // The Hayley trunk values are the fallback, used if bodyType matches none of the cases
         // below. The array is indexed by the enum's integer value, so its order must follow
         // SkeletonRig.
-        BodyComponentPhysicsInfo bcpi = data.skeletonPhysicsInfoArray[(int)SkeletonRig.Hayley].trunkPhysicsInfo;
+        BodyComponentPhysicsInfo physicsInfo = data.skeletonPhysicsInfoArray[(int)SkeletonRig.Hayley].trunkPhysicsInfo;
 
         switch (bodyType)
         {
             case BodyPartType.hat:
                 playerController.hat = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].hatPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].hatPhysicsInfo;
                 break;
             case BodyPartType.head:
                 playerController.head = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].headPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].headPhysicsInfo;
                 break;
             case BodyPartType.trunk:
                 playerController.trunk = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].trunkPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].trunkPhysicsInfo;
                 break;
             case BodyPartType.front_bigarm:
                 playerController.frontBigarm = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].bigarmPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].bigarmPhysicsInfo;
                 break;
             case BodyPartType.back_bigarm:
                 playerController.backBigarm = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].bigarmPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].bigarmPhysicsInfo;
                 break;
             case BodyPartType.front_forearm:
                 playerController.frontForearm = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].forearmPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].forearmPhysicsInfo;
                 break;
             case BodyPartType.back_forearm:
                 playerController.backForearm = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].forearmPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].forearmPhysicsInfo;
                 break;
             case BodyPartType.front_thigh:
                 playerController.frontThigh = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].thighPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].thighPhysicsInfo;
                 break;
             case BodyPartType.back_thigh:
                 playerController.backThigh = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].thighPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].thighPhysicsInfo;
                 break;
             case BodyPartType.front_shank:
                 playerController.frontShank = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shankPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shankPhysicsInfo;
                 break;
             case BodyPartType.back_shank:
                 playerController.backShank = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shankPhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shankPhysicsInfo;
                 break;
             case BodyPartType.front_shose:
                 playerController.frontShose = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shosePhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shosePhysicsInfo;
                 break;
             case BodyPartType.back_shose:
                 playerController.backShose = this;
-                bcpi = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shosePhysicsInfo;
+                physicsInfo = data.skeletonPhysicsInfoArray[(int)playerController.skeleton].shosePhysicsInfo;
                 break;
         }
 
         // Applies the chosen physics values to a new body, static while the fighter stands (the
-        // fall makes it dynamic). Mass, drag and gravity all come from bcpi.
-        if (pm2d != null)
+        // fall makes it dynamic). Mass, drag and gravity all come from physicsInfo.
+        if (physicsMaterial != null)
         {
-            pm2d.friction = bcpi.friction;
-            pm2d.bounciness = bcpi.bounciness;
+            physicsMaterial.friction = physicsInfo.friction;
+            physicsMaterial.bounciness = physicsInfo.bounciness;
             rgdbody2D = this.gameObject.AddComponent<Rigidbody2D>();
             // Continuous detection keeps fast projectiles from passing through thin body parts
             // between physics steps.
@@ -339,14 +339,14 @@ public class BodyComponent : MonoBehaviour
             // without one keep their collider's own material.
             if (polygonCollider2D != null)
             {
-                polygonCollider2D.sharedMaterial = pm2d;
+                polygonCollider2D.sharedMaterial = physicsMaterial;
             }
             rgdbody2D.bodyType = RigidbodyType2D.Static;
             rgdbody2D.interpolation = RigidbodyInterpolation2D.Extrapolate;
-            rgdbody2D.mass = bcpi.mass;
-            rgdbody2D.drag = bcpi.linearDrag;
-            rgdbody2D.angularDrag = bcpi.angularDrag;
-            rgdbody2D.gravityScale = bcpi.gravityScale;
+            rgdbody2D.mass = physicsInfo.mass;
+            rgdbody2D.drag = physicsInfo.linearDrag;
+            rgdbody2D.angularDrag = physicsInfo.angularDrag;
+            rgdbody2D.gravityScale = physicsInfo.gravityScale;
         }
     }
 
