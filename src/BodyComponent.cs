@@ -354,12 +354,10 @@ public class BodyComponent : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-        int layer = collider.gameObject.layer;
     }
 
     void OnCollisionEnter2D(Collision2D collider)
     {
-        int layer = collider.gameObject.layer;
         Projectile projectile = collider.gameObject.GetComponent<Projectile>();
         if (projectile != null)
         {
@@ -368,8 +366,6 @@ public class BodyComponent : MonoBehaviour
                 case ProjectileType.Bullet:
                 case ProjectileType.Bottle:
                 case ProjectileType.Knife:
-                    Projectile projectileTemp = projectile;
-
                     switch (bodyType)
                     {
                         case BodyPartType.hat:
@@ -386,13 +382,12 @@ public class BodyComponent : MonoBehaviour
                                 playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.HeadShotDamage * (1 - playerController.Stamina);
                                 if (playerController.allowShoot)
                                 {
-                                    playerController.HeadShot(projectileTemp);
+                                    playerController.HeadShot(projectile);
                                 }
                             }
                             else
                             {
-                                Projectile proj = projectile;
-                                proj.Remove(transform);
+                                projectile.Remove(transform);
                                 return;
                             }
                             break;
@@ -404,7 +399,7 @@ public class BodyComponent : MonoBehaviour
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.HeadShotDamage * (1 - playerController.Stamina);
                             if (playerController.allowShoot)
                             {
-                                playerController.HeadShot(projectileTemp);
+                                playerController.HeadShot(projectile);
                             }
 
                             BodyHitInDiffGameMode();
@@ -416,7 +411,7 @@ public class BodyComponent : MonoBehaviour
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.ChestShotDamage * (1 - playerController.Stamina);
                             if (playerController.allowShoot)
                             {
-                                playerController.TrunkShot(projectileTemp);
+                                playerController.TrunkShot(projectile);
                             }
 
                             BodyHitInDiffGameMode();
@@ -426,13 +421,13 @@ public class BodyComponent : MonoBehaviour
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
                             // Limb reactions run whether or not allowShoot is set. Head and trunk
                             // reactions depend on it.
-                            playerController.BackThighShot(projectileTemp);
+                            playerController.BackThighShot(projectile);
                             BodyHitInDiffGameMode();
                             break;
                         case BodyPartType.front_thigh:
                             AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
-                            playerController.FrontThighShot(projectileTemp);
+                            playerController.FrontThighShot(projectile);
                             BodyHitInDiffGameMode();
                             break;
                         // A shank hit and a shoe hit on the same side trigger the same reaction.
@@ -440,14 +435,14 @@ public class BodyComponent : MonoBehaviour
                         case BodyPartType.back_shose:
                             AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
-                            playerController.BackShankShot(projectileTemp);
+                            playerController.BackShankShot(projectile);
                             BodyHitInDiffGameMode();
                             break;
                         case BodyPartType.front_shank:
                         case BodyPartType.front_shose:
                             AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
-                            playerController.FrontShankShot(projectileTemp);
+                            playerController.FrontShankShot(projectile);
                             BodyHitInDiffGameMode();
                             break;
                     }
