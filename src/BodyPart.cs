@@ -41,7 +41,6 @@ public class BodyPart : BodyComponent {
 
     void OnCollisionEnter2D(Collision2D collider)
     {
-        int layer = collider.gameObject.layer;
         Projectile projectile = collider.gameObject.GetComponent<Projectile>();
         if (projectile != null && projectile.projectileType != ProjectileType.Ground 
             && projectile.projectileType != ProjectileType.Bottle 
@@ -69,7 +68,6 @@ public class BodyPart : BodyComponent {
 
     void OnTriggerEnter2D(Collider2D collider)
     {
-        int layer = collider.gameObject.layer;
     }
 
     /// <summary>

@@ -22,7 +22,6 @@ public class Bottle : Projectile {
 
     void OnCollisionEnter2D(Collision2D collider)
     {
-        int layer = collider.gameObject.layer;
         Projectile projectile = collider.gameObject.GetComponent<Projectile>();
 
         if (projectile != null && projectile.projectileType != ProjectileType.Ground)
