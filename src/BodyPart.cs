@@ -52,11 +52,7 @@ public class BodyPart : BodyComponent {
 
     private void BodyHitInDiffGameMode()
     {
-        int point = 0;
-        GameData gameData = DataCenter.Instance.CurrentGameData;
-        GameMode gameMode = DataCenter.CurentGameMode;
-
-        switch (gameMode)
+        switch (DataCenter.CurentGameMode)
         {
             case GameMode.HomeScene:
             case GameMode.CareerMode:

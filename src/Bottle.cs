@@ -8,10 +8,7 @@ public class Bottle : Projectile {
 
     void Update()
     {
-        GameMode gameMode = DataCenter.CurentGameMode;
-
-
-        switch (gameMode)
+        switch (DataCenter.CurentGameMode)
         {
             case GameMode.SwingBottleMode:
                 {
@@ -60,8 +57,7 @@ public class Bottle : Projectile {
     void Start()
     {
         rigidBody2D = GetComponent<Rigidbody2D>();
-        GameMode gameMode = DataCenter.CurentGameMode;
-        if (gameMode == GameMode.ShotThrowBottleMode)
+        if (DataCenter.CurentGameMode == GameMode.ShotThrowBottleMode)
         {
             // Needs a direct child named "Trail"; otherwise Find returns null and this throws.
             transform.Find("Trail").gameObject.SetActive(true);
