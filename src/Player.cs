@@ -201,12 +201,12 @@ public class Player : MonoBehaviour
 		backForearmJoint.limits = limits;
 
 		// Same mirroring for the shanks, taken from the front shank joint only.
-		JointAngleLimits2D limits2 = frontShankJoint.limits;
-		temp = limits2.min;
-		limits2.min = -limits2.max;
-		limits2.max = -temp;
-		frontShankJoint.limits = limits2;
-		backShankJoint.limits = limits2;
+		JointAngleLimits2D shankLimits = frontShankJoint.limits;
+		temp = shankLimits.min;
+		shankLimits.min = -shankLimits.max;
+		shankLimits.max = -temp;
+		frontShankJoint.limits = shankLimits;
+		backShankJoint.limits = shankLimits;
 	}
 
 	public Direction FaceDirection
@@ -246,18 +246,18 @@ public class Player : MonoBehaviour
 
 	public Vector3 GetShootPosition()
 	{
-		Vector3 vec;
-		int careShootChance = UnityEngine.Random.Range (0, 100);
-		if (careShootChance >= headShootChance)
+		Vector3 headPosition;
+		int roll = UnityEngine.Random.Range (0, 100);
+		if (roll >= headShootChance)
 		{
 			Vector3 armPosition = Opponent.armPositionTransform.position;
 			Vector3 frontShosePosition = Opponent.frontShose.transform.position;
 			Vector3 backShosePosition = Opponent.backShose.transform.position;
 			return new Vector3(armPosition.x, UnityEngine.Random.Range((frontShosePosition.y + backShosePosition.y) / 2f - bodyShootShift, armPosition.y + 0.3f), 0f);
 		}
-		vec = Opponent.head.transform.position;
-		vec -= new Vector3 (0, 0.5f, 0);
-		return new Vector3(vec.x, UnityEngine.Random.Range(vec.y, vec.y + headShootShift), 0f);
+		headPosition = Opponent.head.transform.position;
+		headPosition -= new Vector3 (0, 0.5f, 0);
+		return new Vector3(headPosition.x, UnityEngine.Random.Range(headPosition.y, headPosition.y + headShootShift), 0f);
 	}
 
 	/// <summary>
@@ -266,17 +266,17 @@ public class Player : MonoBehaviour
 	/// </summary>
 	public static Player Create(int charactorId, Vector3 position, bool opponent, Direction direction, int gunId, AiSettings aiConfig = null)
 	{
-		GameObject obj;
+		GameObject prefab;
 		if (DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab != null)
 		{
-			obj = DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab;
+			prefab = DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab;
 		} 
 		else 
 		{
-			obj = Resources.Load ("Prefab/Player/player" + charactorId) as GameObject;
-			DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab = obj;
+			prefab = Resources.Load ("Prefab/Player/player" + charactorId) as GameObject;
+			DataCenter.Instance.CurrentGameData.playerInfoArray [charactorId].playerPrefab = prefab;
 		}
-		GameObject go = GameObject.Instantiate (obj);
+		GameObject go = GameObject.Instantiate (prefab);
 		Player controller = go.GetComponent<Player> ();
 		// Position and Init are applied in this call, before Unity runs Start on the new object.
 		controller.transform.localPosition = position;
@@ -320,17 +320,17 @@ public class Player : MonoBehaviour
 
 	private void OnMouseMove()
 	{
-		Vector3 v = ScreenToWorld (Input.mousePosition);
-		SetFaceDirection (v);
-		frontArmController.DrawGun (v, false);
+		Vector3 mousePoint = ScreenToWorld (Input.mousePosition);
+		SetFaceDirection (mousePoint);
+		frontArmController.DrawGun (mousePoint, false);
 	}
 		
-	private Vector3 ScreenToWorld(Vector3 tAxis)
+	private Vector3 ScreenToWorld(Vector3 screenPoint)
 	{
 		// Screen z is the depth from the camera, so the mouse point lands on the character's own
 		// plane instead of the camera plane.
-		tAxis.z = cameraDistance;
-		Vector3 v = mainCamera.ScreenToWorldPoint (tAxis);
+		screenPoint.z = cameraDistance;
+		Vector3 v = mainCamera.ScreenToWorldPoint (screenPoint);
 		return v;
 	}
 
@@ -371,11 +371,11 @@ public class Player : MonoBehaviour
 
 	private void OnMouseDown()
 	{
-		Vector3 v = ScreenToWorld (Input.mousePosition);
-		SetFaceDirection (v);
+		Vector3 mousePoint = ScreenToWorld (Input.mousePosition);
+		SetFaceDirection (mousePoint);
 		// A press passes allowFire so it can fire, while OnMouseMove always passes false and only
 		// aims.
-		frontArmController.DrawGun (v, dataCenter.allowFire);
+		frontArmController.DrawGun (mousePoint, dataCenter.allowFire);
 	}
 
 	public void FrontThighShot(Projectile proj)
@@ -406,9 +406,9 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	private void OnAnimationEvent(AnimationEventType obj)
+	private void OnAnimationEvent(AnimationEventType eventType)
 	{
-		if (obj == AnimationEventType.CharactorOut || obj == AnimationEventType.ShotthrowMode_Start)
+		if (eventType == AnimationEventType.CharactorOut || eventType == AnimationEventType.ShotthrowMode_Start)
 			return;
 	}
 
@@ -546,9 +546,9 @@ public class Player : MonoBehaviour
 			return;
 	}
 
-	private void EnableFire(bool obj)
+	private void EnableFire(bool enable)
 	{
-		dataCenter.allowFire = obj;
+		dataCenter.allowFire = enable;
 	}
 
 	private void DisablePhysics()
