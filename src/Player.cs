@@ -230,11 +230,9 @@ public class Player : MonoBehaviour
 
 	public void BackThighShot(Projectile proj)
 	{
-		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
 		backThighShotBulletNeed--;
 		if (backThighShotBulletNeed < 0)
 		{
-			int level = backThighWoundLevel;
 		}
 	}
 
@@ -330,8 +328,7 @@ public class Player : MonoBehaviour
 		// Screen z is the depth from the camera, so the mouse point lands on the character's own
 		// plane instead of the camera plane.
 		screenPoint.z = cameraDistance;
-		Vector3 v = mainCamera.ScreenToWorldPoint (screenPoint);
-		return v;
+		return mainCamera.ScreenToWorldPoint (screenPoint);
 	}
 
 	private void SetBodyStartStatus()
@@ -380,21 +377,17 @@ public class Player : MonoBehaviour
 
 	public void FrontThighShot(Projectile proj)
 	{
-		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
 		frontThighShotBulletNeed--;
 		if (frontThighShotBulletNeed < 0)
 		{
-			int level = frontThighWoundLevel;
 		}
 	}
 
 	public void FrontShankShot(Projectile proj)
 	{
-		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
 		frontShankShotBulletNeed--;
 		if (frontShankShotBulletNeed < 0)
 		{
-			int level = frontShankWoundLevel;
 		}
 	}
 
@@ -514,11 +507,9 @@ public class Player : MonoBehaviour
 
 	public void BackShankShot(Projectile proj)
 	{
-		Quaternion toRotation = Quaternion.FromToRotation (Vector3.right, proj.Velocity * -1f);
 		backShankShotBulletNeed--;
 		if (backShankShotBulletNeed < 0)
 		{
-			int level = backShankWoundLevel;
 		}
 	}
 
