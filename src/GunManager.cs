@@ -122,7 +122,7 @@ public class GunManager : MonoBehaviour
     /// </summary>
     protected void ClipOff()
     {
-        GameObject clipTemp = (GameObject)Instantiate(clipGameObject);
+        GameObject clipTemp = Instantiate(clipGameObject);
 
         clipTemp.transform.position = clipGameObject.transform.position;
         if (faceDirection == Direction.Left)
