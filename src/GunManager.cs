@@ -397,23 +397,23 @@ public class GunManager : MonoBehaviour
         {
             case GunType.SHOTGUN:
                 // The tone comes from a fixed base plus gunId modulo a count per type; for example
-                // shotgun gunId 7 gives 10 + 7 % 3 = 11.
-                AudioManager.Instance.PlayTone((ToneId)(10 + gunId % 3));
+                // shotgun gunId 7 gives shotgun_shot_0 + 7 % 3, that is shotgun_shot_1.
+                AudioManager.Instance.PlayTone(ToneId.shotgun_shot_0 + gunId % 3);
                 break;
             case GunType.GATLIN:
-                AudioManager.Instance.PlayTone((ToneId)(35 + gunId % 2));
+                AudioManager.Instance.PlayTone(ToneId.gatling_shot_0 + gunId % 2);
                 break;
             case GunType.ARLMG:
-                AudioManager.Instance.PlayTone((ToneId)(13 + gunId % 6));
+                AudioManager.Instance.PlayTone(ToneId.arlmg_shot_0 + gunId % 6);
                 break;
             case GunType.OTHER:
-                AudioManager.Instance.PlayTone((ToneId)(19 + gunId % 16));
+                AudioManager.Instance.PlayTone(ToneId.other_shot_0 + gunId % 16);
                 break;
             case GunType.SMG:
-                AudioManager.Instance.PlayTone((ToneId)(gunId % 4));
+                AudioManager.Instance.PlayTone(ToneId.smg_shot_0 + gunId % 4);
                 break;
             case GunType.SNIPER:
-                AudioManager.Instance.PlayTone((ToneId)(4 + gunId % 6));
+                AudioManager.Instance.PlayTone(ToneId.sniper_shot_0 + gunId % 6);
                 break;
         }
         //===============================================
