@@ -339,13 +339,13 @@ public class GunManager : MonoBehaviour
     
     protected void ShootBullet()
     {
-        // quat is the turn from world right to the rear-to-muzzle line; its z angle also sets the
+        // barrelRotation turns world right onto the rear-to-muzzle line; its z angle also sets the
         // muzzle effect rotation.
-        var quat = Quaternion.FromToRotation(Vector3.right, gunPointTransform.position - gunTrailTransform.position);
+        var barrelRotation = Quaternion.FromToRotation(Vector3.right, gunPointTransform.position - gunTrailTransform.position);
         var direction = (gunPointTransform.transform.position - gunTrailTransform.position).normalized;
 
         EffectManager.Instance.PlayEffect(shootParticle,
-            gunPointTransform.position, Quaternion.Euler(new Vector3(-quat.eulerAngles.z, 90, 0f)),
+            gunPointTransform.position, Quaternion.Euler(new Vector3(-barrelRotation.eulerAngles.z, 90, 0f)),
             transform);
 
 
@@ -356,13 +356,13 @@ public class GunManager : MonoBehaviour
                 // Seven pellets spread in 2 degree steps from -6 to +6 degrees, each moved up to
                 // half a unit along the barrel. Only one shot is taken from bulletCount, whatever
                 // number of pellets leaves.
-                for (int shotgun = -3; shotgun <= 3; shotgun++)
+                for (int pellet = -3; pellet <= 3; pellet++)
                 {
                     bullet = bulletManager.GetBullet();
                     bullet.transform.SetParent(null);
                     bullet.transform.position = gunPointTransform.position + direction * Random.Range(-0.5f, 0.5f);
                     bullet.transform.localScale = Vector3.one;
-                    bullet.Fire(Quaternion.Euler(new Vector3(0, 0, shotgun * 2)) * direction);
+                    bullet.Fire(Quaternion.Euler(new Vector3(0, 0, pellet * 2)) * direction);
                 }
                 break;
             case GunType.GATLIN:
@@ -374,7 +374,7 @@ public class GunManager : MonoBehaviour
                                             (Quaternion.Euler(new Vector3(0, 0, 90))) * direction *
                                             Random.Range(-0.5f, 0.5f);
                 bullet.transform.localScale = Vector3.one;
-                bullet.transform.localRotation = quat;
+                bullet.transform.localRotation = barrelRotation;
                 bullet.Fire(direction);
                 // The whiz sound comes 0.5 to 0.9 seconds after the shot; shotgun blasts get none.
                 Invoke("BulletWhiz", Random.Range(0.5f, 0.9f));
@@ -384,7 +384,7 @@ public class GunManager : MonoBehaviour
                 bullet.transform.SetParent(null);
                 bullet.transform.position = gunPointTransform.position;
                 bullet.transform.localScale = Vector3.one;
-                bullet.transform.localRotation = quat;
+                bullet.transform.localRotation = barrelRotation;
                 bullet.Fire(direction);
                 Invoke("BulletWhiz", Random.Range(0.5f, 0.9f));
                 break;
