@@ -430,7 +430,7 @@ public class GunManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Ends a reload: ready again with a full magazine. No code shown here calls it.
+    /// Ends a reload: ready again with a full magazine. It runs as the reload animation's event.
     /// </summary>
     protected void GunReady()
     {
