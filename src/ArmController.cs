@@ -362,9 +362,9 @@ public class ArmController : MonoBehaviour
 			}
 		}
 	}
-	public void SetupGunForPlayer(int gunId, PlayerRole pType, Direction faceDirection, float dt)
+	public void SetupGunForPlayer(int gunId, PlayerRole pType, Direction faceDirection, float drawTime)
 	{
-		drawGunTime = dt;
+		drawGunTime = drawTime;
 		playerType = pType;
 		GameObject gunPrefab = DataCenter.Instance.CurrentGameData.gunInfoArray[gunId].gunPrefab;
 		if (gunPrefab == null)
@@ -378,7 +378,7 @@ public class ArmController : MonoBehaviour
 		gunManager.Init(pType, gunId);
 
 		targetRoation = transform.rotation;
-		drawGunTime = dt;
+		drawGunTime = drawTime;
 		//允许开火
 		allowFire = true;
 		//更新方向
@@ -439,9 +439,9 @@ public class ArmController : MonoBehaviour
 		transform.rotation = transform.rotation * rotQuaternion;
 	}
 
-	public void InitWithGun(int gunId, PlayerRole pType, Direction faceDirection, float dt)
+	public void InitWithGun(int gunId, PlayerRole pType, Direction faceDirection, float drawTime)
 	{
-		drawGunTime = dt;
+		drawGunTime = drawTime;
 		playerType = pType;
 		GameObject gunPrefab = DataCenter.Instance.CurrentGameData.gunInfoArray[gunId].gunPrefab;
 		if (gunPrefab == null)
@@ -457,7 +457,7 @@ public class ArmController : MonoBehaviour
 		// Starting at the current rotation keeps Update from swinging anywhere before the first
 		// aim.
 		targetRoation = transform.rotation;
-		drawGunTime = dt;
+		drawGunTime = drawTime;
 		//允许开火
 		allowFire = true;
 		//更新方向
