@@ -46,11 +46,9 @@ public class ArmController2 : MonoBehaviour {
     /// </summary>
     private bool GetPointInGunRay(Vector3 worldPosition, out Vector3 position)
     {
-        Vector3 triggerPosition = gunManager.gunPointTransform.position;
-        Vector3 trailPosition = gunManager.gunTrailTransform.position;
-        Vector3 gunPosition = transform.position;
+        Vector3 armPosition = transform.position;
 
-        float distance = (worldPosition - gunPosition).magnitude;
+        float distance = (worldPosition - armPosition).magnitude;
         if (distance < armToGunDistance)
         {
             position = Vector3.zero;
