@@ -70,8 +70,8 @@ public class ArmController2 : MonoBehaviour {
     {
         // Uzi types get no recoil. Other guns turn about the arm at -10 degrees per second, once
         // per frame, for ArmController's kick time of 0.05 s, then go back to where they were.
-        bool isInverted = gunManager.gunType == GunType.UzisSniper || gunManager.gunType == GunType.Uzis;//Uzi
-        if (!isInverted)
+        bool isUzi = gunManager.gunType == GunType.UzisSniper || gunManager.gunType == GunType.Uzis;//Uzi
+        if (!isUzi)
         {
             Quaternion restRotation = transform.rotation;
             for (float t = 0f; t < 0.05f; t += Time.deltaTime)
