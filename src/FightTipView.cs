@@ -31,7 +31,7 @@ public partial class FightTipView : MonoBehaviour
         var ftm = FightSceneUIManager.Instance.fightTipsManager;
         if (ftm != null && ftm.gameObject.activeSelf)
         {
-            ((FightTipView)ftm).tipsShowTime += SHOW_TIME;
+            ftm.tipsShowTime += SHOW_TIME;
         }
         else if (ftm != null)
         {
