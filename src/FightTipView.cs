@@ -14,10 +14,10 @@ public partial class FightTipView : MonoBehaviour
 
     public void Init(FightTipsType type, int coinCount)
     {
-        FightTipsObject fto = DataCenter.Instance.CurrentGameData.fightTipsArray[(int)type];
+        FightTipsObject tipsObject = DataCenter.Instance.CurrentGameData.fightTipsArray[(int)type];
 
-        icon.sprite = fto.icon;
-        textTip.text = Localization.GetText(fto.textTips);
+        icon.sprite = tipsObject.icon;
+        textTip.text = Localization.GetText(tipsObject.textTips);
         coinText.text = "+" + coinCount;
     }
 
@@ -28,18 +28,18 @@ public partial class FightTipView : MonoBehaviour
     /// <param name="coinCount">该战斗提示奖励的金币数量</param>
     public static void Create(FightTipsType type, int coinCount)
     {
-        var ftm = FightSceneUIManager.Instance.fightTipsManager;
-        if (ftm != null && ftm.gameObject.activeSelf)
+        var tipView = FightSceneUIManager.Instance.fightTipsManager;
+        if (tipView != null && tipView.gameObject.activeSelf)
         {
-            ftm.tipsShowTime += SHOW_TIME;
+            tipView.tipsShowTime += SHOW_TIME;
         }
-        else if (ftm != null)
+        else if (tipView != null)
         {
-            ftm.gameObject.SetActive(true);
+            tipView.gameObject.SetActive(true);
         }
-        if (ftm != null)
+        if (tipView != null)
         {
-            ftm.Init(type, coinCount);
+            tipView.Init(type, coinCount);
         }
     }
 
