@@ -131,9 +131,9 @@ public class PlayerRoleController : MonoBehaviour
     /// Only ShowGun and Special are stored in currentAnimationCoroutine; Victory and Fail
     /// coroutines are never stored, so later calls cannot stop them.
     /// </summary>
-    public void PlayAnimation(PlayerAnimation ak)
+    public void PlayAnimation(PlayerAnimation playerAnimation)
     {
-        switch (ak)
+        switch (playerAnimation)
         {
             case PlayerAnimation.Victory:
                 if (currentAnimationCoroutine != null)
