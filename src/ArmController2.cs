@@ -30,7 +30,7 @@ public class ArmController2 : MonoBehaviour {
     private bool rotateRuning;//是否正在旋转
 
     private static Vector3 FLIP_SCALER = new Vector3(1f, -1f, 1f);
-    private static Vector3 NO_FLIP_SCALER = new Vector3(1f,1f,1f);
+    private static Vector3 NO_FLIP_SCALER = Vector3.one;
 
     private ArmController.ArmStatus status;
 
