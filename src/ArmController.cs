@@ -114,27 +114,28 @@ public class ArmController : MonoBehaviour
 		Vector3 gunTrail = gunManager.gunTrailTransform.position;
 		Vector3 armPosition = transform.position;
 		//目标Empty到手臂的距离
-		float a = (worldPosition - armPosition).magnitude;
+		float targetDistance = (worldPosition - armPosition).magnitude;
 		//无效区域
-		if (a < armToGunDistance)
+		if (targetDistance < armToGunDistance)
 		{
 			position = Vector3.zero;
 			return false;
 		}
 
 		//Empty到枪口射线的垂直距离
-		float b = Mathf.Sqrt(a * a - armToGunDistance * armToGunDistance);
-		// Picks the point on the gun ray that lies a away from the arm pivot: b is measured from
-		// the foot of the perpendicular, and the foot sits armProjectLength from the trail.
-		// Example: distance 3, a 5, so b 4; projection 2 and acute gives 6 from the trail.
+		float footToPoint = Mathf.Sqrt(targetDistance * targetDistance - armToGunDistance * armToGunDistance);
+		// Picks the point on the gun ray that lies targetDistance away from the arm pivot:
+		// footToPoint is measured from the foot of the perpendicular, and the foot sits
+		// armProjectLength from the trail. Example: armToGunDistance 3 and targetDistance 5 give
+		// footToPoint 4; projection 2 and acute gives 6 from the trail.
 		float shootProjectLength;
 		if (armGunAngleAcute)
 		{
-			shootProjectLength = b + armProjectLength;	//锐角的投影线与枪射线长线
+			shootProjectLength = footToPoint + armProjectLength;	//锐角的投影线与枪射线长线
 		}
 		else
 		{
-			shootProjectLength = b - armProjectLength;
+			shootProjectLength = footToPoint - armProjectLength;
 		}
 		position = gunTrail + (gunPoint - gunTrail).normalized * shootProjectLength;
 		return true;
