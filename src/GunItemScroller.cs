@@ -64,11 +64,11 @@ public class GunItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 		itemList = new List<GameObject>();
 
 
-		GunInfo[] pas = DataCenter.Instance.CurrentGameData.gunInfoArray;
+		GunInfo[] gunInfoArray = DataCenter.Instance.CurrentGameData.gunInfoArray;
 		RectTransform panleRt = scrollRect.content;
 		// The edge padding is added at both ends; no items are instantiated here, so itemList
 		// stays empty.
-		panleWidth = (pas.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
+		panleWidth = (gunInfoArray.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
 		panleRt.sizeDelta = new Vector2(panleWidth,panleRt.sizeDelta.y);
 	}
 	void leftArrowHandler(){
@@ -99,10 +99,10 @@ public class GunItemScroller : MonoBehaviour, IBeginDragHandler, IDragHandler, I
 	private void SetContentStatus(){
 		// Same nearest-slot rounding as the player scroller: x = -450 with spacing 300 yields
 		// index 1.
-		int num = -Mathf.FloorToInt((scrollPanelRt.anchoredPosition.x/itemSpacing) + 0.5f);
-		if(currentIndex != num){
+		int nearestIndex = -Mathf.FloorToInt((scrollPanelRt.anchoredPosition.x/itemSpacing) + 0.5f);
+		if(currentIndex != nearestIndex){
 			// No upper bound is checked here, since itemList is never filled.
-			currentIndex = num;
+			currentIndex = nearestIndex;
 			if(currentIndex < 0){
 				return;
 			}
