@@ -82,27 +82,27 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
 
 		itemList = new List<PlayerItemManager>();
 
-		PlayerInfo[] pas = DataCenter.Instance.CurrentGameData.playerInfoArray;
+		PlayerInfo[] playerInfoArray = DataCenter.Instance.CurrentGameData.playerInfoArray;
 		RectTransform panleRt = scrollRect.content;
 		// Content width covers the gap from the first to the last item plus an edge margin, so the
 		// last item can be dragged to the origin.
-		panleWidth = (pas.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
+		panleWidth = (playerInfoArray.Length - 1 ) * itemSpacing + 2 * itemEdgeSpacing;
 		panleRt.sizeDelta = new Vector2(panleWidth,panleRt.sizeDelta.y);
 
-        for (int i = 0; i < pas.Length; i++)
+        for (int i = 0; i < playerInfoArray.Length; i++)
         {
-            PlayerInfo pa = pas[i];
-            PlayerItemManager pi = Instantiate(playerItemPrefab);
-            pi.transform.SetParent(panleRt);
-            pi.Init(pa.unlock);
-            pi.index = i;
-            pi.isLocked = !pa.unlock;
-            pi.transform.localScale = Vector3.one;
-            RectTransform rt = pi.GetComponent<RectTransform>();
+            PlayerInfo playerInfo = playerInfoArray[i];
+            PlayerItemManager item = Instantiate(playerItemPrefab);
+            item.transform.SetParent(panleRt);
+            item.Init(playerInfo.unlock);
+            item.index = i;
+            item.isLocked = !playerInfo.unlock;
+            item.transform.localScale = Vector3.one;
+            RectTransform rt = item.GetComponent<RectTransform>();
             rt.sizeDelta = new Vector2(213, 264);
             rt.anchoredPosition = new Vector2(itemSpacing * i, -4);
 
-            itemList.Add(pi);
+            itemList.Add(item);
 
             // Only the starting item gets OnSelected here; the others stay in their default state.
             if (i == currentIndex)
@@ -151,12 +151,12 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IDragHan
 	private void SetContentStatus(){
 		// Rounds the offset to the nearest slot: x = -450 with spacing 300 gives -1.5 + 0.5 = -1,
 		// floored to -1, negated to index 1.
-		int num = -Mathf.FloorToInt((scrollPanelRt.anchoredPosition.x/itemSpacing) + 0.5f);
+		int nearestIndex = -Mathf.FloorToInt((scrollPanelRt.anchoredPosition.x/itemSpacing) + 0.5f);
 		
-		if(currentIndex != num){
+		if(currentIndex != nearestIndex){
 			// currentIndex is updated even when out of range, so CurrentIndex can read negative or
 			// past the end while overscrolled.
-			currentIndex = num;
+			currentIndex = nearestIndex;
 			if(currentIndex < 0){
 				return;
 			}
