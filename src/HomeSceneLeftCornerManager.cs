@@ -82,11 +82,10 @@ public class HomeSceneLeftCornerManager : MonoBehaviour
                     // The chest button stays without a listener while counting down; TimerTick
                     // adds it when the time reaches zero.
                     this.freeChestButton.onClick.RemoveAllListeners();
-                    float interval = 0f;
                     // Zero delay runs the first tick on the next frame rather than waiting a
                     // second. Each tick schedules the next, so a later Refresh starts a second
                     // chain while one is still pending.
-                    this.Invoke("TimerTick", interval);
+                    this.Invoke("TimerTick", 0f);
                 }
                 else
                 {
@@ -158,8 +157,7 @@ public class HomeSceneLeftCornerManager : MonoBehaviour
         else
         {
             this.freeChestTimeText.text = Utility.GetFormatTime(timeLeft);
-            float interval = 1f;
-            this.Invoke("TimerTick", interval);
+            this.Invoke("TimerTick", 1f);
         }
     }
 }
