@@ -26,11 +26,11 @@ public class DailyRewardPopup : PopupBase
         // 2.
         days %= maxDailyGiftDay;
 
-        DailyGiftInfo[] dArray = DataCenter.Instance.CurrentGameData.dailyGiftInfoArray;
+        DailyGiftInfo[] dailyGiftInfoArray = DataCenter.Instance.CurrentGameData.dailyGiftInfoArray;
 
         for (int i = 0; i < maxDailyGiftDay; i++)
         {
-            DailyGiftInfo dgi = dArray[i];
+            DailyGiftInfo dailyGiftInfo = dailyGiftInfoArray[i];
             // Every index up to and including days is drawn as already claimed.
             if (i <= days)
             {
@@ -48,26 +48,26 @@ public class DailyRewardPopup : PopupBase
                 {
                     daysTransformArray[i].Find("claimtxt").GetComponent<Text>().text = Localization.GetText(51 + "");
                 }
-                if (dgi.type == DailyGiftType.CoinOnly)
+                if (dailyGiftInfo.type == DailyGiftType.CoinOnly)
                 {
-                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dgi.coinCount + "";
+                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dailyGiftInfo.coinCount + "";
                 }
                 else
                 {
-                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dgi.coinCount + Localization.GetText(36 + "") + " +" + Localization.GetText(53 + "");
+                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dailyGiftInfo.coinCount + Localization.GetText(36 + "") + " +" + Localization.GetText(53 + "");
                 }
             }
             else
             {
                 daysTransformArray[i].Find("claimtxt").GetComponent<Text>().text = Localization.GetText((121 + i) + "");
                 daysTransformArray[i].Find("tickday").gameObject.SetActive(false);
-                if (dgi.type == DailyGiftType.CoinOnly)
+                if (dailyGiftInfo.type == DailyGiftType.CoinOnly)
                 {
-                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dgi.coinCount + "";
+                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dailyGiftInfo.coinCount + "";
                 }
                 else
                 {
-                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dgi.coinCount + Localization.GetText(36 + "") + " +" + Localization.GetText(53 + "");
+                    daysTransformArray[i].Find("count").GetComponent<Text>().text = dailyGiftInfo.coinCount + Localization.GetText(36 + "") + " +" + Localization.GetText(53 + "");
                 }
             }
         }
@@ -89,23 +89,23 @@ public class DailyRewardPopup : PopupBase
                 claimButton.enabled = false;
                 xuanZhongKuangTransform.GetComponent<Animator>().Play("stop");
 
-                int tempDays = claimTimer.ContinuePeriods;
+                int continuePeriods = claimTimer.ContinuePeriods;
                 // Day indices 5 and 6 open the bonus box, which grants its own coins, so this path
                 // skips the plain coin grant.
-                int next = (tempDays + 1) % maxDailyGiftDay;
+                int next = (continuePeriods + 1) % maxDailyGiftDay;
                 if (next == 5 || next == 6)
                 {
                     PopupBase popup = PopupManager.PopupCreatePopup(PopupType.DailyGiftBigbox);
                     popup.gameObject.GetComponent<DailyRewardBigboxPopup>().Init(next);
                     // The calendar only moves forward after the bonus popup closes.
                     popup.closeCallbackDelegate = () => {
-                        MoveToNextDay(tempDays);
+                        MoveToNextDay(continuePeriods);
                     };
                 }
                 else
                 {
-                    DataCenter.Instance.CurrentProfile.CoinCount += dArray[next].coinCount;
-                    MoveToNextDay(tempDays);
+                    DataCenter.Instance.CurrentProfile.CoinCount += dailyGiftInfoArray[next].coinCount;
+                    MoveToNextDay(continuePeriods);
                 }
             });
         }
