@@ -21,7 +21,7 @@ public class DailyRewardPopup2 : PopupBase
 
     void MoveToNextDay(int currentDay)
     {
-        ClaimTimer tempClaimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
+        ClaimTimer claimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
 
         // Slot offset of two, wrapped to seven: day 6 gives (6 + 2) % 7 = 1.
         int dayIndex = (currentDay + 2) % maxDailyGiftDay;
@@ -35,44 +35,43 @@ public class DailyRewardPopup2 : PopupBase
             Invoke("Remove", 1.5f);
         });
         // Claim runs right away, while the tween is still playing.
-        tempClaimTimer.Claim();
+        claimTimer.Claim();
     }
 
     protected override void Start()
     {
         base.Start();
         goBackButton.gameObject.SetActive(false);
-        ClaimTimer tempClaimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
-        tempClaimTimer.Refresh();
-        int day = tempClaimTimer.ContinuePeriods;
+        ClaimTimer claimTimer = ClaimTimerHelper.Instance.GetClaimTimer(ClaimType.DailyGift);
+        claimTimer.Refresh();
+        int day = claimTimer.ContinuePeriods;
         // ContinuePeriods wraps to 0..6 (-1 before the first claim); the frame sits on the next day,
         // day + 1, wrapping to the first slot once the week is complete.
         day = day % maxDailyGiftDay;
-        DailyGiftInfo[] dArray = DataCenter.Instance.CurrentGameData.dailyGiftInfoArray;
         for (int i = 1; i <= maxDailyGiftDay; i++)
         {
-            var tempDaysTransfrom = daysTransformArray[i - 1];
+            var dayTransform = daysTransformArray[i - 1];
             // Copied per iteration so each slot's listener keeps its own day number.
-            int xx = i;
-            tempDaysTransfrom.GetComponent<Button>().onClick.AddListener(delegate
+            int dayNumber = i;
+            dayTransform.GetComponent<Button>().onClick.AddListener(delegate
             {
                 // Tapping the slot at day + 2 acts like the claim button once the gift is no
                 // longer new.
-                if (xx - 2 == day && !tempClaimTimer.IsNew)
+                if (dayNumber - 2 == day && !claimTimer.IsNew)
                     claimButton.onClick.Invoke();
                 else
-                    Debug.Log("not!"+xx +"--"+ day +"--"+ tempClaimTimer.NewClaimCount);
+                    Debug.Log("not!"+dayNumber +"--"+ day +"--"+ claimTimer.NewClaimCount);
             });
         }
         xuanZhongKuangTransform.localPosition = daysTransformArray[(day + 1) % maxDailyGiftDay].localPosition;
         claimButton.onClick.AddListener(delegate
         {
-            if (tempClaimTimer.IsNew)
+            if (claimTimer.IsNew)
             {
-                tempClaimTimer.GetReword();
+                claimTimer.GetReword();
                 // Both queued actions capture copies, so later changes to day do not affect them.
                 int originDay = day;
-                int tempDay = day+1;
+                int nextDay = day+1;
                 day = day + 1;
                 DataCenter.Instance.EnqueueService(Group.temporaryView, () =>
                 {
@@ -81,9 +80,9 @@ public class DailyRewardPopup2 : PopupBase
 
                 DataCenter.Instance.EnqueueService(Group.temporaryView, () =>
                 {
-                    // tempDay + 1 equals the old day + 2, the slot the frame moves to.
-                    daysTransformArray[(tempDay + 1) % maxDailyGiftDay].Find("daxuan").gameObject.SetActive(true);
-                    daysTransformArray[(tempDay + 1) % maxDailyGiftDay].Find("xiaoxuan(Clone)").gameObject.SetActive(false);
+                    // nextDay + 1 equals the old day + 2, the slot the frame moves to.
+                    daysTransformArray[(nextDay + 1) % maxDailyGiftDay].Find("daxuan").gameObject.SetActive(true);
+                    daysTransformArray[(nextDay + 1) % maxDailyGiftDay].Find("xiaoxuan(Clone)").gameObject.SetActive(false);
                 });
             }
             else
