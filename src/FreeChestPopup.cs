@@ -176,9 +176,9 @@ public class FreeChestPopup : PopupBase
         spacingInWorldSpace = Mathf.Abs(freeChestTransformList[0].position.x - freeChestTransformList[1].position.x);
 
         // The strip travels 150 to 159 slots, which is many full laps for a short list.
-        int tempItemCount = Random.Range(150, 160);
+        int moveSlotCount = Random.Range(150, 160);
 
-        moveDistance = (tempItemCount) * spacingInWorldSpace;
+        moveDistance = moveSlotCount * spacingInWorldSpace;
 
         // Anything that drifts five slots left of where the first item started is recycled to the
         // right end.
@@ -191,9 +191,9 @@ public class FreeChestPopup : PopupBase
 
             // Each lap is one list length, so the slot travelled modulo the count is the one under
             // the frame; with 12 items and 155 slots this is item 11.
-            int centerIndex = tempItemCount % freeChestList.Count;
+            int centerIndex = moveSlotCount % freeChestList.Count;
 
-            FreeChestItem fci = freeChestList[centerIndex];
+            FreeChestItem centerItem = freeChestList[centerIndex];
 
             claimButton.gameObject.SetActive(true);
 
@@ -205,18 +205,18 @@ public class FreeChestPopup : PopupBase
 
                 // Listeners are removed on the first click so the reward cannot be granted twice.
                 claimButton.onClick.RemoveAllListeners();
-                switch (fci.type)
+                switch (centerItem.type)
                 {
                     case FreeChestItemType.Coin:
-                        DataCenter.Instance.CurrentProfile.CoinCount += fci.coinCount;
+                        DataCenter.Instance.CurrentProfile.CoinCount += centerItem.coinCount;
                         break;
                     case FreeChestItemType.Player:
-                        DataCenter.Instance.UnlockObject(UnlockType.Player, fci.id);
+                        DataCenter.Instance.UnlockObject(UnlockType.Player, centerItem.id);
 
                         EffectManager.Instance.PlayEffect(EffectManager.EffectType.Claim, freeChestTransformList[centerIndex].position);
                         break;
                     case FreeChestItemType.Gun:
-                        DataCenter.Instance.UnlockObject(UnlockType.Gun, fci.id);
+                        DataCenter.Instance.UnlockObject(UnlockType.Gun, centerItem.id);
 
                         EffectManager.Instance.PlayEffect(EffectManager.EffectType.Claim, freeChestTransformList[centerIndex].position);
                         break;
