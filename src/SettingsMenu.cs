@@ -14,16 +14,15 @@ public class SettingsMenu : MonoBehaviour
 
     static UnityEngine.Events.UnityAction closeButtonDelegate;
 
-    // The buttons go by what each handler does: Resume toggles the sound, Sound the music.
     void Start()
     {
         resumeButton.onClick.AddListener(CloseButton);
-        soundButton.onClick.AddListener(Resume);
-        musicButton.onClick.AddListener(Sound);
+        soundButton.onClick.AddListener(ToggleSound);
+        musicButton.onClick.AddListener(ToggleMusic);
         mainMenuButton.onClick.AddListener(MainMenu);
     }
 
-    void Resume()
+    void ToggleSound()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton2);
         AudioManager.Instance.SoundOn = !AudioManager.Instance.SoundOn;
@@ -47,7 +46,7 @@ public class SettingsMenu : MonoBehaviour
         GameObject.Destroy(this.gameObject);
     }
 
-    void Sound()
+    void ToggleMusic()
     {
         AudioManager.Instance.PlayTone(ToneId.genericButton2);
         AudioManager.Instance.MusicOn = !AudioManager.Instance.MusicOn;
