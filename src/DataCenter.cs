@@ -112,16 +112,16 @@ public class DataCenter : MonoBehaviour
 		Instance = this;
 		global::UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
 		Application.targetFrameRate = 60;
-		string text = Application.persistentDataPath + "/profile.db";
-		Debug.Log(text);
+		string profilePath = Application.persistentDataPath + "/profile.db";
+		Debug.Log(profilePath);
 		// The bundled database is copied only on first run, so later runs keep the user's existing
 		// data.
-		if (!File.Exists(text))
+		if (!File.Exists(profilePath))
 		{
-			TextAsset textAsset = Resources.Load("Database/profile", typeof(TextAsset)) as TextAsset;
-			File.WriteAllBytes(text, textAsset.bytes);
+			TextAsset bundledDatabase = Resources.Load("Database/profile", typeof(TextAsset)) as TextAsset;
+			File.WriteAllBytes(profilePath, bundledDatabase.bytes);
 		}
-		profileDbAccess = new ProfileDatabase("Data Source=" + text);
+		profileDbAccess = new ProfileDatabase("Data Source=" + profilePath);
 	}
 
 	private void OnDestroy()
@@ -160,34 +160,34 @@ public class DataCenter : MonoBehaviour
 	{
 		gameData = gd;
 		currentProfile = new PlayerProfile(userid);
-		using (SqliteDataReader sqliteDataReader = profileDbAccess.ReadFullTable("object_unlock", "where userid=" + QuoteSqlValue(userid)))
+		using (SqliteDataReader unlockReader = profileDbAccess.ReadFullTable("object_unlock", "where userid=" + QuoteSqlValue(userid)))
 		{
-			while (sqliteDataReader.Read())
+			while (unlockReader.Read())
 			{
 				// Rows of any other type are skipped.
-				switch ((UnlockType)sqliteDataReader.GetInt32(sqliteDataReader.GetOrdinal("type")))
+				switch ((UnlockType)unlockReader.GetInt32(unlockReader.GetOrdinal("type")))
 				{
 				case UnlockType.Player:
 				{
-					int ordinal2 = sqliteDataReader.GetInt32(sqliteDataReader.GetOrdinal("eid"));
-					gameData.playerInfoArray[ordinal2].unlock = true;
+					int playerId = unlockReader.GetInt32(unlockReader.GetOrdinal("eid"));
+					gameData.playerInfoArray[playerId].unlock = true;
 					break;
 				}
 				case UnlockType.Gun:
 				{
-					int ordinal = sqliteDataReader.GetInt32(sqliteDataReader.GetOrdinal("eid"));
-					gameData.gunInfoArray[ordinal].unlock = true;
+					int gunId = unlockReader.GetInt32(unlockReader.GetOrdinal("eid"));
+					gameData.gunInfoArray[gunId].unlock = true;
 					break;
 				}
 				}
 			}
 		}
-		using (SqliteDataReader sqliteDataReader2 = profileDbAccess.ReadFullTable("achievement", "where userid=" + QuoteSqlValue(userid)))
+		using (SqliteDataReader achievementReader = profileDbAccess.ReadFullTable("achievement", "where userid=" + QuoteSqlValue(userid)))
 		{
-			while (sqliteDataReader2.Read())
+			while (achievementReader.Read())
 			{
-				int ordinal3 = sqliteDataReader2.GetInt32(sqliteDataReader2.GetOrdinal("aid"));
-				gameData.achievementArray[ordinal3].count = sqliteDataReader2.GetInt32(sqliteDataReader2.GetOrdinal("count"));
+				int achievementId = achievementReader.GetInt32(achievementReader.GetOrdinal("aid"));
+				gameData.achievementArray[achievementId].count = achievementReader.GetInt32(achievementReader.GetOrdinal("count"));
 			}
 		}
 		InitGlobalValue();
@@ -250,13 +250,13 @@ public class DataCenter : MonoBehaviour
 
 	public void UpdateAchievement()
 	{
-		List<int> list = new List<int>();
+		List<int> counts = new List<int>();
 		for (int i = 0; i < gameData.achievementArray.Length; i++)
 		{
-			list.Add(gameData.achievementArray[i].count);
+			counts.Add(gameData.achievementArray[i].count);
 		}
 		// Sends counts in array order, so the table must match achievementArray's order.
-		profileDbAccess.TransactionUpdateInto("achievement", list, "userid", currentProfile.userid);
+		profileDbAccess.TransactionUpdateInto("achievement", counts, "userid", currentProfile.userid);
 	}
 
 	public void AddAchievement(AchievementType type, int count)
@@ -303,8 +303,7 @@ public class DataCenter : MonoBehaviour
 		{
 			PlayerPrefs.SetInt(KEY_ALLOW_RATE_US, 1);
 		}
-		int @int = PlayerPrefs.GetInt(KEY_ALLOW_RATE_US);
-		if (@int == 0)
+		if (PlayerPrefs.GetInt(KEY_ALLOW_RATE_US) == 0)
 		{
 			allowRateusPopup = false;
 			return;
