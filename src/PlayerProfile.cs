@@ -106,15 +106,15 @@ public class PlayerProfile
 			// Signed change in coins, e.g. 120 after 100 gives 20 and 80 after 100 gives -20. Only
 			// a gain counts toward the coin achievement, but listeners get the signed change
 			// either way.
-			int num = value - coinCount;
-			if (num > 0)
+			int coinChange = value - coinCount;
+			if (coinChange > 0)
 			{
 				DataCenter.Instance.AddAchievement(AchievementType.CoinReward, value - coinCount);
 			}
 			coinCount = value;
 			if (coinRefreshEvent != null)
 			{
-				coinRefreshEvent(num);
+				coinRefreshEvent(coinChange);
 			}
 			// Saved after the listeners run, so a listener that throws leaves the old coin count
 			// on disk.
