@@ -13,19 +13,19 @@ public class AchievementList : UIBehaviour
         this.CreateAchievementList();
     }
 
-    void DisplayAchievement(GameObject fb, Achievement ac, int index)
+    void DisplayAchievement(GameObject item, Achievement achievement, int index)
     {
-        fb.transform.Find("icon").GetComponent<Image>().sprite = ac.profile;
-        fb.transform.Find("title").GetComponent<Text>().text = Localization.GetText((35 + 2 * index) + string.Empty);
-        fb.transform.Find("explain").GetComponent<Text>().text = Localization.GetText((50 + 2 * index + 1) + string.Empty);
+        item.transform.Find("icon").GetComponent<Image>().sprite = achievement.profile;
+        item.transform.Find("title").GetComponent<Text>().text = Localization.GetText((35 + 2 * index) + string.Empty);
+        item.transform.Find("explain").GetComponent<Text>().text = Localization.GetText((50 + 2 * index + 1) + string.Empty);
 
-        var hasImg = fb.transform.Find("Image/Text").GetComponent<Text>();
-        hasImg.text = ac.count + string.Empty;
-        var lockImg = fb.transform.Find("Image/lock").gameObject;
+        var countText = item.transform.Find("Image/Text").GetComponent<Text>();
+        countText.text = achievement.count + string.Empty;
+        var lockImg = item.transform.Find("Image/lock").gameObject;
 
-        if (ac.count <= 0)
+        if (achievement.count <= 0)
         {
-            hasImg.gameObject.SetActive(false);
+            countText.gameObject.SetActive(false);
             lockImg.SetActive(true);
         }
     }
@@ -35,7 +35,7 @@ public class AchievementList : UIBehaviour
         var achievementArray = DataCenter.Instance.CurrentGameData.achievementArray;
         for (int i = 0; i < 6; i++)
         {
-            var go = GameObject.Instantiate(this.itemPrefab) as GameObject;
+            var go = GameObject.Instantiate(this.itemPrefab);
             go.transform.parent = this.parent;
             go.transform.localPosition = Vector3.zero;
             go.transform.localRotation = Quaternion.identity;
