@@ -15,12 +15,12 @@ public class AdsManager : MonoBehaviour
     public string appkey;
     private string keyPrefix;
 
-    private int defaultA = 20;
-    private int defaultB = 50;
-    private int defaultC = 0;
-    private int defaultD = 1;
-    private int defaultE = 3;
-    private int defaultF = 1;
+    private int defaultStartAds = 20;
+    private int defaultMiddleAds = 50;
+    private int defaultEndAds = 0;
+    private int defaultMixAdsProp = 1;
+    private int defaultMiddleAdsProp = 3;
+    private int defaultShowBanner = 1;
 
 	public int StartAds;
 	public int MiddleAds;
@@ -52,12 +52,12 @@ public class AdsManager : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.LogError("Init AD Config Failed!");
-            StartAds =  defaultA;
-            MiddleAds =  defaultB;
-            EndAds =  defaultC;
-            MixAdsProp =  defaultD;
-            MiddleAdsProp = defaultE;
-            ShowBanner =  defaultF;
+            StartAds =  defaultStartAds;
+            MiddleAds =  defaultMiddleAds;
+            EndAds =  defaultEndAds;
+            MixAdsProp =  defaultMixAdsProp;
+            MiddleAdsProp = defaultMiddleAdsProp;
+            ShowBanner =  defaultShowBanner;
         }
         else
         {
@@ -78,12 +78,12 @@ public class AdsManager : MonoBehaviour
             catch (Exception)
             {
                 Debug.LogError("Init Config json Error!");
-                StartAds =  defaultA;
-                MiddleAds =  defaultB;
-                EndAds =  defaultC;
-                MixAdsProp =  defaultD;
-                MiddleAdsProp = defaultE;
-                ShowBanner =  defaultF;
+                StartAds =  defaultStartAds;
+                MiddleAds =  defaultMiddleAds;
+                EndAds =  defaultEndAds;
+                MixAdsProp =  defaultMixAdsProp;
+                MiddleAdsProp = defaultMiddleAdsProp;
+                ShowBanner =  defaultShowBanner;
             }
         }
         // Logged on every path, including after a fallback to defaults.
