@@ -277,12 +277,12 @@ public class PluginManager : MonoBehaviour {
         GoogleIAB.purchaseProduct(itemPurchasedStr);
     }
 
-    public IEnumerator IsReardAdsAvailable(Text adsText, string str)
+    public IEnumerator IsReardAdsAvailable(Text adsText, string label)
     {
         yield return new WaitForSeconds(1f);
         while (true)
         {
-            adsText.text = str + " (" + 0 + ")";
+            adsText.text = label + " (" + 0 + ")";
             yield return null;
         }
     }
