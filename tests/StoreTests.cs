@@ -6,7 +6,7 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-    const string Id = "com.example.game.";
+    const string SkuPrefix = "com.example.game.";
 
     static PluginManager Plugin { get { return PluginManager.Instance; } }
 
@@ -14,7 +14,7 @@ public class StoreTests : GameTest
     static void Buy(PurchaseObject po, bool paid = true)
     {
         Plugin.BuyProduct(po);
-        if (paid) GoogleIABManager.SucceedPurchaseForTest(Id + po.iabProduct);
+        if (paid) GoogleIABManager.SucceedPurchaseForTest(SkuPrefix + po.iabProduct);
     }
 
     [Fact]
@@ -26,15 +26,15 @@ public class StoreTests : GameTest
         Plugin.purchaseEndDelegate += (ok, po) => ended = ok;
 
         Buy(gun, false);
-        Assert.Contains("GoogleIAB.purchaseProduct " + Id + "unlock_gun", Host.Calls);
+        Assert.Contains("GoogleIAB.purchaseProduct " + SkuPrefix + "unlock_gun", Host.Calls);
         Assert.False(ended);
         Assert.False(gun.unlock);
         Assert.Equal(500, Profile.CoinCount);
 
-        GoogleIABManager.SucceedPurchaseForTest(Id + "unlock_gun");
+        GoogleIABManager.SucceedPurchaseForTest(SkuPrefix + "unlock_gun");
         Assert.True(ended);
         Assert.True(gun.unlock);
-        Assert.Contains("GoogleIAB.consumeProduct " + Id + "unlock_gun", Host.Calls);
+        Assert.Contains("GoogleIAB.consumeProduct " + SkuPrefix + "unlock_gun", Host.Calls);
 
         Restart();
         StartGame();
