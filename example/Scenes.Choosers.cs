@@ -13,13 +13,13 @@ public static partial class Scenes
         Ui<Image>("lock", playerItem.transform);
         foreach (bool panel in new[] { false, true })
         {
-            MonoBehaviour gun = Chooser(panel ? "GunSelectionPanel" : "ChoseGun", panel ? typeof(GunSelectionPanel) : typeof(ChoseGunUIManager), typeof(GunScrollRectHelper), gunItem);
+            MonoBehaviour gunChooser = Chooser(panel ? "GunSelectionPanel" : "ChoseGun", panel ? typeof(GunSelectionPanel) : typeof(ChoseGunUIManager), typeof(GunScrollRectHelper), gunItem);
             foreach (string bar in new[] { "damage", "recoil", "weight", "capability", "fireRate" })
-                ChooserSet(gun, bar + "ProgressBar", Ui<Image>(bar, gun.transform));
-            ChooserSet(gun, "gunNameText", Ui<Text>("name", gun.transform));
-            MonoBehaviour player = Chooser(panel ? "PlayerSelectionPanel" : "ChosePlayer", panel ? typeof(PlayerSelectionPanel) : typeof(ChosePlayerUIManager), typeof(PlayerScrollRectHelper), playerItem);
-            ChooserSet(player, "playerNameText", Ui<Text>("name", player.transform));
-            ChooserSet(player, "playerDescriptionText", Ui<Text>("description", player.transform));
+                ChooserSet(gunChooser, bar + "ProgressBar", Ui<Image>(bar, gunChooser.transform));
+            ChooserSet(gunChooser, "gunNameText", Ui<Text>("name", gunChooser.transform));
+            MonoBehaviour playerChooser = Chooser(panel ? "PlayerSelectionPanel" : "ChosePlayer", panel ? typeof(PlayerSelectionPanel) : typeof(ChosePlayerUIManager), typeof(PlayerScrollRectHelper), playerItem);
+            ChooserSet(playerChooser, "playerNameText", Ui<Text>("name", playerChooser.transform));
+            ChooserSet(playerChooser, "playerDescriptionText", Ui<Text>("description", playerChooser.transform));
         }
     }
 
@@ -57,5 +57,5 @@ public static partial class Scenes
         return b.GetComponent<T>() ?? b.gameObject.AddComponent<T>();
     }
 
-    static void ChooserSet(object screen, string field, object value) { screen.GetType().GetField(field).SetValue(screen, value); }
+    static void ChooserSet(object target, string field, object value) { target.GetType().GetField(field).SetValue(target, value); }
 }
