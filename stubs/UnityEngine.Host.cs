@@ -484,15 +484,15 @@ namespace UnityEngine
                     co.stack.Pop();
                     continue;
                 }
-                object y = top.Current;
-                if (y is IEnumerator nested)
+                object yielded = top.Current;
+                if (yielded is IEnumerator nested)
                 {
                     co.stack.Push(nested);
                     continue;
                 }
-                co.waitFor = y;
+                co.waitFor = yielded;
                 co.yieldFrame = Time.frameCount;
-                if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
+                if (yielded is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
                 return;
             }
             co.done = true;
@@ -501,11 +501,11 @@ namespace UnityEngine
 
         static bool Ready(Coroutine co, bool endOfFrame)
         {
-            object y = co.waitFor;
-            if (y is WaitForEndOfFrame) return endOfFrame;
+            object yielded = co.waitFor;
+            if (yielded is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame || co.yieldFrame >= Time.frameCount) return false;
-            if (y is WaitForSeconds) return Time.time + 1e-5f >= co.resumeAt;
-            if (y is Coroutine other) return other.done || other.stopped;
+            if (yielded is WaitForSeconds) return Time.time + 1e-5f >= co.resumeAt;
+            if (yielded is Coroutine other) return other.done || other.stopped;
             return true;
         }
 

@@ -101,29 +101,29 @@ namespace UnityEngine
             if (v is Events.UnityEventBase) return Activator.CreateInstance(t);
             if (v is Array a)
             {
-                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                Array copy = Array.CreateInstance(t.GetElementType(), a.Length);
                 for (int i = 0; i < a.Length; i++)
                 {
-                    object e = CopyValue(a.GetValue(i), map);
-                    na.SetValue(e == Skip ? null : e, i);
+                    object element = CopyValue(a.GetValue(i), map);
+                    copy.SetValue(element == Skip ? null : element, i);
                 }
-                return na;
+                return copy;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
-                IList nl = (IList)Activator.CreateInstance(t);
+                IList copy = (IList)Activator.CreateInstance(t);
                 foreach (object e in (IList)v)
                 {
-                    object ce = CopyValue(e, map);
-                    nl.Add(ce == Skip ? null : ce);
+                    object element = CopyValue(e, map);
+                    copy.Add(element == Skip ? null : element);
                 }
-                return nl;
+                return copy;
             }
             if (t.IsSerializable)
             {
-                object n = Activator.CreateInstance(t, true);
-                CopyFields(v, n, map);
-                return n;
+                object copy = Activator.CreateInstance(t, true);
+                CopyFields(v, copy, map);
+                return copy;
             }
             return Skip;
         }
