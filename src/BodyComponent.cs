@@ -395,7 +395,7 @@ public class BodyComponent : MonoBehaviour
                             // Random.Range with ints excludes the upper bound, so this picks one
                             // of three consecutive ToneId values starting at spurt_head_1. Those
                             // values must stay adjacent in the enum.
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_head_1 + Random.Range(0, 3)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_head_1 + Random.Range(0, 3));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.HeadShotDamage * (1 - playerController.Stamina);
                             if (playerController.allowShoot)
                             {
@@ -407,7 +407,7 @@ public class BodyComponent : MonoBehaviour
                         case BodyPartType.trunk:
                             // Picks one of nine consecutive ToneId values starting at
                             // spurt_chest_1. The limb cases below reuse the same chest sounds.
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_chest_1 + Random.Range(0, 9));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.ChestShotDamage * (1 - playerController.Stamina);
                             if (playerController.allowShoot)
                             {
@@ -417,7 +417,7 @@ public class BodyComponent : MonoBehaviour
                             BodyHitInDiffGameMode();
                             break;
                         case BodyPartType.back_thigh:
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_chest_1 + Random.Range(0, 9));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
                             // Limb reactions run whether or not allowShoot is set. Head and trunk
                             // reactions depend on it.
@@ -425,7 +425,7 @@ public class BodyComponent : MonoBehaviour
                             BodyHitInDiffGameMode();
                             break;
                         case BodyPartType.front_thigh:
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_chest_1 + Random.Range(0, 9));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
                             playerController.FrontThighShot(projectile);
                             BodyHitInDiffGameMode();
@@ -433,14 +433,14 @@ public class BodyComponent : MonoBehaviour
                         // A shank hit and a shoe hit on the same side trigger the same reaction.
                         case BodyPartType.back_shank:
                         case BodyPartType.back_shose:
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_chest_1 + Random.Range(0, 9));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
                             playerController.BackShankShot(projectile);
                             BodyHitInDiffGameMode();
                             break;
                         case BodyPartType.front_shank:
                         case BodyPartType.front_shose:
-                            AudioManager.Instance.PlayTone((ToneId)((int)ToneId.spurt_chest_1 + Random.Range(0, 9)));
+                            AudioManager.Instance.PlayTone(ToneId.spurt_chest_1 + Random.Range(0, 9));
                             playerController.BloodCount -= (1 + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1 - playerController.Stamina);
                             playerController.FrontShankShot(projectile);
                             BodyHitInDiffGameMode();

@@ -462,12 +462,12 @@ public class Player : MonoBehaviour
 			// Random.Range excludes its max. Example: charactorId 65 gives voice 2 and tones 87
 			// to 90.
 			int voice = charactorId % 9;
-			AudioManager.Instance.PlayTone ((ToneId)((int)ToneId.male_yell_1 + voice * 4 + index));
+			AudioManager.Instance.PlayTone (ToneId.male_yell_1 + voice * 4 + index);
 		}
 		else
 		{
 			int voice = charactorId % 2;
-			AudioManager.Instance.PlayTone ((ToneId)((int)ToneId.female_yell_1 + voice * 4 + index));
+			AudioManager.Instance.PlayTone (ToneId.female_yell_1 + voice * 4 + index);
 		}
 	}
 
