@@ -8,14 +8,8 @@ public class ShowAdpter
 {
     public static float TipsShowTime = 2f;
 
-    /// <summary>
-    /// The last tip shown, for whatever screen wants to know.
-    /// </summary>
-    public static RewardType? LastShownType;
-
     public static void ShowSuccessTips(RewardType type)
     {
-        LastShownType = type;
         // The tip text is keyed by the tip's name in the localization table.
         string tip = Localization.GetText(type.ToString());
         GameObject prefab = Resources.Load<GameObject>("Prefab/UI/Common/tips");
