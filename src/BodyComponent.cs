@@ -29,13 +29,6 @@ public class BodyComponent : MonoBehaviour
         get { return spriteRenderer; }
     }
 
-    // The same body and sprite under the names other callers use.
-    public Rigidbody2D RigidbodyComp { get { return rgdbody2D; } }
-    public Rigidbody2D rigidbodyComponent { get { return rgdbody2D; } }
-    public Rigidbody2D Rigidbody { get { return rgdbody2D; } }
-    public SpriteRenderer SpriteComp { get { return spriteRenderer; } }
-    public SpriteRenderer spriteHolder { get { return spriteRenderer; } }
-
     private Vector3 startPosition;//缓存开始位置，用于重置
 
     private Quaternion startRotation;//缓存开始旋转，用于重置

@@ -86,7 +86,7 @@ public class BodyPart : BodyComponent {
                     HingeJoint2D backThighJoint = gameObject.AddComponent<HingeJoint2D>();
 
                     // This is null unless the head part has already run AddSpriteAndPhysics.
-                    headJoint.connectedBody = playerController.head.Rigidbody;
+                    headJoint.connectedBody = playerController.head.PhysicsBody;
                     headJoint.useLimits = true;
                     // JointAngleLimits2D is a struct: fill it in, then assign it to limits. Edits
                     // made after that assignment do not reach the joint.
@@ -144,7 +144,7 @@ public class BodyPart : BodyComponent {
                     }
                     headJoint.limits = headJointLimit2D;
 
-                    frontbigarmJoint.connectedBody = playerController.frontBigarm.Rigidbody;
+                    frontbigarmJoint.connectedBody = playerController.frontBigarm.PhysicsBody;
                     frontbigarmJoint.useLimits = true;
                     JointAngleLimits2D frontbigarmJointLimits2D = new JointAngleLimits2D();
                     switch (playerController.skeleton)
@@ -193,7 +193,7 @@ public class BodyPart : BodyComponent {
                     }
                     frontbigarmJoint.limits = frontbigarmJointLimits2D;
 
-                    backbigarmJoint.connectedBody = playerController.backBigarm.Rigidbody;
+                    backbigarmJoint.connectedBody = playerController.backBigarm.PhysicsBody;
                     backbigarmJoint.useLimits = true;
                     switch (playerController.skeleton)
                     {
@@ -245,7 +245,7 @@ public class BodyPart : BodyComponent {
                             }
                     }
 
-                    frontThighJoint.connectedBody = playerController.frontThigh.Rigidbody;
+                    frontThighJoint.connectedBody = playerController.frontThigh.PhysicsBody;
                     frontThighJoint.useLimits = true;
                     JointAngleLimits2D frontThighJointLimits2D = new JointAngleLimits2D();
                     switch (playerController.skeleton)
@@ -299,7 +299,7 @@ public class BodyPart : BodyComponent {
                     }
                     frontThighJoint.limits = frontThighJointLimits2D;
 
-                    backThighJoint.connectedBody = playerController.backThigh.Rigidbody;
+                    backThighJoint.connectedBody = playerController.backThigh.PhysicsBody;
                     backThighJoint.useLimits = true;
                     JointAngleLimits2D backThighJointLimits2D = new JointAngleLimits2D();
                     switch (playerController.skeleton)
@@ -361,7 +361,7 @@ public class BodyPart : BodyComponent {
                 {
                     HingeJoint2D frontforearmJoint = gameObject.AddComponent<HingeJoint2D>();
 
-                    frontforearmJoint.connectedBody = playerController.frontForearm.Rigidbody;
+                    frontforearmJoint.connectedBody = playerController.frontForearm.PhysicsBody;
                     frontforearmJoint.useLimits = true;
                     JointAngleLimits2D frontforearmJointLimits2D = new JointAngleLimits2D();
                     switch (playerController.skeleton)
@@ -415,7 +415,7 @@ public class BodyPart : BodyComponent {
                 {
                     HingeJoint2D backforearmJoint = gameObject.AddComponent<HingeJoint2D>();
 
-                    backforearmJoint.connectedBody = playerController.backForearm.Rigidbody;
+                    backforearmJoint.connectedBody = playerController.backForearm.PhysicsBody;
                     backforearmJoint.useLimits = true;
                     JointAngleLimits2D backforearmJointLimits2D = new JointAngleLimits2D();
 
@@ -476,7 +476,7 @@ public class BodyPart : BodyComponent {
                 {
                     HingeJoint2D frontshankJoint = gameObject.AddComponent<HingeJoint2D>();
 
-                    frontshankJoint.connectedBody = playerController.frontShank.Rigidbody;
+                    frontshankJoint.connectedBody = playerController.frontShank.PhysicsBody;
                     frontshankJoint.useLimits = true;
                     JointAngleLimits2D frontshankJointLimit2D = new JointAngleLimits2D();
                     // Preset before the switch; every branch, default included, sets both values
@@ -530,7 +530,7 @@ public class BodyPart : BodyComponent {
                     HingeJoint2D frontShoeJoint = gameObject.AddComponent<HingeJoint2D>();
 
                     // No limits are set on the shoe joints.
-                    frontShoeJoint.connectedBody = playerController.frontShose.Rigidbody;// set to shoes.
+                    frontShoeJoint.connectedBody = playerController.frontShose.PhysicsBody;// set to shoes.
                     break;
                 }
             case BodyPartType.back_thigh:
@@ -538,7 +538,7 @@ public class BodyPart : BodyComponent {
 
                     HingeJoint2D backshankJoint = gameObject.AddComponent<HingeJoint2D>();
 
-                    backshankJoint.connectedBody = playerController.backShank.Rigidbody;
+                    backshankJoint.connectedBody = playerController.backShank.PhysicsBody;
                     backshankJoint.useLimits = true;
                     JointAngleLimits2D backshankJointLimit2D = new JointAngleLimits2D();
 
@@ -587,7 +587,7 @@ public class BodyPart : BodyComponent {
             case BodyPartType.back_shank:
                 {
                     HingeJoint2D backshoeJoint = gameObject.AddComponent<HingeJoint2D>();
-                    backshoeJoint.connectedBody = playerController.backShose.Rigidbody;
+                    backshoeJoint.connectedBody = playerController.backShose.PhysicsBody;
                     break;
                 }
         }

@@ -473,19 +473,19 @@ public class Player : MonoBehaviour
 
 	public void HatShot(Projectile proj)
 	{
-		if (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static)
+		if (hat == null || hat.PhysicsBody.bodyType != RigidbodyType2D.Static)
 			return;
 		// Unparent first so the hat stops following the head.
 		hat.transform.SetParent (null);
 		// The hat must be Dynamic before the forces are added, because AddForce has no effect on a
 		// Static body.
-		hat.rigidbodyComponent.bodyType = RigidbodyType2D.Dynamic;
+		hat.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
 		// Moving it to the "piece" sorting layer draws it with the other loose pieces.
-		hat.spriteHolder.GetComponent<SpriteRenderer> ().sortingLayerName = "piece";
-		hat.rigidbodyComponent.AddForce (proj.Velocity * 5f);
+		hat.BodySprite.GetComponent<SpriteRenderer> ().sortingLayerName = "piece";
+		hat.PhysicsBody.AddForce (proj.Velocity * 5f);
 		// This force is applied at the world origin, so it also spins the hat by an amount that
 		// depends on how far the hat is from the origin.
-		hat.rigidbodyComponent.AddForceAtPosition (proj.Velocity, new Vector3 (0, 0, 0));
+		hat.PhysicsBody.AddForceAtPosition (proj.Velocity, new Vector3 (0, 0, 0));
 	}
 
 	public void ThighShot(Projectile proj)
@@ -546,25 +546,25 @@ public class Player : MonoBehaviour
 	{
 		// Only the listed parts are frozen. frontBigarm, frontForearm and the hat keep their body
 		// type.
-		trunk.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
-		trunk.rigidbodyComponent.constraints = RigidbodyConstraints2D.None;
+		trunk.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		trunk.PhysicsBody.constraints = RigidbodyConstraints2D.None;
 
-		head.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		head.PhysicsBody.bodyType = RigidbodyType2D.Static;
 
-		backBigarm.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
-		backForearm.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		backBigarm.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backForearm.PhysicsBody.bodyType = RigidbodyType2D.Static;
 
-		frontThigh.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		frontThigh.PhysicsBody.bodyType = RigidbodyType2D.Static;
 
-		frontShank.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		frontShank.PhysicsBody.bodyType = RigidbodyType2D.Static;
 	
-		frontShose.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		frontShose.PhysicsBody.bodyType = RigidbodyType2D.Static;
 		
-		backThigh.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		backThigh.PhysicsBody.bodyType = RigidbodyType2D.Static;
 		
-		backShank.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		backShank.PhysicsBody.bodyType = RigidbodyType2D.Static;
 
-		backShose.rigidbodyComponent.bodyType = RigidbodyType2D.Static;
+		backShose.PhysicsBody.bodyType = RigidbodyType2D.Static;
 	}
 
 	public void ChangeFrontArm()
@@ -581,12 +581,12 @@ public class Player : MonoBehaviour
 
 	private void HatOff(bool bulletFaceRight)
 	{
-		if (hat == null || hat.rigidbodyComponent.bodyType != RigidbodyType2D.Static)
+		if (hat == null || hat.PhysicsBody.bodyType != RigidbodyType2D.Static)
 			return;
 		hat.transform.SetParent (null);
-		hat.rigidbodyComponent.bodyType = RigidbodyType2D.Dynamic;
+		hat.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
 		hat.gameObject.layer = Utility.LayerId_SplaterStuff;
-		hat.spriteHolder.GetComponent<SpriteRenderer> ().sortingLayerID = Utility.SortingLayerId_Piece;
+		hat.BodySprite.GetComponent<SpriteRenderer> ().sortingLayerID = Utility.SortingLayerId_Piece;
 	}
 
 	private void EnablePhysics()

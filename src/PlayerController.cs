@@ -381,13 +381,13 @@ public class PlayerController : MonoBehaviour
 	public void HatShot(Projectile proj)
 	{
 		// The Static check keeps a hat that is already loose from being launched again.
-		if (hat != null && hat.RigidbodyComp.bodyType == RigidbodyType2D.Static)
+		if (hat != null && hat.PhysicsBody.bodyType == RigidbodyType2D.Static)
 		{
 			hat.transform.SetParent(null);
-			hat.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-			hat.SpriteComp.GetComponent<SpriteRenderer>().sortingLayerName = "piece";
-			hat.RigidbodyComp.AddForce(proj.Velocity * 5f);
-			hat.RigidbodyComp.AddForceAtPosition(proj.Velocity, Vector3.zero);
+			hat.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+			hat.BodySprite.GetComponent<SpriteRenderer>().sortingLayerName = "piece";
+			hat.PhysicsBody.AddForce(proj.Velocity * 5f);
+			hat.PhysicsBody.AddForceAtPosition(proj.Velocity, Vector3.zero);
 		}
 	}
 	private void OnMouseMove()
@@ -480,22 +480,22 @@ public class PlayerController : MonoBehaviour
 			};
 			break;
 		}
-		trunk.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
+		trunk.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
 		if (bloodCount > 0f)
 		{
 			// A living fighter falls in place, with x and spin frozen on the trunk. Dead() clears
 			// these constraints so the corpse can tumble.
-			trunk.RigidbodyComp.constraints = RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezeRotation;
+			trunk.PhysicsBody.constraints = RigidbodyConstraints2D.FreezePositionX | RigidbodyConstraints2D.FreezeRotation;
 		}
-		head.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		backBigarm.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		backForearm.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		frontThigh.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		frontShank.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		frontShose.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		backThigh.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		backShank.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
-		backShose.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
+		head.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		backBigarm.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		backForearm.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		frontThigh.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		frontShank.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		frontShose.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		backThigh.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		backShank.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
+		backShose.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
 	}
 	/// <summary>
 	/// Before going ragdoll, converts a left-facing body, mirrored by a negative root scale, into
@@ -630,12 +630,12 @@ public class PlayerController : MonoBehaviour
 	}
 	private void HatOff(bool bulletFaceRight)
 	{
-		if (hat != null && hat.RigidbodyComp.bodyType == RigidbodyType2D.Static)
+		if (hat != null && hat.PhysicsBody.bodyType == RigidbodyType2D.Static)
 		{
 			hat.transform.SetParent(null);
-			hat.RigidbodyComp.bodyType = RigidbodyType2D.Dynamic;
+			hat.PhysicsBody.bodyType = RigidbodyType2D.Dynamic;
 			hat.gameObject.layer = Utility.LayerId_SplaterStuff;
-			hat.SpriteComp.GetComponent<SpriteRenderer>().sortingLayerID = Utility.SortingLayerId_Piece;
+			hat.BodySprite.GetComponent<SpriteRenderer>().sortingLayerID = Utility.SortingLayerId_Piece;
 			Vector3 forceDirection;
 			if (bulletFaceRight)
 			{
@@ -645,8 +645,8 @@ public class PlayerController : MonoBehaviour
 			{
 				forceDirection = new Vector3(1f, 1f, 0f).normalized;
 			}
-			hat.RigidbodyComp.AddForce(forceDirection * 3f);
-			hat.RigidbodyComp.AddForceAtPosition(forceDirection, Vector3.zero);
+			hat.PhysicsBody.AddForce(forceDirection * 3f);
+			hat.PhysicsBody.AddForceAtPosition(forceDirection, Vector3.zero);
 			hat = null;
 		}
 	}
@@ -791,17 +791,17 @@ public class PlayerController : MonoBehaviour
 	/// </summary>
 	private void DisablePhysics()
 	{
-		trunk.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		trunk.RigidbodyComp.constraints = RigidbodyConstraints2D.None;
-		head.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		backBigarm.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		backForearm.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		frontThigh.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		frontShank.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		frontShose.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		backThigh.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		backShank.RigidbodyComp.bodyType = RigidbodyType2D.Static;
-		backShose.RigidbodyComp.bodyType = RigidbodyType2D.Static;
+		trunk.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		trunk.PhysicsBody.constraints = RigidbodyConstraints2D.None;
+		head.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backBigarm.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backForearm.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		frontThigh.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		frontShank.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		frontShose.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backThigh.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backShank.PhysicsBody.bodyType = RigidbodyType2D.Static;
+		backShose.PhysicsBody.bodyType = RigidbodyType2D.Static;
 	}
 	/// <summary>
 	/// Counts head hits. Each time the counter drops below zero the head moves one wound level: 0
@@ -1649,7 +1649,7 @@ public class PlayerController : MonoBehaviour
 			min = -40f,
 			max = 40f
 		};
-		trunk.RigidbodyComp.constraints = RigidbodyConstraints2D.None;
+		trunk.PhysicsBody.constraints = RigidbodyConstraints2D.None;
 		CameraMove.Instance.StartZoom(base.transform.position);
 	}
 	/// <summary>

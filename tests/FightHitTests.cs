@@ -70,17 +70,17 @@ public class FightHitTests : GameTest
         BodyComponent hat = opponent.hat;
         Vector3 trunkAt = opponent.trunk.transform.position;
         Shoot(opponent.head);
-        Assert.Equal(("headshot", null, null, RigidbodyType2D.Dynamic), (State(opponent), opponent.hat, hat.transform.parent, hat.RigidbodyComp.bodyType));
+        Assert.Equal(("headshot", null, null, RigidbodyType2D.Dynamic), (State(opponent), opponent.hat, hat.transform.parent, hat.PhysicsBody.bodyType));
         Host.Run(0.5f);
         Assert.Equal(7.01f, opponent.transform.position.x, 2);
         Event(opponent, "HeadShotOver");
-        Assert.Equal((1f, -100f, RigidbodyType2D.Dynamic), (opponent.bodyRootTransform.localScale.x, opponent.trunk.transform.localScale.x, opponent.trunk.RigidbodyComp.bodyType));
+        Assert.Equal((1f, -100f, RigidbodyType2D.Dynamic), (opponent.bodyRootTransform.localScale.x, opponent.trunk.transform.localScale.x, opponent.trunk.PhysicsBody.bodyType));
         Assert.Equal(40f, opponent.headJoint.limits.min);
         foreach (Transform t in opponent.bodyRootTransform.GetComponentsInChildren<Transform>()) Assert.InRange(Vector3.Distance(t.position, opponent.trunk.transform.position), 0f, 2f);
         Host.Run(2.9f);
         Assert.Equal("headshot", State(opponent));
         Host.Run(0.3f);
-        Assert.Equal(("standup_faceup", -1f, 5f, RigidbodyType2D.Static), (State(opponent), opponent.bodyRootTransform.localScale.x, opponent.transform.position.x, opponent.trunk.RigidbodyComp.bodyType));
+        Assert.Equal(("standup_faceup", -1f, 5f, RigidbodyType2D.Static), (State(opponent), opponent.bodyRootTransform.localScale.x, opponent.transform.position.x, opponent.trunk.PhysicsBody.bodyType));
         Event(opponent, "StandUp");
         Assert.InRange(Vector3.Distance(opponent.trunk.transform.position, trunkAt), 0f, 0.001f);
     }
@@ -137,7 +137,7 @@ public class FightHitTests : GameTest
         Assert.Equal((6.4f, null), ((float)System.Math.Round(opponent.BloodCount, 3), GameObject.Find("human_heart")));
         Shoot(opponent.trunk);
         Assert.NotNull(GameObject.Find("human_heart"));
-        Assert.Equal((-40f, 40f, RigidbodyConstraints2D.None), (opponent.headJoint.limits.min, opponent.headJoint.limits.max, opponent.trunk.RigidbodyComp.constraints));
+        Assert.Equal((-40f, 40f, RigidbodyConstraints2D.None), (opponent.headJoint.limits.min, opponent.headJoint.limits.max, opponent.trunk.PhysicsBody.constraints));
         Host.Run(1f);
         Assert.Equal((opponent.transform.position.x, 3f), (Camera.main.transform.position.x, Camera.main.orthographicSize));
     }
@@ -148,7 +148,7 @@ public class FightHitTests : GameTest
         Start("customize");
         Shoot(opponent.trunk);
         Event(opponent, "TrunkShotDown");
-        Assert.Equal((1, 0, RigidbodyType2D.Static), (FightSceneUIManager.Instance.bottleAssistantShotCount, Profile.totalValue, opponent.trunk.RigidbodyComp.bodyType));
+        Assert.Equal((1, 0, RigidbodyType2D.Static), (FightSceneUIManager.Instance.bottleAssistantShotCount, Profile.totalValue, opponent.trunk.PhysicsBody.bodyType));
 
         GameObject bottle = Scenes.Obj("bottle", opponent.transform, typeof(Rigidbody2D));
         Scenes.Obj("Trail", bottle.transform).SetActive(false);
